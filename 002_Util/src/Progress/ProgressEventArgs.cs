@@ -1,0 +1,9 @@
+using System;
+
+namespace Util.Progress
+{
+	//--------------------
+	// ProgressEventHandler 
+	//--------------------
+	public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
+}

@@ -1,0 +1,5 @@
+namespace Veldetix.Util.Windows.Forms
+{
+    using System.Windows.Forms;
+
+}

@@ -1,0 +1,42 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Reflection;
+
+using Valbetro.Model;
+
+using imgUtil = Util.Graphics.CreateImageHatch;
+
+namespace Valbetro.Controls {
+	/// <summary>
+	/// Displays a placeholder image for a media player asset.
+	/// </summary>
+	public sealed class WmpAssetDisplayAdapter : AssetDisplayAdapter {
+		#region members
+
+		/// <summary>
+		/// Static, so one flag is shared by every instance of this adapter. It is passed by
+		/// reference, so CreateImageHatch.DoPaint can change it between paints.
+		/// </summary>
+		static bool NoWarning = false;
+		#endregion members
+
+		/// <summary>
+		/// Ctor
+		/// </summary>
+		/// <param name="asset"></param>
+		internal WmpAssetDisplayAdapter(Asset asset) : base(asset) {
+		}
+
+		/// <summary>
+		/// Override of the paint method in the base class
+		/// This is the method the controls screen container calls to get the asset to paint itself
+		/// </summary>
+		/// <param name="g"></param>
+		internal sealed override void DoPaint(Graphics g) {
+			// The placeholder is looked up by this exact manifest resource name in the executing
+			// assembly, so renaming the resource or namespace breaks it.
+			imgUtil.DoPaint(g,Asset.Bounds,@"Valbetro.Controls.Graphics.MediaPlayer.jpg",Assembly.GetExecutingAssembly(),ref NoWarning, false, false);
+		}
+		
+	}
+}

@@ -1,0 +1,32 @@
+using Util.Command;
+using Valbetro.Model;
+
+namespace Valbetro.Editor.Command
+{
+	/// <summary>
+	/// Command to duplicate a Slide
+	/// </summary>
+	public sealed class InsertDuplicateSlideCommand: EditorCommand
+	{
+		private Slide mNewSlide;
+		
+		// Methods to implement
+		protected override CommandResult DoCommand(object sender)
+		{
+			// The duplicate is kept so that undo and the post-do selection act on the same slide
+			// that was added.
+			mNewSlide = Slide.Duplicate(TargetSlide);
+			TargetPresentation.AddSlide(sender, mNewSlide);
+			return CommandResult.Success;
+		}
+		protected override void SetPostDoSelectionState(object sender)
+		{
+			TargetContext.Selection.Select(sender, mNewSlide);
+		}
+		protected override void UndoCommand(object sender)
+		{
+			// Undo removes only the copy; the source slide is untouched.
+			mNewSlide.Remove(sender);
+		}
+	}
+}

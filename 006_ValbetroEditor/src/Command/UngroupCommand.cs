@@ -1,0 +1,92 @@
+using System;
+using System.Collections;
+
+using Valbetro.Model;
+using Util.Command;
+
+namespace Valbetro.Editor.Command
+{
+	/// <summary>
+	/// If all selected assets are in groups, this command ungroups them.
+	/// </summary>
+    public sealed class UngroupCommand : EditorCommand
+    {
+        private Hashtable _groupsToAssets;
+
+        protected override CommandResult DoCommand(object sender)
+        {
+            // build a hashtable of groups to assets
+            if (!IsRedoing)
+            {
+                _groupsToAssets = new Hashtable();
+                foreach (Asset a in TargetAssets)
+                {
+                    // Only group assets are ungrouped; other selected assets are left as they are
+                    // and stay selected.
+                    if (a.AssetType == "GR")
+                        _groupsToAssets[a] = a.GroupItems;
+                }
+            }
+
+            // remove the group, and add the assets
+            foreach (Asset group in _groupsToAssets.Keys)
+            {
+                ArrayList assets = (ArrayList)_groupsToAssets[group];
+
+                foreach (Asset asset in assets)
+                {
+                    asset.GroupName = string.Empty;
+                    // On redo the members are already on the slide, only marked removed, so they
+                    // are unmarked rather than added again.
+                    if (IsRedoing)
+                        asset.IsRemoved = false;
+                    else
+                        TargetSlide.Add(asset);
+                }
+                TargetSlide.Remove(group, RemoveBehavior.Delete);
+            }
+
+            return 0;
+        }
+
+        protected override void SetPostDoSelectionState(object sender)
+        {
+            AssetCollection newSelection = new AssetCollection();
+
+            // Add all assets that are currently linked to a Group
+            foreach (Asset group in _groupsToAssets.Keys)
+            {
+                ArrayList assets = (ArrayList)_groupsToAssets[group];
+                foreach (Asset asset in assets)
+                {
+                    newSelection.Add(asset);
+                }
+            }
+
+            // Add all assets that are still not removed
+            foreach (Asset asset in TargetAssets)
+            {
+                // Assets that were not groups and still exist stay selected along with the freed
+                // members.
+                if (!asset.IsRemoved
+                    && !newSelection.Contains(asset))
+                {
+                    newSelection.Add(asset);
+                }
+            }
+
+            TargetContext.Selection.Select(sender, newSelection);
+        }
+
+        protected override void UndoCommand(object sender)
+        {
+            // remove the assets, restore the group
+            foreach (Asset group in _groupsToAssets.Keys)
+            {
+                // Undo only adds the group back; the members still carry an empty GroupName and
+                // are not removed here.
+                TargetSlide.Add(group);
+            }
+        }
+    }
+}

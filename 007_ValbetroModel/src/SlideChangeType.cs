@@ -1,0 +1,17 @@
+namespace Valbetro.Model
+{
+	/// <summary>
+	/// Summary description for SlideChangeType.
+	/// </summary>
+	public enum SlideChangeType
+	{
+		/// <summary>
+		/// AssetRemoved is the zero value, so an unset field reads as a removal.
+		/// </summary>
+		AssetRemoved,
+		AssetAdded,
+		AssetPropertyChange,
+		SlidePropertyChange,
+		SlideLayersChange
+	}
+}

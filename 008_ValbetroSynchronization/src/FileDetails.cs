@@ -1,0 +1,14 @@
+using System;
+
+namespace Valbetro.Synchronization
+{
+	/// <summary>
+	/// One remote file entry; Filename is relative with backslashes and Date is in local time.
+	/// </summary>
+	public sealed class FileDetails
+	{
+		public string Filename;
+		public DateTime Date;
+		public long Length;
+	}
+}
