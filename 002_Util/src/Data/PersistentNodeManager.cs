@@ -3,6 +3,7 @@ namespace Util.Data
     using System;
     using System.Data;
 
+    using Util.Command;
     using Util.Progress;
 
     /// <summary>

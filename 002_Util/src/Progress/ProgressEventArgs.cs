@@ -1,4 +1,5 @@
 using System;
+using Util.Command;
 
 namespace Util.Progress
 {

@@ -56,7 +56,7 @@ namespace Util.PropertyGrid
 		}
 
 		protected override void OnPaint(PaintEventArgs pe) {
-			Graphics g = pe.Graphics;
+			System.Drawing.Graphics g = pe.Graphics;
 			Rectangle r = this.ClientRectangle;
 
 			if (dialog) {

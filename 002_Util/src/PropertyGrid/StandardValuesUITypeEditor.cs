@@ -43,7 +43,7 @@ namespace Util.PropertyGrid
 				int maxsize = 0;
 				Font font = listbox.Font;
 
-				using (Graphics graphics = listbox.CreateGraphics()) {
+				using (System.Drawing.Graphics graphics = listbox.CreateGraphics()) {
 					foreach(object cur in v) {
 						// A value that is already listed, by Equals, is added only once.
 						if (!listbox.Items.Contains(cur)) {

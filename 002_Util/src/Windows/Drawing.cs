@@ -21,7 +21,7 @@ namespace Util.Windows
 		/// Mean width of the sample characters, each measured alone without typographic padding.
 		/// For example, widths 6, 8 and 10 give 8.
 		/// </summary>
-		public static float GetAverageCharacterWidth(Graphics gr, Font font) {
+		public static float GetAverageCharacterWidth(System.Drawing.Graphics gr, Font font) {
 
 			ArrayList widths = new ArrayList() ;
 
@@ -54,7 +54,7 @@ namespace Util.Windows
 		/// <summary>
 		/// Width of the widest sample character, measured one at a time; 0 if none is wider.
 		/// </summary>
-		public static float GetMaximumCharacterWidth(Graphics gr, Font font) {
+		public static float GetMaximumCharacterWidth(System.Drawing.Graphics gr, Font font) {
 			float maximumCharWidth = 0.0f ;
 
 			string text = string.Empty ;

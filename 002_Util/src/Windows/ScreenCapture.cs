@@ -22,7 +22,7 @@ namespace Util.Windows
 		/// <param name="g"></param>
 		/// <param name="Width"></param>
 		/// <param name="Height"></param>
-		public void SaveScreen(Graphics g,int Width,int Height) 
+		public void SaveScreen(System.Drawing.Graphics g,int Width,int Height) 
 		{
 			// The source handle must be released before g is used again; this method also disposes
 			// g, so the caller must not use that Graphics afterwards.
@@ -30,7 +30,7 @@ namespace Util.Windows
 			// This replaces any earlier capture without disposing it, and Width and Height must be
 			// positive.
 			mScreenImage = new Bitmap(Width,Height,System.Drawing.Imaging.PixelFormat.Format64bppArgb);
-			Graphics gImg = Graphics.FromImage(mScreenImage);
+			System.Drawing.Graphics gImg = System.Drawing.Graphics.FromImage(mScreenImage);
 			IntPtr iDesk = gImg.GetHdc();
 			// Copies from (0,0) of the source, so the image holds only the top-left Width by
 			// Height area.
