@@ -2,7 +2,7 @@
 using System;
 #endregion using
 
-namespace com.veldetix.command
+namespace Util.Command
 {
     /// <summary>
     /// In the event of a broadcast event through a singleton, convey participants in a

@@ -6,6 +6,14 @@ namespace Util.Command
 	public enum DisplayMode
 	{
 		Label,
-		List
+		List,
+		/// <summary>
+		/// A progress bar with the current step, as it comes.
+		/// </summary>
+		RealTime,
+		/// <summary>
+		/// A progress bar with what the whole job does and its current step.
+		/// </summary>
+		FullProgress
 	}
 }
