@@ -9,7 +9,6 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Globalization;
-using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Util.Data;
 using Util; 
 

@@ -14,6 +14,23 @@ namespace Valbetro.Model
 		/// </summary>
 		private IList List = new ArrayList();
         #endregion Fields
+
+		/// <summary>
+		/// How assets join a collection.
+		/// </summary>
+		public enum AddBehavior
+		{
+			Smart
+		}
+
+		/// <summary>
+		/// The collection's own list, not a copy.
+		/// </summary>
+		internal ArrayList _GetList()
+		{
+			return (ArrayList)List;
+		}
+
 		#region PublicProperties
 		/// <summary>
 		/// Gets the number of Assets in the AssetCollection.

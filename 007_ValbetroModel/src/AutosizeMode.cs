@@ -10,6 +10,25 @@ namespace Valbetro.Model
 		/// </summary>
 		Crop,
 		Fit,
-		Stretch
+		Stretch,
+
+		/// <summary>
+		/// Keeps the bounds and crops the content to them.
+		/// </summary>
+		NoAutoSize = Crop,
+		NoAutosize = Crop,
+		AutosizeNone = Crop,
+		/// <summary>
+		/// Sizes the asset to its content.
+		/// </summary>
+		FitToContent = Fit,
+		HasAutosize = Fit,
+		WidthAndHeight = Fit,
+		Shrink = Fit,
+		/// <summary>
+		/// Scales the content to the bounds.
+		/// </summary>
+		StretchToFit = Stretch,
+		HasNoAutosize = Stretch
 	}
 }

@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 
-using Valbetro.Model.CommandLine;
-using Valbetro.Model.Utilities;
-using Util.Arithm;
 using Util.Data;
 using Util.IO;
 

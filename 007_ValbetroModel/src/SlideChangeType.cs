@@ -12,6 +12,18 @@ namespace Valbetro.Model
 		AssetAdded,
 		AssetPropertyChange,
 		SlidePropertyChange,
-		SlideLayersChange
+		SlideLayersChange,
+
+		Insert = AssetAdded,
+		Delete = AssetRemoved,
+		/// <summary>
+		/// The slide itself changed (its name, background, notes, ...).
+		/// </summary>
+		Update = SlidePropertyChange,
+		Renamed = SlidePropertyChange,
+		PropertiesChanged = SlidePropertyChange,
+		ContentModified = SlidePropertyChange,
+		MultipleAsset = SlidePropertyChange,
+		LayerListChanged = SlideLayersChange
 	}
 }

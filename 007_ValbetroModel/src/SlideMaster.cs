@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.Odbc;
 using System.Data.OleDb;
 
-using Valbetro.Model.CommandLine;
-using Util.Arithm;
 using Util.Data;
 using Util.IO;
 

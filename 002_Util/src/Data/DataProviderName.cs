@@ -6,6 +6,13 @@ namespace Util.Data
 	public enum DataProviderName
 	{
 		OleDb = 1,
-		SqlClient = 2
+		SqlClient = 2,
+
+		/// <summary>
+		/// The Jet provider of OLE DB, on which the presentation's commands run.
+		/// </summary>
+		JetOleDb4 = OleDb,
+		SqlDataProvider = OleDb,
+		CONST_DEFAULT_DATAPROVIDER = OleDb
 	}
 }
