@@ -11,7 +11,7 @@ namespace Valbetro.Model
 	public sealed class Template
 	{
         public const string DEFAULT_EXTENSION = "opt";
-        public const string TEMPLATE_DIR = @"C:\Program Files\Valbetro Presentations\Templates\";
+        public static readonly string TEMPLATE_DIR = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
 		private const string PREVIEW_IMAGE_FILENAME = "preview.jpg";
 
         private string _folderName;
@@ -110,7 +110,7 @@ namespace Valbetro.Model
         {
             if (_list == null)
             {
-                const string folderName_ = TEMPLATE_DIR;
+                string folderName_ = TEMPLATE_DIR;
 
                 // A missing folder returns an empty array without caching, so every later call
                 // checks the disk again.
