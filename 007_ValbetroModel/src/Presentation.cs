@@ -246,9 +246,9 @@ namespace Valbetro.Model
 		{
 			Inode inode_ = new Inode();
 			string inodeName = InodeStatic.Join(dirName, Path.GetFileNameWithoutExtension(fileName));
-			// A trailing backslash is required for the folder copy and the later Join.
-			if (!inodeName.EndsWith(@"\"))
-				inodeName += @"\";
+			// A trailing separator is required for the folder copy and the later Join.
+			if (!inodeName.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				inodeName += Path.DirectorySeparatorChar;
 			string meeting = AppPath;
 			int limitSlashes_ = meeting.Length;
 			string[] nodes_ = InodeStatic.SplitPath(inodeName);
@@ -828,10 +828,10 @@ namespace Valbetro.Model
 					// the new master replaces it. All of this runs in one transaction.
 					string deltetAssets = "DELETE FROM [Assets] WHERE [PageName] = @1";
 					GetSqlHelper().ExecuteNonQuery(trans_, CommandType.Text, deltetAssets,
-						new OleDbParameter("@1", newSlideMasterName));
+						new OleDbParameter[] {new OleDbParameter("@1", newSlideMasterName)});
 					string deleteSlideMaster = "DELETE FROM [SlideMaster] WHERE [PageName] = @1";
 					GetSqlHelper().ExecuteNonQuery(trans_, CommandType.Text, deleteSlideMaster,
-						new OleDbParameter("@1", newSlideMasterName));
+						new OleDbParameter[] {new OleDbParameter("@1", newSlideMasterName)});
 
 					string insertAssets = "INSERT INTO [Assets]("
 						+ "[Use], "
@@ -942,8 +942,8 @@ namespace Valbetro.Model
 					// True. @1 and @2 are bound by position, so the parameter order must match
 					// their order in the SQL.
 					GetSqlHelper().ExecuteNonQuery(trans_, CommandType.Text, insertAssets, 
-						new OleDbParameter("@1", newSlideMasterName),
-						new OleDbParameter("@2", slideName));
+						new OleDbParameter[] {new OleDbParameter("@1", newSlideMasterName),
+						new OleDbParameter("@2", slideName)});
 
 					string insertSlideMaster = @"INSERT INTO [SlideMaster] ([PageName], [ShowInHistory],
 					 [PrintablePage], [DefaultLayer] ) 
@@ -955,13 +955,13 @@ namespace Valbetro.Model
 						FROM  [Pages] WHERE PageName = @2";
 
 					GetSqlHelper().ExecuteNonQuery(trans_, CommandType.Text, insertSlideMaster, 
-						new OleDbParameter("@1", newSlideMasterName),
-						new OleDbParameter("@2", slideName));
+						new OleDbParameter[] {new OleDbParameter("@1", newSlideMasterName),
+						new OleDbParameter("@2", slideName)});
 
 					#region
 					string query = "SELECT * FROM SlideMaster WHERE [PageName] = @1";
 					DataSet ds_ = GetSqlHelper().ExecuteDataset(trans_, CommandType.Text, query,
-						new OleDbParameter("@1", newSlideMasterName));
+						new OleDbParameter[] {new OleDbParameter("@1", newSlideMasterName)});
 					DataTable dt_ = ds_.Tables[0];
 					ds_.Dispose();
 					// The in-memory master with this name is replaced by the rows just written,
@@ -1110,17 +1110,17 @@ namespace Valbetro.Model
 		{
 			get
 			{
-				// AppPath always ends with a backslash, so callers can append a relative path
-				// directly.
-				if (!_appPath.EndsWith(@"\"))
-					_appPath += @"\";
+				// AppPath always ends with a directory separator, so callers can append a relative
+				// path directly.
+				if (!_appPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+					_appPath += Path.DirectorySeparatorChar;
 				return _appPath;
 			}
 			set
 			{
 				_appPath = value;
-				if (!_appPath.EndsWith(@"\"))
-					_appPath += @"\";
+				if (!_appPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+					_appPath += Path.DirectorySeparatorChar;
 			}
 		}
 		#region Accessors

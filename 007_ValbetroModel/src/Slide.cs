@@ -950,17 +950,18 @@ namespace Valbetro.Model {
 			object treeIndex;
 			string s = TreeIndex;
             if (s.Length == 0) treeIndex = System.DBNull.Value; else treeIndex = s;
+			string defLayer;
+			if (_defaultLayer == null) defLayer = Layer.ALL_NAME; else defLayer = _defaultLayer.ToString();
 			string strSlideMaster;
 			if (_slideMaster == null) strSlideMaster = string.Empty;
 			else strSlideMaster = _slideMaster.Name;
-			string[] masterFieldNames = "PageName|PageDisplayName|TreeIndex|Index|Keywords|Use|ShowInHistory|SpeakerNotes|PrintablePage|OnLoad|OnShow|SlideMaster".Split('|');
+			string[] masterFieldNames = "PageName|PageDisplayName|TreeIndex|Index|Keywords|Use|ShowInHistory|SpeakerNotes|PrintablePage|OnLoad|OnShow|SlideMaster|DefaultLayer".Split('|');
 			// Values must line up one to one with the field names above.
 			object[] values = { _name, _name, treeIndex, 
                                   pageID, pageName,
                                   _isUsed, _isShownInHistory, speakerNotes, 
                                   _isPrintable,  _onLoad, _onShow,
-                                  strSlideMaster};
-			// No DefaultLayer is written on insert, unlike Update.
+                                  strSlideMaster, defLayer};
 			IDbCommand insertSlideCmd = Valbetro.Model.Presentation.GetSqlHelper().CreateInsertCommand("Pages",masterFieldNames,values,false);
 			queries.Add(insertSlideCmd);
 			IDbCommand[] insertBackgroundCmds;

@@ -77,7 +77,8 @@ namespace Valbetro.Model
         }
 
         /// <summary>
-        /// Rebuilds the layers each call: the "all" layer and then the default layer. Assets are
+        /// Rebuilds the layers each call: the "all" layer and then the default layer, unless that is
+        /// "all" too (a master made from a slide whose default layer is ALL). Assets are
         /// added to the existing table, so calling again with the same rows hits duplicate names
         /// and renames them.
         /// </summary>
@@ -85,7 +86,8 @@ namespace Valbetro.Model
         {
             _layers = new LayerCollection();
             _layers.Add(new Layer(this, Layer.ALL_NAME));
-            _layers.Add(new Layer(this, _defaultLayerName));
+            if (_layers.FindByName(_defaultLayerName) == null)
+                _layers.Add(new Layer(this, _defaultLayerName));
 
             if (groupName == null)
                 groupName = String.Empty;
