@@ -36,8 +36,8 @@ namespace Valbetro.Synchronization
 		}
 
 		/// <summary>
-		/// Returns a recursive listing keyed by lower-cased, backslash-separated path relative to
-		/// the directory, or null if cancelled mid-way.
+		/// Returns a recursive listing keyed by lower-cased path relative to the directory, with the
+		/// platform's directory separator, or null if cancelled mid-way.
 		/// </summary>
 		internal override Hashtable DirectoryList(string directory)
 		{
@@ -63,14 +63,14 @@ namespace Valbetro.Synchronization
 				if(cancel) return null;
 						
 				FileDetails details = new FileDetails();
-				details.Filename = DAVPath.ToBackSlashes( fi.FullName.Remove(0,fulldirectory.Length) );
+				details.Filename = fi.FullName.Remove(0,fulldirectory.Length).Replace('/', Path.DirectorySeparatorChar);
 				DateTime lmt = GetLastModifiedTime(fi);
 				details.Date = lmt;
 				details.Length = fi.Length;
 
 				// Keys use a fixed en-US culture so case folding does not vary with the user's
 				// locale; two names differing only in case make Hashtable.Add throw.
-				hash.Add(DAVPath.ToBackSlashes( details.Filename.ToLower(UsaCultureInfo) ), details);
+				hash.Add(details.Filename.ToLower(UsaCultureInfo), details);
 			}
 			return hash;
 		}

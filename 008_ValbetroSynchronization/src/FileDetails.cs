@@ -3,7 +3,7 @@ using System;
 namespace Valbetro.Synchronization
 {
 	/// <summary>
-	/// One remote file entry; Filename is relative with backslashes and Date is in local time.
+	/// One remote file entry; Filename is relative with the platform's directory separator and Date is in local time.
 	/// </summary>
 	public sealed class FileDetails
 	{

@@ -17,7 +17,10 @@ namespace Valbetro.Synchronization
 			EditorUpload,
 			EditorDownload,
 			Presenter,
-			Player
+			Player,
+			// The names the Editor's File > Synchronize menu gives them.
+			Upload = EditorUpload,
+			Download = EditorDownload
 		}
 		public enum ConfirmTransfer
 		{

@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using Util.Log;
 using Util.Command;
 
 namespace Valbetro.Synchronization
@@ -108,12 +107,12 @@ namespace Valbetro.Synchronization
 			// kinds of notification.
 			rep.OnProgress += new Repository.OnProgressHandler ( FireProgressEvent );
 			this.localRoot = localRoot;
-			// The trailing backslash is required. LocalDirectoryList strips localRoot.Length
+			// The trailing separator is required. LocalDirectoryList strips localRoot.Length
 			// characters to get relative paths, and the session file paths are built by plain
 			// concatenation.
-			if ( !this.localRoot.EndsWith ( "\\" ) )
+			if ( !this.localRoot.EndsWith ( Path.DirectorySeparatorChar.ToString () ) )
 			{
-				this.localRoot += "\\";
+				this.localRoot += Path.DirectorySeparatorChar;
 			}
 			fileList = new ArrayList ();
 			username = rep.WindowsUsername;
@@ -291,7 +290,7 @@ namespace Valbetro.Synchronization
 			{
 				// Copying with overwrite replaces the current databases with the preserved copies.
 				// A missing backup is ignored, but other IO errors propagate to the caller.
-				File.Copy ( localRoot + "Preserved\\Presentations.mdb", localRoot + "Presentations.mdb", true );
+				File.Copy ( Path.Combine ( localRoot, "Preserved", "Presentations.mdb" ), localRoot + "Presentations.mdb", true );
 			}
 			catch ( FileNotFoundException )
 			{
@@ -301,7 +300,7 @@ namespace Valbetro.Synchronization
 			
 			try
 			{
-				File.Copy ( localRoot + "Preserved\\Session.mdb", localRoot + "Session.mdb", true );
+				File.Copy ( Path.Combine ( localRoot, "Preserved", "Session.mdb" ), localRoot + "Session.mdb", true );
 			}
 			catch ( FileNotFoundException )
 			{
@@ -377,10 +376,13 @@ namespace Valbetro.Synchronization
 			cancel = false;
 
 			ArrayList fileList = new ArrayList ();
+			// The user's files are the databases of the presenter's session.
+			fileList.Add ( "Session.mdb" );
+			fileList.Add ( "Presentations.mdb" );
 
 			// The target folder takes the form Users\<Username>-{<GUID>} under the repository
 			// root.
-			string relativeRemotePath = @"Users\" + Username + @"-{" + GUID + @"}";
+			string relativeRemotePath = Path.Combine ( "Users", Username + @"-{" + GUID + @"}" );
 			return rep.PutFiles ( localRoot, ( string[] )fileList.ToArray ( typeof ( string ) ), Repository.FilesMode.REPLACE, relativeRemotePath );
 		}
 
@@ -469,8 +471,8 @@ namespace Valbetro.Synchronization
 						// Get the date difference between the two files.  If it is within the
 						// delta threshold, we'll consider the files identical
 						FileDif fdDif = new FileDif ();
-						fdDif.LocalFile = remotePath;
-						fdDif.RemoteFile = remotePath;
+						fdDif.LocalFile = fiLocal.Filename;
+						fdDif.RemoteFile = fiRemote.Filename;
 						fdDif.LocalSize = fiLocal.Length;
 						fdDif.RemoteSize = fiRemote.Length;
 						TimeSpan ts = fiRemote.Date.Subtract ( fiLocal.Date );
@@ -503,7 +505,7 @@ namespace Valbetro.Synchronization
 					{
 						FileDif fdDif = new FileDif ();
 						fdDif.LocalFile = null;
-						fdDif.RemoteFile = remotePath;
+						fdDif.RemoteFile = ( ( FileDetails )deRemote.Value ).Filename;
 						fdDif.LocalSize = 0;
 						fdDif.RemoteSize = ( ( FileDetails )deRemote.Value ).Length;
 						fdDif.Status = FileDif.DifStatus.ONLY_REP;
@@ -523,7 +525,7 @@ namespace Valbetro.Synchronization
 				if ( ( FileIsExcluded ( localPath, localExclude ) == false ) && ( allFilesList.Contains ( localPath ) == false ) )
 				{
 					FileDif fdDif = new FileDif ();
-					fdDif.LocalFile = localPath;
+					fdDif.LocalFile = ( ( FileDetails )deLocal.Value ).Filename;
 					fdDif.RemoteFile = null;
 					fdDif.LocalSize = ( ( FileDetails )deLocal.Value ).Length;
 					fdDif.RemoteSize = 0;
@@ -566,14 +568,14 @@ namespace Valbetro.Synchronization
 			// just compare the two strings
 			foreach ( string badFile in exList )
 			{
-				string exFile = badFile.ToLower ( UsaCultureInfo );
+				string exFile = badFile.ToLower ( UsaCultureInfo ).Replace ( '\\', Path.DirectorySeparatorChar );
 
 				// See if this exclude item has a wildcard
 				int wildCardIndex = exFile.IndexOf("*");
 				if (wildCardIndex > -1)
 				{
 					// Split the exclude item by directory structure
-					char[] directoryDelimiterChar = {'\\'};
+					char[] directoryDelimiterChar = {Path.DirectorySeparatorChar};
 					String[] splitExcludeFile  = exFile.Split(directoryDelimiterChar);
 					String[] splitSubjectFile  = file.Split(directoryDelimiterChar);
 
@@ -678,9 +680,9 @@ namespace Valbetro.Synchronization
 		/// </summary>
 		private bool PopulateFileList ( string directory ) 
 		{
-			if ( !directory.EndsWith ( "\\" ) )
+			if ( !directory.EndsWith ( Path.DirectorySeparatorChar.ToString () ) )
 			{
-				directory += "\\";
+				directory += Path.DirectorySeparatorChar;
 			}
 			DirectoryInfo localDirectory = new DirectoryInfo ( directory );
 			try

@@ -13,7 +13,7 @@ namespace Valbetro.Synchronization
 	internal class UNCRepository : Repository
 	{
 		protected static CultureInfo UsaCultureInfo = new CultureInfo("en-US",false);
-        const String touchfile = @"Users\touchfile";
+        static readonly String touchfile = Path.Combine("Users", "touchfile");
 
         internal UNCRepository(String server, Credentials cred)
 		{
@@ -21,11 +21,11 @@ namespace Valbetro.Synchronization
 			this.password = cred.Password;
 			this.accessusername = cred.AccessUsername;
             this.windowsusername = cred.WindowsUsername;
-			// Both server and remoteRoot end with a backslash, so relative paths can be appended
+			// Both server and remoteRoot end with a separator, so relative paths can be appended
 			// directly.
-			if (!this.server.EndsWith(@"\")) this.server += @"\";
+			if (!this.server.EndsWith(Path.DirectorySeparatorChar.ToString())) this.server += Path.DirectorySeparatorChar;
 			remoteRoot = this.server;
-			if (!remoteRoot.EndsWith(@"\")) remoteRoot += @"\";
+			if (!remoteRoot.EndsWith(Path.DirectorySeparatorChar.ToString())) remoteRoot += Path.DirectorySeparatorChar;
 			fileList = new System.Collections.ArrayList();
 		} // UNCRepository.ctor()
 
@@ -62,7 +62,7 @@ namespace Valbetro.Synchronization
 
 		private bool PopulateFileList(String directory)
 		{
-			if (!directory.EndsWith(@"\")) directory += @"\";
+			if (!directory.EndsWith(Path.DirectorySeparatorChar.ToString())) directory += Path.DirectorySeparatorChar;
 			DirectoryInfo dir = new DirectoryInfo(directory);
 			// GetFiles runs outside the try, so a missing directory throws here rather than being
 			// trapped.
@@ -106,19 +106,19 @@ namespace Valbetro.Synchronization
 				} // cancel pressed
 				// Deleted files keep their relative path under the Deleted folder, so its
 				// subfolders are created before the move.
-				if (!Directory.Exists(remoteRoot + @"Deleted\" +
+				if (!Directory.Exists(remoteRoot + "Deleted" + Path.DirectorySeparatorChar +
 					Path.GetDirectoryName(file)))
 				{
-					Directory.CreateDirectory(remoteRoot + @"Deleted\" +
+					Directory.CreateDirectory(remoteRoot + "Deleted" + Path.DirectorySeparatorChar +
 						Path.GetDirectoryName(file));
 				}
 				// File.Move fails if the target exists, so an earlier archived copy is deleted
 				// first and the newest deletion wins.
-				if (File.Exists(remoteRoot + @"Deleted\" + file))
+				if (File.Exists(remoteRoot + "Deleted" + Path.DirectorySeparatorChar + file))
 				{
-					File.Delete(remoteRoot + @"Deleted\" + file);
+					File.Delete(remoteRoot + "Deleted" + Path.DirectorySeparatorChar + file);
 				}
-				File.Move(remoteRoot + file,remoteRoot + @"Deleted\" + file);
+				File.Move(remoteRoot + file,remoteRoot + "Deleted" + Path.DirectorySeparatorChar + file);
                 // Counts down as i grows: with 4 files it reports 80, 60, 40, 20 for files 1 to 4,
                 // so it starts near 100 and ends at 20.
                 int progress = 20 + (int)((float)(files.Length - i) / (float)files.Length * 80.0F);
@@ -191,7 +191,7 @@ namespace Valbetro.Synchronization
 			// valid path; an empty sub leaves the root.
 			if (sub.Length > 0)
 			{
-				if (!sub.EndsWith(@"\")) sub += @"\";
+				if (!sub.EndsWith(Path.DirectorySeparatorChar.ToString())) sub += Path.DirectorySeparatorChar;
 				if (sub.StartsWith(@"\")) sub = sub.Remove(0,1);
 			}
 			int i = 0;

@@ -98,6 +98,8 @@ namespace Util.Dav
 			//Read all the text 
 
 			string strResult = oSR.ReadToEnd();
+			// Closing gives the connection back; an open response keeps it from later requests.
+			HWebResp.Close();
 
 			//Edit node in case of empty response
 			if (strResult=="")
@@ -178,8 +180,7 @@ namespace Util.Dav
 								}
 								else
 								{
-									string host=_path.Split("//".ToCharArray())[0]+"//";
-									davResponse.Uri=new Uri(new Uri(host+_host),href);
+									davResponse.Uri=new Uri(new Uri(_path),href);
 								}
 							}
 							//Else if a iscollection node, then determine type of response 
