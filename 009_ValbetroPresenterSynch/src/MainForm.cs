@@ -109,7 +109,7 @@ namespace Valbetro.PresenterSynch
 			base.Dispose( disposing );
 			// Every Dispose call restarts presenter.exe from this program's own folder, including
 			// Cancel, a finished synch and the "all in synch" case.
-			Process.Start(Application.StartupPath + @"\presenter.exe");
+			Process.Start(Path.Combine(Application.StartupPath, "presenter.exe"));
 		}
 
 		#region Windows Form Designer generated code
@@ -210,7 +210,7 @@ namespace Valbetro.PresenterSynch
 			this.lblTransferSize.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.lblTransferSize.Location = new System.Drawing.Point(120, 8);
 			this.lblTransferSize.Name = "lblTransferSize";
-			this.lblTransferSize.Size = new System.Drawing.Size(264, 40);
+			this.lblTransferSize.Size = new System.Drawing.Size(264, 48);
 			this.lblTransferSize.TabIndex = 10;
 			this.lblTransferSize.Text = " ...";
 			// 
@@ -246,7 +246,7 @@ namespace Valbetro.PresenterSynch
 			this.label3.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.label3.Location = new System.Drawing.Point(16, 72);
 			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(70, 11);
+			this.label3.Size = new System.Drawing.Size(70, 16);
 			this.label3.TabIndex = 3;
 			this.label3.Text = "Username:";
 			// 
@@ -264,7 +264,7 @@ namespace Valbetro.PresenterSynch
 			this.label1.ForeColor = System.Drawing.SystemColors.ControlText;
 			this.label1.Location = new System.Drawing.Point(16, 24);
 			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(70, 11);
+			this.label1.Size = new System.Drawing.Size(70, 16);
 			this.label1.TabIndex = 1;
 			this.label1.Text = "Server:";
 			// 
@@ -333,12 +333,12 @@ namespace Valbetro.PresenterSynch
 			{
 				if(_disableUpload)
 				{
-					if( false == fs.DoSynch(this,FileSynch.SynchType.Download,new RepositoryInfo(settings.server,settings.accessusername,settings.password,settings.projPath),new Credentials(settings.accessusername,settings.password))) 
+					if( false == fs.DoSynch(this,FileSynch.SynchType.Player,new RepositoryInfo(settings.server,settings.accessusername,settings.password,settings.projPath),new Credentials(settings.accessusername,settings.password))) 
 						return;
 				}
 				else
 				{
-					if( false == fs.DoSynch(this,FileSynch.SynchType.Both,new RepositoryInfo(settings.server,settings.accessusername,settings.password,settings.projPath),new Credentials(settings.accessusername,settings.password))) 
+					if( false == fs.DoSynch(this,FileSynch.SynchType.Presenter,new RepositoryInfo(settings.server,settings.accessusername,settings.password,settings.projPath),new Credentials(settings.accessusername,settings.password))) 
 						return;
 				}
 				
@@ -429,10 +429,10 @@ namespace Valbetro.PresenterSynch
 						{
 							// If either database file is missing, reading Length throws, and the
 							// catch below disables synching.
-							FileInfo fi = new FileInfo(settings.projPath + "\\Session.mdb");
+							FileInfo fi = new FileInfo(Path.Combine(settings.projPath, "Session.mdb"));
 							upload += fi.Length;
 
-							fi = new FileInfo(settings.projPath + "\\Presentations.mdb");
+							fi = new FileInfo(Path.Combine(settings.projPath, "Presentations.mdb"));
 							upload += fi.Length;
 						}
 						catch(Exception e)
