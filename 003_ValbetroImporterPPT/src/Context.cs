@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections;
 
-using Util.Drawing;
 using Valbetro.Model;
 using PowerPoint;
 
@@ -372,6 +371,27 @@ namespace Valbetro.Importer.PPT
 			// suffix dropped. Names that do not start with it are ignored.
 			if (template.StartsWith("Blank Presentation"))
 				mTemplateFiles.Add(template.Substring(0,18).Trim());
+		}
+
+		/// <summary>
+		/// Takes the screen size chosen in the wizard, " 800x600" or "1024x768": the slide size,
+		/// the size as a template names it ("800x600"), and where AdjustSlide puts the buttons,
+		/// along the bottom edge as the import template lays them out for 1024x768: the 40 pixel
+		/// high button bar from the left, the four nav buttons 50 pixels apart from 200 pixels
+		/// before the right edge.
+		/// </summary>
+		public void ValbetroSlideSizeSetting(string size)
+		{
+			mTemplateSize = size.Trim();
+			string[] sides = mTemplateSize.Split('x');
+			mValbetroSlideSize = new Size(int.Parse(sides[0]), int.Parse(sides[1]));
+			int top = mValbetroSlideSize.Height - 40;
+			int left = mValbetroSlideSize.Width - 200;
+			mButtonLocation[ButtonName.ButtonBar] = new Point(0, top);
+			mButtonLocation[ButtonName.Left] = new Point(left, top);
+			mButtonLocation[ButtonName.Up] = new Point(left + 50, top);
+			mButtonLocation[ButtonName.Down] = new Point(left + 100, top);
+			mButtonLocation[ButtonName.Right] = new Point(left + 150, top);
 		}
 
 		public System.Collections.Hashtable ButtonLocation

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 
-using Util.Drawing;
 using Valbetro.Model;
 using PowerPoint;
 using MsoTriState = Office.MsoTriState;

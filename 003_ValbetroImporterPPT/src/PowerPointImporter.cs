@@ -1128,7 +1128,7 @@ namespace Valbetro.Importer.PPT
 			OpenFileDialog ofd = new OpenFileDialog();
 			ofd.DefaultExt=".ppt";
 			ofd.Title = "Pick PowerPoint File";
-			ofd.Filter="PowerPoint (*.ppt)|*.ppt|All files (*.*)|*.*";
+			ofd.Filter="PowerPoint (*.ppt;*.pptx)|*.ppt;*.pptx|All files (*.*)|*.*";
 			DialogResult res = ofd.ShowDialog(this);
 			if (res != DialogResult.OK)
 			{
@@ -1143,7 +1143,7 @@ namespace Valbetro.Importer.PPT
 			FileInfo file = new FileInfo(this.PPTText.Text);
 			// The extension test is case-sensitive, so ".PPT" is rejected. PPTText already shows
 			// the rejected path.
-			if (file.Extension != ".ppt")
+			if (file.Extension != ".ppt" && file.Extension != ".pptx")
 			{
 				errorProvider.SetError(PPTText,
 					"PowerPoint file has wrong extension");

@@ -91,8 +91,10 @@ namespace Valbetro.Importer.PPT.Command
 			mSender = sender;
 			
 			// The import runs on its own thread but the caller blocks on Join, so the command is
-			// still synchronous; RunResults is read only after the thread has ended.
+			// still synchronous; RunResults is read only after the thread has ended. The thread is
+			// STA, as the clipboard that carries the rich text needs.
 			Thread t = new System.Threading.Thread(new ThreadStart(Run));			
+			t.SetApartmentState(ApartmentState.STA);
 			t.Priority = ThreadPriority.Lowest;
 			t.Name = "Valbetro.Importer.PPT.Command";
 			t.Start();
@@ -340,10 +342,9 @@ namespace Valbetro.Importer.PPT.Command
 				int counter = 2;
 				string previousName = newSlide.Name;
 				
-				// The counter is never advanced inside this loop, so the candidate name stays
-				// "name(2)"; if that name is already taken the loop does not end.
+				// Tries "name(2)", "name(3)", ... until a name is free.
 				while(IDs.Contains(newSlide.Name.ToUpper())) {
-					newSlide.Name = String.Format("{0}({1})", previousName, counter);						  					
+					newSlide.Name = String.Format("{0}({1})", previousName, counter++);						  					
 				}
 
 				IDs.Add((newSlide.Name.ToUpper()));				
@@ -537,10 +538,8 @@ namespace Valbetro.Importer.PPT.Command
 			//save Power point into file 
 			string savedFilepath;
 			
-			// Plain concatenation with no separator between the media path and the file name, so
-			// the media path must end in a separator for the file to land inside it.
-			savedFilepath = mContext.ValbetroDirectory + System.IO.Path.DirectorySeparatorChar +
-				mDefaultMediaPath.Path + tName + mContext.ImageExtension;
+			savedFilepath = Path.Combine(Path.Combine(mContext.ValbetroDirectory,
+				mDefaultMediaPath.Path), tName + mContext.ImageExtension);
 			#endregion
 			
 			#region Export backgound image from Powerpoint slidemaster
@@ -1316,7 +1315,6 @@ namespace Valbetro.Importer.PPT.Command
 					float _mFontSize = Convert.ToInt32(System.Math.Floor ((double)(font.SizeInPoints * (AdjustmentFactorWidthFontSize))));
 							
 					_richTextBox.SelectionFont = new System.Drawing.Font(font.FontFamily, _mFontSize, style);
-					font.Dispose();
 				}			
 			}				
 			control.Dispose();			
