@@ -1364,7 +1364,7 @@ namespace Valbetro.Importer.PPT
 					string exceptionMsg = "Unable to backup opf file";
 					try
 					{
-						FileInfo newOpf = opfFile.CopyTo(backupName);
+						FileInfo newOpf = opfFile.CopyTo(Path.Combine(opfFile.DirectoryName, backupName));
 						if (! newOpf.Exists)
 						{
 							mContext.LogWriteLine(exceptionMsg, false);

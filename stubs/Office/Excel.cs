@@ -115,8 +115,8 @@ namespace Excel
 		/// </summary>
 		internal XlsxWorkbook(OpenXmlPackage package)
 		{
-			string part = package.TargetOfType("", "officeDocument");
-			foreach (XmlElement sheet in package.Xml(part).SelectNodes("x:workbook/x:sheets/x:sheet", package.Ns))
+			string part;
+			foreach (XmlElement sheet in package.MainPart("x:workbook", out part).SelectNodes("x:sheets/x:sheet", package.Ns))
 			{
 				string type = package.Relationship(part, sheet.GetAttribute("id", OpenXmlPackage.RelationshipNs)).GetAttribute("Type");
 				if (type.EndsWith("/chartsheet"))

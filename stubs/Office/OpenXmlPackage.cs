@@ -56,6 +56,21 @@ namespace Office
 		}
 
 		/// <summary>
+		/// The root element of the package's main part, with the part's name; a main part of
+		/// another kind than root (as "p:presentation") is another kind of document, which
+		/// throws.
+		/// </summary>
+		internal XmlElement MainPart(string root, out string part)
+		{
+			part = TargetOfType("", "officeDocument");
+			XmlDocument main = part == null ? null : Xml(part);
+			XmlElement element = main == null ? null : (XmlElement)main.SelectSingleNode(root, _ns);
+			if (element == null)
+				throw new InvalidDataException("it holds no " + root.Substring(2) + ".");
+			return element;
+		}
+
+		/// <summary>
 		/// The part of that name, read once; null when there is none.
 		/// </summary>
 		internal XmlDocument Xml(string part)

@@ -26,8 +26,8 @@ namespace PowerPoint
 		internal PptxPresentation(OpenXmlPackage package, string path)
 		{
 			_name = Path.GetFileName(path);
-			string part = package.TargetOfType("", "officeDocument");
-			XmlElement root = package.Xml(part).DocumentElement;
+			string part;
+			XmlElement root = package.MainPart("p:presentation", out part);
 			XmlElement size = (XmlElement)root.SelectSingleNode("p:sldSz", package.Ns);
 			SlideSize = new SizeF(PptxShape.Points(size, "cx"), PptxShape.Points(size, "cy"));
 			XmlElement master = (XmlElement)root.SelectSingleNode("p:sldMasterIdLst/p:sldMasterId", package.Ns);

@@ -288,7 +288,7 @@ namespace Valbetro.Tests
 			excel.Workbooks.Close();
 			Assert.Null(excel.ActiveWorkbook);
 
-			Assert.Throws<COMException>(() => excel.Workbooks.Open(Path.Combine(_import.Folder, "Imported", "Imported.opf")));
+			Assert.Throws<COMException>(() => excel.Workbooks.Open(Path.Combine(_import.Folder, "deck.pptx")));
 		}
 	}
 }
