@@ -135,6 +135,8 @@ namespace Valbetro.Controls {
 				// or the '\n' starts the next line.
 				if(iCurWidthAsPixels + currSize.Width > Asset.Bounds.Width || szText == "\n") {
 					//Create a wrapping boundary
+					// The alignment at a caret: a selected '\n' also reaches into the next paragraph.
+					_richTextBox.SelectionLength = 0;
 					LineData.Add(_richTextBox.SelectionAlignment);
 					LineData.Add(iCurWidthAsPixels);
 					
@@ -165,6 +167,7 @@ namespace Valbetro.Controls {
 			// load rest of buffered lines
 			if(LineData.Count > 0) {
 				// The alignment here is that of the last character selected.
+				_richTextBox.SelectionLength = 0;
 				LineData.Add(_richTextBox.SelectionAlignment);
 				LineData.Add(iCurWidthAsPixels);
 
@@ -244,6 +247,8 @@ namespace Valbetro.Controls {
 
 				#region Handle newlines here.
 				if(szText == "\n") {
+					// The alignment at a caret: a selected '\n' also reaches into the next paragraph.
+					_richTextBox.SelectionLength = 0;
 					LineData.Add(_richTextBox.SelectionAlignment);
 					LineData.Add(iCurWidthAsPixels);
 
@@ -272,6 +277,7 @@ namespace Valbetro.Controls {
 			
 			// load rest of buffered lines
 			if(LineData.Count > 0) {
+				_richTextBox.SelectionLength = 0;
 				LineData.Add(_richTextBox.SelectionAlignment);
 				LineData.Add(iCurWidthAsPixels);
 
@@ -324,9 +330,9 @@ namespace Valbetro.Controls {
 
 			if(Asset.IsTransparent == false ) {
 				wUtil.GDI32.SetBkColor(hdc, ColorTranslator.ToWin32(currBgColor));
-				wUtil.GDI32.SetBkMode(hdc, 1);
+				wUtil.GDI32.SetBkMode(hdc, wUtil.GDI32.OPAQUE);
 			} else {
-				wUtil.GDI32.SetBkMode(hdc, 0);
+				wUtil.GDI32.SetBkMode(hdc, wUtil.GDI32.TRANSPARENT);
 			}
 
 			posY = Asset.Bounds.Top;

@@ -319,15 +319,15 @@ namespace Valbetro.Controls {
 	     
 			// get the windows font class
 			System.Drawing.Font font = new Font(Asset.Font.Name, Asset.Font.Size, Asset.Font.Style);
-			// The GDI font handle is independent of the managed Font, so the Font is disposed
-			// right away.
+			// The handle is the Font's own under Mono, so the Font is disposed once the DC has
+			// taken its copy of the font.
 			_tempFont = font.ToHfont();
 			
-			font.Dispose();
 			// convert to windows object
 			_oldFont = wUtil.GDI32.SelectObject(_hdc, _tempFont);
+			font.Dispose();
 			
-			int isBackTransparent = Asset.IsTransparent ? 0 : 1;
+			int isBackTransparent = Asset.IsTransparent ? wUtil.GDI32.TRANSPARENT : wUtil.GDI32.OPAQUE;
 			_oldBkMode = wUtil.GDI32.SetBkMode(_hdc, isBackTransparent);
 			_oldBgColor = wUtil.GDI32.SetBkColor(_hdc,ColorTranslator.ToWin32(Asset.BackColor));
 
