@@ -34,7 +34,7 @@ namespace Valbetro.Tests
 			return folder;
 		}
 
-		private Presentation NewShow()
+		internal Presentation NewShow()
 		{
 			DirectoryInfo folder = Directory.CreateDirectory(NewFolder());
 			return Presentation.New(this, Template.FindByName("Blank Presentation 1024x768"), folder, "Show.opf");
