@@ -1175,39 +1175,39 @@ namespace Valbetro.Editor
 		{
             switch (asset.AssetType)
             {
-                case ASSET.GIF:
+                case AssetType.AnimatedGif:
                     return new Valbetro.Editor.AssetEditorAdapter.AnimatedGifEditorAdapter(asset);
-                case ASSET.BACKGROUND:
+                case AssetType.Background:
                     return new Valbetro.Editor.AssetEditorAdapter.BackgroundEditorAdapter(asset);
-                case ASSET.ANIMATION:
+                case AssetType.Bink:
                     return new Valbetro.Editor.AssetEditorAdapter.BinkEditorAdapter(asset);
-                case ASSET.CHECKBOX:
+                case AssetType.CheckBox:
                     return new Valbetro.Editor.AssetEditorAdapter.CheckBoxEditorAdapter(asset);
-                case ASSET.COMBOBOX:
+                case AssetType.ComboBox:
                     return new Valbetro.Editor.AssetEditorAdapter.ComboBoxEditorAdapter(asset);
-                case ASSET.IMAGE:
+                case AssetType.Image:
                     return new Valbetro.Editor.AssetEditorAdapter.ImageEditorAdapter(asset);
-                case ASSET.LISTBOX:
+                case AssetType.ListBox:
                     return new Valbetro.Editor.AssetEditorAdapter.ListBoxEditorAdapter(asset);
-                case ASSET.NAVBUTTON:
+                case AssetType.NavButton:
                     return new Valbetro.Editor.AssetEditorAdapter.NavButtonEditorAdapter(asset);
-                case ASSET.SIDEBAR:
+                case AssetType.Sidebar:
                     return new Valbetro.Editor.AssetEditorAdapter.SideBarEditorAdapter(asset);
-                case ASSET.TEXT:
+                case AssetType.Text:
                     return new Valbetro.Editor.AssetEditorAdapter.TextEditorAdapter(asset);
-                case ASSET.RICHTEXT:
+                case AssetType.RichText:
                     return new Valbetro.Editor.AssetEditorAdapter.RichTextEditorAdapter(asset);
-                case ASSET.MEDIA:
+                case AssetType.WmpVideo:
                     return new Valbetro.Editor.AssetEditorAdapter.WmpVideoEditorAdapter(asset);
-                case ASSET.VIDEO:
+                case AssetType.QuicktimeVideo:
                     return new Valbetro.Editor.AssetEditorAdapter.QTVideoEditorAdapter(asset);
-                case ASSET.SOUND:
+                case AssetType.Sound:
                     return new Valbetro.Editor.AssetEditorAdapter.SoundEditorAdapter(asset);
-                case ASSET.FLASH:
+                case AssetType.FlashAnimation:
                     return new Valbetro.Editor.AssetEditorAdapter.FlashEditorAdapter(asset);
-                case ASSET.SCROLLBAR:
+                case AssetType.VScrollBar:
                     return new Valbetro.Editor.AssetEditorAdapter.ScrollBarEditorAdapter(asset);
-                case ASSET.TIMER:
+                case AssetType.Timer:
                     return new Valbetro.Editor.AssetEditorAdapter.TimerEditorAdapter(asset);
         		default:
 					return new Valbetro.Editor.AssetEditorAdapter(asset);

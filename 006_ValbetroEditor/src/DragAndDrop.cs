@@ -7,7 +7,6 @@ using System.Text;
 
 using Util.Command;
 using Util.IO;
-using Util.GlobalConfig;
 
 using Valbetro;
 using Valbetro.Model;
@@ -24,7 +23,7 @@ namespace Valbetro.Editor
 		/// <summary>
 		/// The clipboard is read when the command is built, not when DoCommand runs.
 		/// </summary>
-		private IDataObject clipBoardObj = Clipboard.GetDataObject();
+		private IDataObject clipBoardObj = System.Windows.Forms.Clipboard.GetDataObject();
 		
 		private AssetCollection _pastedAssets = new AssetCollection();
 		
@@ -125,7 +124,7 @@ namespace Valbetro.Editor
 		public static bool CheckAllowableDataFormats(DragEventArgs e)
 		{
 			// Checks the clipboard, not e.Data, for a file-drop format.
-			IDataObject clipBoardObj = Clipboard.GetDataObject();
+			IDataObject clipBoardObj = System.Windows.Forms.Clipboard.GetDataObject();
 			
 			//contents format
 			string[] contentFormats = clipBoardObj.GetFormats();

@@ -7,7 +7,6 @@ namespace Valbetro.Editor
 	using System.Globalization;
 	using System.Windows.Forms.Design;
 	using Valbetro.Model;
-	using ImporterPPT;
 
 	#region LineSpacingTypeConverter
 	/// <summary>

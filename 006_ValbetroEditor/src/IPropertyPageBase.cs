@@ -18,16 +18,5 @@ namespace Valbetro.Editor
 		event PropertyValueSetEventHandler PropertyValueSet;
 	}
 
-	public sealed class PropertyValueSetEventArgs : EventArgs
-	{
-		/// <summary>
-		/// An array, so one change can apply to several selected objects at once.
-		/// </summary>
-		public object[] Target;
-		public string PropertyName;
-		public object NewValue;
-		public IDialogBase Dialog;
-	}
-
     public delegate void PropertyValueSetEventHandler(object sender, PropertyValueSetEventArgs args);
 }

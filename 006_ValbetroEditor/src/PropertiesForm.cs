@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Valbetro.Model;
-using Valbetro.Model.SlideSolution;
 using Valbetro.Editor.Command;
 using System.IO;
 

@@ -20,6 +20,13 @@ namespace Valbetro.Editor
         /// Value being assigned to the property.
         /// </summary>
         public readonly object value;
+		/// <summary>
+		/// An array, so one change can apply to several selected objects at once.
+		/// </summary>
+		public object[] Target;
+		public string PropertyName;
+		public object NewValue;
+		public IDialogBase Dialog;
         /// <summary>
         /// Constructor for the event arguments.
         /// </summary>

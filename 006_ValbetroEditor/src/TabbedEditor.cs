@@ -8,7 +8,6 @@ using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using System.IO;
 using System.Text;
-using Util.Utility;
 using Util.EventLog;
 using Util.Configuration;
 using Syncfusion.Runtime.Serialization;
@@ -1475,7 +1474,7 @@ namespace Valbetro.Editor
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="args"></param>
-		private void _saveProgress(object sender, Util.Progress.ProgressEventArgs args)
+		private void _saveProgress(object sender, Util.Command.ProgressEventArgs args)
 		{
 			this._statusBar.Text = args.StatusDescription;
 			this._statusBar.Update();

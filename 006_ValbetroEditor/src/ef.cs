@@ -34,6 +34,7 @@ namespace Valbetro.Editor.Widget {
   {
     SlideNames = 0,
     Thumbnails = 1,
+    List = SlideNames,
   }
 
 } // namespace Valbetro.Editor.Widget

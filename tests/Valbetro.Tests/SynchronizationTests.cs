@@ -14,7 +14,7 @@ namespace Valbetro.Tests
 	/// The synchronisation jobs through FileSynch, as the Editor and PresenterSynch call it, against
 	/// a folder repository and against the WebDAV server; then the rules of the Synchronizer under
 	/// them. FileSynch runs each command in its modal ProgressDialog, which closes itself when the
-	/// command ends; the message boxes the commands and FileSynch show are answered by an Answerer,
+	/// command ends; the message boxes the commands and FileSynch show are answered by Dialogs,
 	/// which clicks their button as a user would.
 	/// </summary>
 	public class SynchronizationTests : IClassFixture<DavServer>, IDisposable
@@ -114,69 +114,14 @@ namespace Valbetro.Tests
 		}
 
 		/// <summary>
-		/// Answers FileSynch's message boxes while it lives: clicks the button of that text on each
-		/// and keeps "caption: text" of each in Messages.
+		/// Answers FileSynch's message boxes by clicking that button on each.
 		/// </summary>
-		private sealed class Answerer : IDisposable
+		private static Dialogs Answerer(string button)
 		{
-			private static readonly string[] Captions = { "Confirm Sync", "No sync needed", "Update Failed", "Operation Failed" };
-			public readonly ArrayList Messages = ArrayList.Synchronized(new ArrayList());
-			private readonly string _button;
-			private readonly Thread _thread;
-			private volatile bool _stop;
-
-			public Answerer(string button)
-			{
-				_button = button;
-				_thread = new Thread(_answer);
-				_thread.IsBackground = true;
-				_thread.Start();
-			}
-
-			private void _answer()
-			{
-				Hashtable seen = new Hashtable();
-				while (!_stop)
-				{
-					Thread.Sleep(50);
-					Form[] forms;
-					lock (Application.OpenForms)
-					{
-						forms = new Form[Application.OpenForms.Count];
-						((ICollection)Application.OpenForms).CopyTo(forms, 0);
-					}
-					foreach (Form form in forms)
-					{
-						// Mono's message box is a form of its own class that keeps its text in a field.
-						FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						if (text == null || !form.Visible || Array.IndexOf(Captions, form.Text) < 0)
-							continue;
-						if (!seen.Contains(form))
-							Messages.Add(form.Text + ": " + text.GetValue(form));
-						seen[form] = true;
-						Form box = form;
-						box.BeginInvoke(new MethodInvoker(delegate
-						{
-							foreach (Control control in box.Controls)
-							{
-								if (control.Text == _button)
-									((Button)control).PerformClick();
-							}
-						}));
-					}
-				}
-			}
-
-			public string Text
-			{
-				get { return string.Join("\n", (string[])Messages.ToArray(typeof(string))); }
-			}
-
-			public void Dispose()
-			{
-				_stop = true;
-				_thread.Join();
-			}
+			Dialogs dialogs = new Dialogs();
+			foreach (string caption in new string[] { "Confirm Sync", "No sync needed", "Update Failed", "Operation Failed" })
+				dialogs.Click(caption, button);
+			return dialogs;
 		}
 
 		[Theory]
@@ -193,7 +138,7 @@ namespace Valbetro.Tests
 			_write(_local, "New.txt", "new", DateTime.Now);
 			_write(_local, "Session.mdb", "session", DateTime.Now);
 
-			using (Answerer answerer = new Answerer("OK"))
+			using (Dialogs answerer = Answerer("OK"))
 			{
 				Assert.True(new FileSynch(null).DoSynch(this, FileSynch.SynchType.Upload, _info(repository), _credentials()));
 				Assert.Contains("You are about to upload 10 bytes", answerer.Text);
@@ -218,7 +163,7 @@ namespace Valbetro.Tests
 			_write(_local, "Media/Newer.txt", "older", _hourAgo);
 			_write(_local, "Local.txt", "local", _hourAgo);
 
-			using (Answerer answerer = new Answerer("OK"))
+			using (Dialogs answerer = Answerer("OK"))
 			{
 				Assert.True(new FileSynch(null).DoSynch(this, FileSynch.SynchType.Download, _info(repository), _credentials()));
 				Assert.Contains("You are about to download 9 bytes", answerer.Text);
@@ -246,7 +191,7 @@ namespace Valbetro.Tests
 			_write(_local, "Presentations.mdb", "presentations", _hourAgo);
 			RepositoryInfo info = _info(repository);
 
-			using (Answerer answerer = new Answerer("OK"))
+			using (Dialogs answerer = Answerer("OK"))
 			{
 				FileSynch synch = new FileSynch(null);
 				long up, down;
@@ -274,7 +219,7 @@ namespace Valbetro.Tests
 			_put(repository, "Users/touchfile", "", DateTime.Now);
 			_write(_local, "New.txt", "new", DateTime.Now);
 
-			using (Answerer answerer = new Answerer("OK"))
+			using (Dialogs answerer = Answerer("OK"))
 			{
 				FileSynch synch = new FileSynch(null);
 				Assert.False(synch.DoSynch(this, FileSynch.SynchType.Upload, _info(repository), _credentials()));
@@ -291,7 +236,7 @@ namespace Valbetro.Tests
 		public void AWrongPasswordIsReportedAsAccessDenied()
 		{
 			Repository repository = _repository(Dav);
-			using (Answerer answerer = new Answerer("OK"))
+			using (Dialogs answerer = Answerer("OK"))
 			{
 				long up, down;
 				Assert.False(new FileSynch(null).GetPlayerTransferBytes(_info(repository), new Credentials(DavServer.User, "wrong"), out up, out down));

@@ -42,7 +42,11 @@ namespace Util.IO
 			/// <summary>
 			/// Same file name and the same file.
 			/// </summary>
-			Match
+			Match,
+			/// <summary>
+			/// The same file, byte for byte: Match.
+			/// </summary>
+			BYTEFORBYTE = Match
 		}
 
 		/// <summary>

@@ -63,7 +63,8 @@ namespace Util.IO
 		{
 			NotSame,
 			SameSize,
-			SameMd5sum
+			SameMd5sum,
+			MD5sum = SameMd5sum
 		}
 		#endregion
         

@@ -36,12 +36,12 @@ namespace Valbetro.Editor.Command
                     this.TargetSlide, 
                     bWizDlg.SelectedBulletImage, 
                     new Point(0, 0), this.DefaultMediaPath, 
-                    this.TargetLayer);
+                    new Layer[] { this.TargetLayer });
                 using (Graphics gfx = ContextHandler.Instance.ActiveContext.Form.CreateGraphics())
                 {
                     txtAsset = Asset.CreateTextAsset(
                         this.TargetSlide, bulletTxt, 
-                        this.TargetLayer, gfx);
+                        new Layer[] { this.TargetLayer }, gfx);
                 }
                 
                 // The font is cloned so each text asset owns its Font and is unaffected when the

@@ -4,7 +4,6 @@ using System.Data;
 using System.Reflection;
 using System.Collections;
 using System.Data.SqlClient;
-using Util.DB;
 using Util.Command;
 using Valbetro.Model;
 

@@ -6,7 +6,6 @@ using System.Collections;
 using System.Globalization;
 
 using Util.Command;
-using Excel = Microsoft.Office.Interop.Excel;
 using Valbetro.Model;
 using Valbetro;
 

@@ -1,4 +1,3 @@
-using Util.DB;
 using Util.Command;
 using Valbetro.Model;
 

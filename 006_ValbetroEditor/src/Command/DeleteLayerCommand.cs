@@ -1,5 +1,4 @@
 using System;
-using Util.DB;
 using Util.Command;
 using Valbetro.Model;
 

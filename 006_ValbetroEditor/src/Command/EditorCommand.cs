@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Collections;
 
-using Util.DB;
 using Util.Command;
 using Valbetro.Model;
 

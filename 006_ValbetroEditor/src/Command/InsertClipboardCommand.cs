@@ -54,7 +54,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool IsBMP()
 		{
-			IDataObject data = Clipboard.GetDataObject();
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
 			string[] sfa = data.GetFormats();
 			bool isValidFmt = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -79,7 +79,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool RequireConversion()
 		{
-			IDataObject data = Clipboard.GetDataObject();
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
 			string[] sfa = data.GetFormats();
 			bool isMetaFile = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -272,7 +272,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		void UndefinedClipboard()
 		{
-			IDataObject iData = Clipboard.GetDataObject();
+			IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
 			if(iData.GetDataPresent(DataFormats.CommaSeparatedValue))
 			{
 				MessageBox.Show("Unsupported Clipboard Format:CommaSeparatedValue",
@@ -421,7 +421,7 @@ namespace Valbetro.Editor.Command
 
 			try
 			{
-				Bitmap bmp = (Bitmap)Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
+				Bitmap bmp = (Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
 				bmp.Save(fileName, imageFormat);
 				mFileInfo = new FileInfo(fileName); mCmdResult = CommandResult.Success;
 			}

@@ -13,11 +13,9 @@ namespace Valbetro.Editor.Widget
 
 	using Valbetro.Model;
 	using Valbetro.Controls;
-	using Valbetro.Model.Dif;
 	using Valbetro.Synchronization; 
 
 	using Util;
-	using Util.Properties;
 	using Util.IO;
 	using Util.Windows.Forms;
 	using Util.Data;

@@ -15,13 +15,12 @@ namespace Valbetro.Editor.Widget
 
 	using Util;
 	using Util.IO;
-	using Util.Properties;
+	using Veldetix.Util.Windows.Forms;
 	using Util.Windows.Forms;
 
 	using Valbetro.Model;
 	using Valbetro.Controls;
 	using Valbetro.Editor.Command;
-	using Valbetro.Editor.EventArg;
 
 	/// <summary>
 	/// Side panel listing the selected slide's layers with thumbnails; supports renaming,
@@ -109,7 +108,7 @@ namespace Valbetro.Editor.Widget
 				// integer division.
 				Size thumbnailSize = new Size(presentation.ScreenWidth / 6, presentation.ScreenHeight / 6);
 				// A fresh updater is created for each refresh; _clear disposes the previous one.
-				_thumbnailUpdater = new ListViewThumbnailUpdater(_listView, thumbnailSize, new ListViewThumbnailUpdater.GenerateThumbnailDelegate(_generateThumbnail), "Layer Widget");
+				_thumbnailUpdater = new ListViewThumbnailUpdater(_listView, thumbnailSize, new ListViewThumbnailUpdater.GenerateThumbnailDelegate(_generateThumbnail));
 
 				Layer layer;
 				LayerCollection.LayerEnumerator e = ActiveContext.Selection.Slide.Layers.GetEnumerator();
@@ -467,7 +466,7 @@ namespace Valbetro.Editor.Widget
 						{
 							if(ImageAnimator.CanAnimate(tempImg))
 							{
-								newAsset = Asset.CreateAnimationAsset(currentSlide, fi, new Point(0, 0), mDefaultMediaPath, selectedLayer);
+								newAsset = Asset.CreateAnimationAsset(currentSlide, fi, new Point(0, 0), mDefaultMediaPath, new Layer[] { selectedLayer });
 								if(newAsset != null)
 								{
 									// The AssetAddCommand sets up the z order, so we don't need to worry about it anymore.
@@ -486,23 +485,23 @@ namespace Valbetro.Editor.Widget
 				
 					if(Asset.ImageFileExtensionsNames.Contains(fi.Extension))
 					{	
-						newAsset = Asset.CreateImageNormalAsset(currentSlide, fi, presentation, mDefaultMediaPath, selectedLayer);
+						newAsset = Asset.CreateImageNormalAsset(currentSlide, fi, presentation, mDefaultMediaPath, new Layer[] { selectedLayer });
 					}
 					else if(Asset.SoundFileExtensionsNames.Contains(fi.Extension))
 					{
-						newAsset = Asset.CreateSoundAsset(currentSlide, fi, mDefaultMediaPath, selectedLayer);
+						newAsset = Asset.CreateSoundAsset(currentSlide, fi, mDefaultMediaPath, new Layer[] { selectedLayer });
 					}
 					else if(Asset.QTVideoExtensionsNames.Contains(fi.Extension))
 					{
-						newAsset = Asset.CreateQTVideoAsset(currentSlide, fi, mDefaultMediaPath, selectedLayer);	
+						newAsset = Asset.CreateQTVideoAsset(currentSlide, fi, mDefaultMediaPath, new Layer[] { selectedLayer });	
 					}
 					else if(Asset.WmpVideoExtensionsNames.Contains(fi.Extension))
 					{
-						newAsset = Asset.CreateWmpVideoAsset(currentSlide, fi, mDefaultMediaPath, selectedLayer);	
+						newAsset = Asset.CreateWmpVideoAsset(currentSlide, fi, mDefaultMediaPath, new Layer[] { selectedLayer });	
 					}
 					else if(fi.Extension == ".swf")
 					{
-						newAsset = Asset.CreateFlashAsset(currentSlide, fi, mDefaultMediaPath, selectedLayer);
+						newAsset = Asset.CreateFlashAsset(currentSlide, fi, mDefaultMediaPath, new Layer[] { selectedLayer });
 					}
 
 					//assume that we have an object.

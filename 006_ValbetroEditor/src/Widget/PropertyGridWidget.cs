@@ -7,7 +7,6 @@ using System.ComponentModel.Design;
 using Valbetro.Model;
 using Valbetro.Editor.Command;
 using Valbetro.Editor.Widget;
-using Valbetro.Editor.Util;
 
 namespace Valbetro.Editor.Widget
 {

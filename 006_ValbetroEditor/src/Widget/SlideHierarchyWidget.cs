@@ -5,7 +5,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Valbetro.Model;
 using Valbetro.Editor.Command;
-using Valbetro.Editor.Tool;
 
 namespace Valbetro.Editor.Widget
 {

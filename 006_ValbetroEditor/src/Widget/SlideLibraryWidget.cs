@@ -10,7 +10,7 @@ using Valbetro.Controls;
 
 using global::Util;
 using global::Util.Windows.Forms;
-using global::Util.Windows.Forms.Syncfusion;
+using global::Veldetix.Util.Windows.Forms;
 
 using global::Valbetro.Model;
 using global::Valbetro.Editor;
@@ -147,7 +147,7 @@ namespace Valbetro.Editor.Widget
             _thumbnailUpdater = new ListViewThumbnailUpdater(
                 _listView, thumbnailSize,
                 new ListViewThumbnailUpdater.GenerateThumbnailDelegate(
-                _generateThumbnail), "Slide Library");
+                _generateThumbnail));
 
             // Add all the slides in the presentation to the ListView
             // control.

@@ -1679,7 +1679,7 @@ namespace Valbetro.Editor.Widget
 		private void Paste(object sender, EventArgs e)
 		{
 			// The clipboard is expected to hold an AssetCollection, as CanPaste checks.
-			AssetCollection assets = (AssetCollection)Clipboard.GetDataObject().GetData(typeof(AssetCollection));
+			AssetCollection assets = (AssetCollection)Clipboard.GetData();
 			Hashtable parameters = new Hashtable();
 			parameters["Assets"] = assets;
 			ActiveContext.CommandManager.Do(sender, typeof(PasteAssetsCommand), parameters);

@@ -52,7 +52,7 @@ namespace Valbetro.Editor.Widget
 
 		void Copy(object sender, EventArgs args)
 		{
-			Clipboard.SetDataObject(_textBox.SelectedText);
+			System.Windows.Forms.Clipboard.SetDataObject(_textBox.SelectedText);
 		}
 
 		bool CanDelete(object sender, EventArgs args)
@@ -95,7 +95,7 @@ namespace Valbetro.Editor.Widget
 
 		bool CanPaste(object sender, EventArgs args)
 		{
-			return Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
+			return System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
 		}
 		
 		/// <summary>
@@ -105,7 +105,7 @@ namespace Valbetro.Editor.Widget
 		/// </summary>
 		void Paste(object sender, EventArgs args)
 		{
-			string pstr = Clipboard.GetDataObject().GetData(DataFormats.Text).ToString();
+			string pstr = System.Windows.Forms.Clipboard.GetDataObject().GetData(DataFormats.Text).ToString();
 			int startPosition = _textBox.SelectionStart;
 			// The start is read before the removal because assigning Text resets SelectionStart.
 			_textBox.Text = _textBox.Text.Remove(startPosition,_textBox.SelectionLength);

@@ -125,7 +125,7 @@ namespace Valbetro.Editor.Widget
 						if (button.Enabled)
                             {
 						    Asset asset = ContextHandler.Instance.ActiveContext.Selection.Assets[0];
-						    button.Enabled = (asset.AssetType.Equals(AssetTypeStrings.Group));
+						    button.Enabled = (asset.AssetType.Equals(AssetType.Group));
 						    }
 						break;
 					case MenuActivationRequirement.SingleSelectedTextAsset:
@@ -133,7 +133,7 @@ namespace Valbetro.Editor.Widget
 						if (button.Enabled)
                             {
 						    Asset asset = ContextHandler.Instance.ActiveContext.Selection.Assets[0];
-						    button.Enabled = (asset.AssetType.Equals(AssetTypeStrings.Text));
+						    button.Enabled = (asset.AssetType.Equals(AssetType.Text));
 						    }
 						break;
 					case MenuActivationRequirement.MultipleSelectedTextAsset:
@@ -144,7 +144,7 @@ namespace Valbetro.Editor.Widget
 							// button.
 							foreach (Asset selectedAsset in ContextHandler.Instance.ActiveContext.Selection.Assets)
 							{
-								if (! selectedAsset.AssetType.Equals(AssetTypeStrings.Text))
+								if (! selectedAsset.AssetType.Equals(AssetType.Text))
 								{
 									button.Enabled = false;
 									break;

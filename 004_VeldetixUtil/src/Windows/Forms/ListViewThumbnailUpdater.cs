@@ -166,6 +166,10 @@ namespace Veldetix.Util.Windows.Forms
 			// The generator runs on the background thread with no lock held, so it must not touch
 			// the list view or other UI-thread objects.
 			Image thumb = _thumbnailGenerator(thumbnailSource_, thumbnailSize_);
+			// A generator that makes no thumbnail (the slide library's names view) leaves the item
+			// as it is.
+			if (thumb == null)
+				return;
 			
 			lock (_listView.LargeImageList)
 			{

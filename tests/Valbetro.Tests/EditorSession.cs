@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Valbetro.Editor;
+using Valbetro.Model;
+using Xunit;
+
+namespace Valbetro.Tests
+{
+	/// <summary>
+	/// The Editor as its Main starts it (TabbedEditor, shown), with the user's settings in a folder
+	/// of the session's own and its dialogs answered by Dialogs (the licence message with OK; a
+	/// question to save on close with No). Menu clicks a menu item as the user does.
+	/// </summary>
+	internal sealed class EditorSession : IDisposable
+	{
+		public readonly Dialogs Dialogs = new Dialogs();
+		public readonly TabbedEditor Editor;
+		public readonly string Folder = Path.Combine(Path.GetTempPath(), "valbetro-editor-" + Guid.NewGuid().ToString("N"));
+
+		public EditorSession()
+		{
+			// Mono finds the user's application-data folder there.
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+			Dialogs.Click("Invalid License", "OK");
+			Editor = new TabbedEditor();
+			Editor.Show();
+			Application.DoEvents();
+		}
+
+		public Context Active
+		{
+			get { return ContextHandler.Instance.ActiveContext; }
+		}
+
+		/// <summary>
+		/// A new presentation from the blank template, in a folder of the session's.
+		/// </summary>
+		public string NewFile(string name)
+		{
+			DirectoryInfo folder = Directory.CreateDirectory(Path.Combine(Folder, name));
+			return Presentation.New(this, Template.FindByName("Blank Presentation 1024x768"), folder, name + ".opf").Filename;
+		}
+
+		/// <summary>
+		/// Opens each menu on the path ("&amp;File|&amp;Save", as the [BarItem] names it) and
+		/// clicks its last item, which must be enabled.
+		/// </summary>
+		public void Menu(string path)
+		{
+			ToolStripItemCollection items = Editor.MainMenuStrip.Items;
+			ToolStripMenuItem top = null;
+			string[] names = path.Split('|');
+			for (int i = 0; i < names.Length; i++)
+			{
+				ToolStripMenuItem item = null;
+				foreach (ToolStripItem candidate in items)
+				{
+					if (candidate.Text == names[i])
+						item = (ToolStripMenuItem)candidate;
+				}
+				Assert.True(item != null, path + ": no " + names[i]);
+				if (i == names.Length - 1)
+				{
+					Assert.True(item.Enabled, path + " is disabled");
+					item.PerformClick();
+				}
+				else
+				{
+					top = top ?? item;
+					item.ShowDropDown();
+					items = item.DropDownItems;
+				}
+			}
+			top.HideDropDown();
+			Application.DoEvents();
+		}
+
+		public void Dispose()
+		{
+			Dialogs.Click("Valbetro Editor", "No");
+			Editor.Close();
+			Application.DoEvents();
+			Dialogs.Dispose();
+			// The program ends here: the next session starts with no open presentations and
+			// nothing listening to them.
+			ProgramEnd.Reset();
+			Directory.Delete(Folder, true);
+		}
+
+		private sealed class ProgramEnd : ContextHandler
+		{
+			public static void Reset()
+			{
+				mInstance = new ProgramEnd();
+			}
+		}
+	}
+}
