@@ -1405,6 +1405,8 @@ namespace Valbetro.Editor
 			if (this.ActiveMdiChild != null)
 			{
 				this.ActiveMdiChild.Close();
+				// Mono activates the next window without raising MdiChildActivate.
+				this.TabbedEditor_MdiChildActivate(this, EventArgs.Empty);
 			}
 		}
 
@@ -1538,7 +1540,7 @@ namespace Valbetro.Editor
 			// Lower-cased so the StartsWith test below, which is case-sensitive, compares like
 			// with like. Both paths use the same fixed culture.
 			string initialDir = presentation.AppPath.ToLower(TabbedEditor.UsaCultureInfo);
-			this._saveAsDialog.InitialDirectory = initialDir;
+			this._saveAsDialog.InitialDirectory = presentation.AppPath;
 
 			while (loopForEverUntilUserCancels)
 			{
@@ -1551,10 +1553,10 @@ namespace Valbetro.Editor
 				fullFilename = this._saveAsDialog.FileName;
 				string filename = System.IO.Path.GetFileName(fullFilename);
                 string saveAsDir = System.IO.Path.GetDirectoryName(fullFilename).ToLower(TabbedEditor.UsaCultureInfo);
-                // The trailing backslash makes the folder-name tests match whole folder names.
+                // The trailing separator makes the folder-name tests match whole folder names.
                 // GetDirectoryName returns no trailing separator except at a drive root.
-                if (!saveAsDir.EndsWith(@"\"))
-                    saveAsDir = saveAsDir + @"\";
+                if (!saveAsDir.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
+                    saveAsDir = saveAsDir + System.IO.Path.DirectorySeparatorChar;
 				// This is the first test, and it must stay first. The folder test below uses
 				// StartsWith, which is also true when the two folders are the same. With the order
 				// swapped, a same-folder save would be rejected instead of being offered the
@@ -1629,7 +1631,8 @@ namespace Valbetro.Editor
 					this._saveAsDialog.Dispose(); 
 				}
 				
-				newPresentation = presentation.SaveAsDifferentPath(sender, saveAsDir, filename);
+				// The folder as chosen: saveAsDir is lower-cased for the tests above.
+				newPresentation = presentation.SaveAsDifferentPath(sender, System.IO.Path.GetDirectoryName(fullFilename), filename);
 				// A null result from SaveAsDifferentPath leaves the loop running, so the dialog
 				// opens again. Only a non-null presentation, or a Cancel, ends the loop.
 				if (newPresentation != null)

@@ -18,6 +18,11 @@ namespace Valbetro.Tests
 		public readonly TabbedEditor Editor;
 		public readonly string Folder = Path.Combine(Path.GetTempPath(), "valbetro-editor-" + Guid.NewGuid().ToString("N"));
 
+		/// <summary>
+		/// Folders the session made elsewhere, deleted with it.
+		/// </summary>
+		public readonly System.Collections.ArrayList Folders = new System.Collections.ArrayList();
+
 		public EditorSession()
 		{
 			// Mono finds the user's application-data folder there.
@@ -73,7 +78,8 @@ namespace Valbetro.Tests
 				}
 			}
 			top.HideDropDown();
-			Application.DoEvents();
+			for (int i = 0; i < 10; i++)
+				Application.DoEvents();
 		}
 
 		public void Dispose()
@@ -85,7 +91,12 @@ namespace Valbetro.Tests
 			// The program ends here: the next session starts with no open presentations and
 			// nothing listening to them.
 			ProgramEnd.Reset();
-			Directory.Delete(Folder, true);
+			Folders.Add(Folder);
+			foreach (string folder in Folders)
+			{
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
 		}
 
 		private sealed class ProgramEnd : ContextHandler

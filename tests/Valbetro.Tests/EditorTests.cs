@@ -29,5 +29,90 @@ namespace Valbetro.Tests
 				Assert.True(File.Exists(Path.Combine(settings, "dockstate.xml")));
 			}
 		}
+	
+		/// <summary>
+		/// Answers the New Presentation dialog: the blank template, under that project name.
+		/// </summary>
+		private static void NewPresentation(Form form, string name)
+		{
+			foreach (ListViewItem item in Dialogs.Find<ListView>(form).Items)
+				item.Selected = item.Text == "Blank Presentation 1024x768";
+			Dialogs.Find<TextBox>(form).Text = name;
+			Dialogs.Press(form, "&OK");
+		}
+
+		/// <summary>
+		/// Answers a file dialog with that file, typed into its file name box.
+		/// </summary>
+		private static void ChooseFile(Form form, string file, string button)
+		{
+			foreach (Control control in Controls(form))
+			{
+				ComboBox box = control as ComboBox;
+				if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown)
+					box.Text = file;
+			}
+			Dialogs.Press(form, button);
+		}
+
+		private static System.Collections.ArrayList Controls(Control parent)
+		{
+			System.Collections.ArrayList all = new System.Collections.ArrayList();
+			foreach (Control control in parent.Controls)
+			{
+				all.Add(control);
+				all.AddRange(Controls(control));
+			}
+			return all;
+		}
+
+		[Fact]
+		public void FileMenuMakesOpensSavesAndClosesPresentations()
+		{
+			string created;
+			using (EditorSession session = new EditorSession())
+			{
+				// New, in the project folder the dialog names.
+				string name = "New" + Guid.NewGuid().ToString("N");
+				session.Dialogs.Answer("New Presentation", delegate(Form form) { NewPresentation(form, name); });
+				session.Menu("&File|&New");
+				created = session.Active.Presentation.Filename;
+				session.Folders.Add(Path.GetDirectoryName(created));
+				Assert.Equal(name + ".opf", Path.GetFileName(created));
+
+				// Save, and Properties.
+				session.Active.Presentation.Slides.FindByName("Main Menu").SpeakerNotes = "saved";
+				session.Menu("&File|&Save");
+				Assert.Equal("saved", Presentation.Load(this, created).Slides.FindByName("Main Menu").SpeakerNotes);
+				session.Dialogs.Click("Presentation Properties", "&OK");
+				session.Menu("&File|Properties");
+
+				// Save As in another folder makes a project folder of that name there, and opens
+				// the copy.
+				string copy = Path.Combine(session.Folder, "Copy", "Copy.opf");
+				session.Dialogs.Answer("Save As", delegate(Form form) { ChooseFile(form, Path.Combine(session.Folder, "Copy.opf"), "Save"); });
+				session.Menu("&File|S&ave as");
+				Assert.Equal(copy, session.Active.Presentation.Filename);
+				Assert.Equal("saved", Presentation.Load(this, copy).Slides.FindByName("Main Menu").SpeakerNotes);
+
+				// Close asks to save a changed presentation; Recent Files and Open bring them back.
+				session.Active.Presentation.Slides.FindByName("Main Menu").SpeakerNotes = "not saved";
+				session.Dialogs.Click("Valbetro Editor", "No");
+				session.Menu("&File|&Close");
+				Assert.Contains("Do you want to save the changes to " + copy, session.Dialogs.Text);
+				session.Menu("&File|&Close");
+				Assert.Null(session.Active);
+				session.Menu("&File|&Recent Files|&1  " + copy);
+				Assert.Equal(copy, session.Active.Presentation.Filename);
+				Assert.Equal("saved", session.Active.Presentation.Slides.FindByName("Main Menu").SpeakerNotes);
+				session.Dialogs.Answer("Open", delegate(Form form) { ChooseFile(form, created, "Open"); });
+				session.Menu("&File|&Open");
+				Assert.Equal(created, session.Active.Presentation.Filename);
+				Assert.Equal(2, ContextHandler.Instance.Contexts.Count);
+
+				session.Menu("&File|E&xit");
+				Assert.True(session.Editor.IsDisposed);
+			}
+		}
 	}
 }
