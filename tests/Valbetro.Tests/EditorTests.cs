@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using Util.Configuration;
 using Valbetro.Editor;
+using Valbetro.Editor.Widget;
 using Valbetro.Model;
 using Xunit;
 
@@ -112,6 +113,66 @@ namespace Valbetro.Tests
 
 				session.Menu("&File|E&xit");
 				Assert.True(session.Editor.IsDisposed);
+			}
+		}
+	
+		[Fact]
+		public void ViewMenuShowsThePanelsZoomsAndSwitchesBetweenPresentations()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				// Opened as Main opens the files given on the command line.
+				string first = session.NewFile("First");
+				string second = session.NewFile("Second");
+				session.Editor.OpenPresentation(session.Editor, first);
+				session.Editor.OpenPresentation(session.Editor, second);
+				PresentationForm window = (PresentationForm)session.Editor.ActiveMdiChild;
+
+				session.Menu("&View|&Window|&Slide Library|&Thumbnails");
+				Assert.Equal(SlideLibraryViewStyle.Thumbnails, Dialogs.Find<SlideLibraryWidget>(session.Editor).ViewStyle);
+				session.Menu("&View|Show build order");
+				Assert.True(window.SlideViewWidget.ShowBuildOrder);
+				session.Menu("&View|&Zoom|&50%");
+				Assert.Equal(0.5f, window.SlideViewWidget.Zoom);
+				session.Dialogs.Answer("Zoom", delegate(Form form) { Dialogs.Find<NumericUpDown>(form).Value = 150; Dialogs.Press(form, "&OK"); });
+				session.Menu("&View|&Zoom|&Zoom");
+				Assert.Equal(1.5f, window.SlideViewWidget.Zoom);
+
+				// The Database panel floats over the others, which it disables, and lists the
+				// slide's asset rows.
+				session.Menu("&View|&Window|Database");
+				AssetsGridWidget grid = Dialogs.FindOpen<AssetsGridWidget>();
+				Assert.True(grid.Visible && grid.Enabled);
+				Assert.False(window.SlideViewWidget.Enabled);
+				Assert.NotEqual(0, ((System.Data.DataTable)Dialogs.Find<Syncfusion.Windows.Forms.Grid.GridDataBoundGrid>(grid).DataSource).Rows.Count);
+
+				// The Window menu lists both and switches to the one chosen.
+				session.Menu("&Window|&0: " + first);
+				Assert.Equal(first, session.Active.Presentation.Filename);
+				session.Menu("&Tools|Reset &Windows");
+			}
+		}
+
+		[Fact]
+		public void HelpMenuAndHarmlessMistakes()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				session.Dialogs.Click("About Valbetro Editor", "&OK").Click("Activation", "OK").Click("", "OK");
+				session.Menu("&Help|About Valbetro Editor");
+				session.Menu("&Help|Activation");
+				Assert.Contains("Activation: The licence service cannot be reached", session.Dialogs.Text);
+				Assert.DoesNotContain("Authentication", session.Dialogs.Text);
+				session.Menu("&Help|Valbetro Editor help");
+
+				// A file that is not there, and a second copy of an open presentation.
+				session.Editor.OpenPresentation(session.Editor, Path.Combine(session.Folder, "None.opf"));
+				Assert.Contains("Could not find file " + Path.Combine(session.Folder, "None.opf"), session.Dialogs.Text);
+				string file = session.NewFile("Once");
+				session.Editor.OpenPresentation(session.Editor, file);
+				session.Editor.OpenPresentation(session.Editor, file);
+				Assert.Equal(1, ContextHandler.Instance.Contexts.Count);
+				Assert.False(session.Editor.IsDisposed);
 			}
 		}
 	}

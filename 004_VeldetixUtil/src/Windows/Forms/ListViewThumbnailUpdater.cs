@@ -80,7 +80,17 @@ namespace Veldetix.Util.Windows.Forms
 
 		public void StartUpdating()
 		{
-			// Thread.Start throws if it is called a second time on the same thread.
+			// Once the thread runs, starting again asks for every thumbnail afresh (those made
+			// while no thumbnail was wanted were skipped).
+			if ((_updateThumbnailsThread.ThreadState & System.Threading.ThreadState.Unstarted) == 0)
+			{
+				lock (_thumbnailSourcesToListViewItems.SyncRoot)
+				{
+					foreach (object thumbnailSource in _thumbnailSourcesToListViewItems.Keys)
+						UpdateThumbnail(thumbnailSource);
+				}
+				return;
+			}
 			_updateThumbnailsThread.Start();
 		}
 
@@ -163,9 +173,9 @@ namespace Veldetix.Util.Windows.Forms
 
 		private void _update(ListViewItem listViewItem_, object thumbnailSource_, Size thumbnailSize_)
 		{
-			// The generator runs on the background thread with no lock held, so it must not touch
-			// the list view or other UI-thread objects.
-			Image thumb = _thumbnailGenerator(thumbnailSource_, thumbnailSize_);
+			// The generator paints on the list view's own thread: under Mono, text is laid out by
+			// one thread at a time, and the list view's thread paints the windows.
+			Image thumb = (Image)_listView.Invoke(_thumbnailGenerator, new object[] { thumbnailSource_, thumbnailSize_ });
 			// A generator that makes no thumbnail (the slide library's names view) leaves the item
 			// as it is.
 			if (thumb == null)
