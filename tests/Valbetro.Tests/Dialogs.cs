@@ -15,6 +15,8 @@ namespace Valbetro.Tests
 	{
 		public readonly ArrayList Messages = ArrayList.Synchronized(new ArrayList());
 		private readonly Hashtable _answers = Hashtable.Synchronized(new Hashtable());
+		// The dialogs whose answer runs now.
+		private readonly Hashtable _busy = Hashtable.Synchronized(new Hashtable());
 		private readonly Thread _thread;
 		private volatile bool _stop;
 
@@ -101,7 +103,7 @@ namespace Valbetro.Tests
 				foreach (Form form in forms)
 				{
 					Action<Form> answer = (Action<Form>)_answers[form.Text];
-					if (answer == null || !form.Visible)
+					if (answer == null || !form.Visible || _busy.Contains(form))
 						continue;
 					// A dialog still open a second after its answer is answered again.
 					if (seen.Contains(form) && DateTime.Now - (DateTime)seen[form] < TimeSpan.FromSeconds(1))
@@ -111,7 +113,27 @@ namespace Valbetro.Tests
 						Messages.Add(form.Text + ": " + text.GetValue(form));
 					seen[form] = DateTime.Now;
 					Form dialog = form;
-					dialog.BeginInvoke(new MethodInvoker(delegate { answer(dialog); }));
+					_busy[dialog] = true;
+					try
+					{
+						dialog.BeginInvoke(new MethodInvoker(delegate
+						{
+							try
+							{
+								if (!dialog.IsDisposed)
+									answer(dialog);
+							}
+							finally
+							{
+								_busy.Remove(dialog);
+							}
+						}));
+					}
+					catch (InvalidOperationException)
+					{
+						// The dialog closed meanwhile.
+						_busy.Remove(dialog);
+					}
 				}
 			}
 		}

@@ -25,8 +25,11 @@ namespace Valbetro.Tests
 
 		public EditorSession()
 		{
-			// Mono finds the user's application-data folder there.
+			// Mono finds the user's application-data folder there, and in it where the user's
+			// desktop is (the folder a file dialog first shows).
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+			Directory.CreateDirectory(Path.Combine(Folder, "config"));
+			File.WriteAllText(Path.Combine(Folder, "config", "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + Folder + "\"\n");
 			Dialogs.Click("Invalid License", "OK");
 			Editor = new TabbedEditor();
 			Editor.Show();

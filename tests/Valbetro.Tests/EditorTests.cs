@@ -45,7 +45,7 @@ namespace Valbetro.Tests
 		/// <summary>
 		/// Answers a file dialog with that file, typed into its file name box.
 		/// </summary>
-		private static void ChooseFile(Form form, string file, string button)
+		internal static void ChooseFile(Form form, string file, string button)
 		{
 			foreach (Control control in Controls(form))
 			{

@@ -103,7 +103,7 @@ namespace Valbetro.Tests
 		/// speaker notes; a title, a picture and a linked film; a title and a box that jumps back
 		/// to slide 1.
 		/// </summary>
-		private static void WriteDeck(string path)
+		internal static void WriteDeck(string path)
 		{
 			byte[] png;
 			using (Bitmap picture = new Bitmap(3, 2))
@@ -194,6 +194,42 @@ namespace Valbetro.Tests
 			}
 			names.Sort();
 			return string.Join(",", (string[])names.ToArray(typeof(string)));
+		}
+
+		/// <summary>
+		/// The Editor's File > Import: the wizard, answered as a user fills it (the file, a new
+		/// presentation, the Editor run after it, Run Default), makes the presentation that the
+		/// Editor then opens.
+		/// </summary>
+		[Fact]
+		public void FileImportFromPowerPointOpensTheImportedPresentation()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				string deck = Path.Combine(session.Folder, "deck.pptx");
+				Directory.CreateDirectory(session.Folder);
+				WriteDeck(deck);
+				session.Dialogs.Answer("Pick PowerPoint File", delegate(Form form) { EditorTests.ChooseFile(form, deck, "Open"); });
+				session.Dialogs.Answer("PowerPoint Importer", delegate(Form form)
+				{
+					((Button)form.Controls.Find("GotoStartButton", true)[0]).PerformClick();
+					((Button)form.Controls.Find("ChoosePPTButton", true)[0]).PerformClick();
+					((RadioButton)form.Controls.Find("CreateNewRB", true)[0]).PerformClick();
+					((CheckBox)form.Controls.Find("ValbetroEditorRunCheckBox", true)[0]).Checked = true;
+					((Button)form.Controls.Find("RunWithDefaultsButton", true)[0]).PerformClick();
+				});
+				session.Menu("&File|&Import|Import From &PowerPoint");
+				Presentation imported = session.Active.Presentation;
+				session.Folders.Add(imported.AppPath);
+				Slide first = null;
+				foreach (Slide slide in imported.Slides)
+				{
+					if (slide.Name.EndsWith("Slide-001"))
+						first = slide;
+				}
+				Assert.Equal("Say hello", first.SpeakerNotes);
+				Assert.Equal("RT:ppTextBox1,RT:ppTitle1", Names(first));
+			}
 		}
 
 		[Fact]

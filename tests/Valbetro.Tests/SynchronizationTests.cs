@@ -127,6 +127,52 @@ namespace Valbetro.Tests
 		[Theory]
 		[InlineData(Folder)]
 		[InlineData(Dav)]
+		public void EditorFileSynchronizeMenuUploadsAndDownloadsTheOpenPresentation(string kind)
+		{
+			Repository repository = _repository(kind);
+			using (EditorSession session = new EditorSession())
+			using (Dialogs answerer = Answerer("OK"))
+			{
+				string file = session.NewFile("Synched");
+				session.Editor.OpenPresentation(session.Editor, file);
+				session.Dialogs.Answer("Repository Settings", delegate(Form form)
+				{
+					TextBox[] boxes = { null, null, null };
+					int i = 0;
+					foreach (Control control in form.Controls)
+					{
+						if (control is TextBox)
+							boxes[i++] = (TextBox)control;
+					}
+					boxes[0].Text = repository.Server;
+					boxes[1].Text = DavServer.User;
+					boxes[2].Text = DavServer.Password;
+					Dialogs.Press(form, "&OK");
+				});
+				session.Menu("&File|Synchronize|Settings");
+				Assert.Equal(repository.Server, session.Active.Presentation.SynchURL);
+
+				// Upload closes the presentation (saving its settings), sends its files and opens
+				// it again.
+				session.Dialogs.Click("Confirm Upload", "OK").Click("Valbetro Editor", "Yes");
+				session.Menu("&File|Synchronize|Upload");
+				Assert.Contains("Confirm Sync: You are about to upload", answerer.Text);
+				Assert.True(File.Exists(Path.Combine(repository.Dir, "Synched.opf")));
+				Assert.True(File.Exists(Path.Combine(repository.Dir, "HDMedia", "Blank.png")));
+				Assert.Equal(file, session.Active.Presentation.Filename);
+
+				// Download brings what changed in the repository since.
+				_put(repository, "HDMedia/Newer.txt", "newer", DateTime.Now.AddMinutes(5));
+				session.Dialogs.Click("Confirm Download", "OK");
+				session.Menu("&File|Synchronize|Download");
+				Assert.Equal("newer", _read(Path.GetDirectoryName(file), "HDMedia/Newer.txt"));
+				Assert.Equal(file, session.Active.Presentation.Filename);
+			}
+		}
+
+		[Theory]
+		[InlineData(Folder)]
+		[InlineData(Dav)]
 		public void EditorUploadSendsTheChangedFilesAndMovesTheRemovedOnesAside(string kind)
 		{
 			Repository repository = _repository(kind);
