@@ -45,7 +45,7 @@ namespace Valbetro.Editor
 		private System.Windows.Forms.TextBox XYBox;
 		private System.Windows.Forms.LinkLabel ClearColorLink;
 
-		public ColorPixelPicker(System.Drawing.Graphics g, int Width, int Height)
+		public ColorPixelPicker(Control view, int Width, int Height)
 		{
 			InitializeComponent();
 
@@ -53,7 +53,7 @@ namespace Valbetro.Editor
 
 			// This capture must exist before PickPoint is set, because every later GetPixel call
 			// reads from it.
-			sc.SaveScreen(g,Width,Height);
+			sc.SaveScreen(view,Width,Height);
 
 			// Both links stay disabled until EnableTransparentLink is called. checkPixels can only
 			// disable the make-transparent link, so call EnableTransparentLink before setting
@@ -352,7 +352,7 @@ namespace Valbetro.Editor
 			Hashtable colorList = new Hashtable(10);
 
 			// a bitmap 11x11 pixels.
-			Bitmap b = new Bitmap(11,11,System.Drawing.Imaging.PixelFormat.Format64bppArgb);
+			Bitmap b = new Bitmap(11,11);
 
 			// Each screen pixel around the pick point is copied into the 11x11 image.
 			int i = -1;

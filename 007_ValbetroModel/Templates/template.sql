@@ -1,7 +1,7 @@
 -- The rows every template holds (after schema.sql, before the template's own script): a 1024x768
--- screen, the media folder HDMedia with a blank placeholder picture, one style, the slide master
--- _BlankSlide, and the four slides a presentation keeps (Title Page, Main Menu, Control Panel,
--- Exit Page) on it, each with the placeholder as its background.
+-- screen, three of the Presenter's commands, the media folder HDMedia with a blank placeholder
+-- picture, one style, the slide master _BlankSlide, and the four slides a presentation keeps (Title
+-- Page, Main Menu, Control Panel, Exit Page) on it, each with the placeholder as its background.
 INSERT INTO App_Variables ([Name], [Value]) VALUES
 	('InitialPage', 'Title Page'),
 	('ScreenWidth', '1024'),
@@ -9,6 +9,14 @@ INSERT INTO App_Variables ([Name], [Value]) VALUES
 	('SynchURL', ' '),
 	('Access_Username', ' '),
 	('Access_Password', ' ');
+
+-- The Presenter's commands that the Editor offers for an asset's events (EventPickerDialog), by
+-- their parameters: a jump to a slide and layer, interactive then linear, and an asset shown or
+-- hidden, whose ActorName the link checker looks for on the slide.
+INSERT INTO LOOKUP_COMMANDS (Command, [Description]) VALUES
+	('GotoPage(InteractiveSlide,InteractiveLayer,LinearSlide,LinearLayer)', 'Goes to another slide and layer.'),
+	('ActorShow(ActorName)', 'Shows an asset of the slide.'),
+	('ActorHide(ActorName)', 'Hides an asset of the slide.');
 
 INSERT INTO app_MediaPaths (Number, [Name], Device, Volume, [Path]) VALUES (1, 'HDMedia', 'HD', '', 'HDMedia');
 

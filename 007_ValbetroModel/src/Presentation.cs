@@ -1501,7 +1501,7 @@ namespace Valbetro.Model
 			#endregion
 			string tmpFilename = fileName;
 			#region For Third and more level of subdirectory
-			String[] _fileName = tmpFilename.Split('\\');
+			String[] _fileName = tmpFilename.Split('\\', Path.DirectorySeparatorChar);
 			// Only the last path segment is kept for the recursive search. For example,
 			// "sub\a.jpg" becomes "a.jpg".
 			if (_fileName.Length > 1)

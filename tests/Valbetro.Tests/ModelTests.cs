@@ -98,7 +98,7 @@ namespace Valbetro.Tests
 		[Fact]
 		public void TemplatesAreListedBesideTheProgramAndFoundByNameAndSize()
 		{
-			Assert.Equal(2, Template.List().Length);
+			Assert.Equal(3, Template.List().Length);
 			Template blank = Template.FindBySize(new Size(1024, 768));
 			Assert.Equal("Blank Presentation 1024x768", blank.TemplateName);
 			Assert.Equal(Path.Combine(Template.TEMPLATE_DIR, "Blank Presentation 1024x768"), blank.FolderName);

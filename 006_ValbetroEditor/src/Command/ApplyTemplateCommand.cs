@@ -160,7 +160,9 @@ namespace Valbetro.Editor.Command
             PropertyInfo pi = t.GetProperty(propertyName);
             if (pi != null)
             {
-                pi.SetValue(target, newValue, null);
+                // Set on the form's thread, as the panels that show the change are drawn there:
+                // libgdiplus lays out text on one thread at a time only.
+                TargetContext.Form.Invoke(new System.Windows.Forms.MethodInvoker(delegate { pi.SetValue(target, newValue, null); }));
             }
         }
 
@@ -257,9 +259,9 @@ namespace Valbetro.Editor.Command
                         true, 
                         new System.Globalization.CultureInfo( "en-US", false ) ) != 0)
                     {
-                        // Copy without overwrite throws if a file of that name already exists in
-                        // the target folder.
-                        File.Copy(master.Background.File.FullName, newBackgroundPath);
+                        // Overwrites: every slide of a master copies its background again, and a
+                        // template applied before left its file of that name.
+                        File.Copy(master.Background.File.FullName, newBackgroundPath, true);
 
                         backFileInfo = new FileInfo(newBackgroundPath);
                     }
@@ -322,6 +324,14 @@ namespace Valbetro.Editor.Command
             }
         }
         #endregion
+
+        /// <summary>
+        /// The selection is set again on the form's thread, for the same reason.
+        /// </summary>
+        protected override void SetPostDoSelectionState(object sender)
+        {
+            TargetContext.Form.Invoke(new System.Windows.Forms.MethodInvoker(delegate { base.SetPostDoSelectionState(sender); }));
+        }
 
         #region UndoCommand
 

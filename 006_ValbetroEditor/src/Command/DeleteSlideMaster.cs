@@ -33,9 +33,12 @@ namespace Valbetro.Editor.Command
 		{
             DeleteSlideMasterForm form = new DeleteSlideMasterForm();
             SlideMaster slides = null;
-            // The dialog result is not checked; whatever SlideMaster the form holds afterwards is
-            // passed to Delete, even after a cancel.
-            form.ShowDialog(this.TargetContext.Form);
+            // A cancel deletes nothing, not even the master selected before it.
+            if (form.ShowDialog(this.TargetContext.Form) != DialogResult.OK)
+            {
+                form.Dispose();
+                return CommandResult.Cancelled;
+            }
 
             slides = form.SlideMaster;
             SlideMaster.Delete(ContextHandler.Instance.ActiveContext.Presentation, slides);

@@ -15,11 +15,11 @@ namespace Valbetro.Editor.Command
     {
         #region " Variables "
         /// <summary>
-        /// The media folder and default media path are static, so the first command to resolve them
-        /// fixes them for every later command, even one targeting another presentation.
+        /// The media folder and default media path of the target presentation, resolved once by
+        /// each command: another presentation has its own.
         /// </summary>
-        private static string _mediaPathFolder = string.Empty;
-        private static MediaPath _defaultMediaPath = null;
+        private string _mediaPathFolder = string.Empty;
+        private MediaPath _defaultMediaPath = null;
         #endregion
         
         #region " Properties "
@@ -175,9 +175,9 @@ namespace Valbetro.Editor.Command
                 if (mp.Name.Equals("HDMedia"))
                 {
                     _defaultMediaPath = mp;
-                    // Lower-cased so later string comparisons against other lower-cased folders
-                    // match regardless of case.
-                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path).ToLower(Util.Command.Command.UsaCultureInfo);
+                    // Kept in its own case, which a case-sensitive file system needs; the
+                    // comparisons against other folders ignore case.
+                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path);
                     break;
                 }
             }

@@ -50,10 +50,10 @@ namespace Valbetro.Editor.Command
 				foreach(string strOpen in strOpenStrings)
 				{
 					strValue = rkApp.GetValue(strOpen).ToString();
-					// Only a value whose characters 2 and 3 are ":\" is taken as a quoted path,
-					// e.g. "C:\P\p.exe" "%1"; a value under 4 characters throws here and ends in
+					// Only a value that starts with a quoted rooted path is taken, e.g.
+					// "C:\P\p.exe" "%1" or "/p/p.exe" "%1"; an empty value throws here and ends in
 					// the general catch.
-					if(strValue.Substring(2,2) == @":\")
+					if(System.IO.Path.IsPathRooted(strValue.Substring(1)))
 					{
 						// Looks for the closing quote from index 4, so the path runs from index 1
 						// up to that quote, leaving out both quotes.

@@ -15,6 +15,7 @@ namespace Valbetro.Editor.Widget
 		{
 			e = _screenToModel(e);
 			Stimulus stimulus = new Stimulus(e);
+			Focus();
 			_initialStimulus = stimulus;
 			_lastProcessedStimulus = stimulus;
 			if (e.Button != MouseButtons.Left)

@@ -225,8 +225,7 @@ namespace Valbetro.Editor.Widget
 				return;
 			}
 			
-			using (Graphics g = CreateGraphics()) {
-				ColorPixelPicker colorPicker = new ColorPixelPicker(g, _modelToScreen(Width), _modelToScreen(Height));
+			using (ColorPixelPicker colorPicker = new ColorPixelPicker(this, _modelToScreen(Width), _modelToScreen(Height))) {
 				if (ActiveContext.Selection.Assets.Count > 0) {
 					colorPicker.EnableTransparentLink();
 				}
