@@ -76,6 +76,7 @@ namespace Valbetro.Editor
 			this.FinishedWizardPage.SuspendLayout();
 			this.SuspendLayout();
 			this.wizardControl.Name = "wizardControl";
+			this.wizardControl.Controls.AddRange(new System.Windows.Forms.Control[] {this.WelcomeWizardPage, this.BulletTextWizardPage, this.LookAndFeelWizardPage, this.FinishedWizardPage});
             this.wizardControl.Load += new System.EventHandler(this.wizardControl_Load);
 			this.wizardControl.FinishClick += new System.EventHandler(this.wizardControl_FinishClick);
 			this.wizardControl.WizardPageEnter += new Crownwood.Magic.Controls.WizardControl.WizardPageHandler(this.wizardControl_WizardPageEnter);
@@ -288,15 +289,12 @@ namespace Valbetro.Editor
 				if( mediaPath.Name.Equals( "HDMedia" ) )
 				{
 					imagesMediaPath = Path.Combine( presentation.AppPath , mediaPath.Path );
-					// A trailing backslash is added so it matches the form of the image folder
+					// A trailing separator is added so it matches the form of the image folder
 					// built below.
-					if( !imagesMediaPath.EndsWith( "\\" ) )
+					if( !imagesMediaPath.EndsWith( Path.DirectorySeparatorChar.ToString() ) )
 					{
-						imagesMediaPath += "\\";
+						imagesMediaPath += Path.DirectorySeparatorChar;
 					}
-					// Lowercased with a fixed en-US culture so the comparison with the chosen
-					// image's folder doesn't vary with the user's locale.
-					imagesMediaPath = imagesMediaPath.ToLower( UsaCultureInfo );
 					break;
 				}
 			}
@@ -316,14 +314,13 @@ namespace Valbetro.Editor
 			if( dr == DialogResult.OK )
 			{
 				FileInfo imageFile = new FileInfo( ofd.FileName );
-				string imageFilesDir = imageFile.Directory.FullName.ToLower( UsaCultureInfo );
-				if( !imageFilesDir.EndsWith("\\") )
+				string imageFilesDir = imageFile.Directory.FullName;
+				if( !imageFilesDir.EndsWith(Path.DirectorySeparatorChar.ToString()) )
 				{
-					imageFilesDir += "\\";
+					imageFilesDir += Path.DirectorySeparatorChar;
 				}
-				// Both paths were lowercased with the same culture and end in a backslash, so this
-				// compares folders case-insensitively; a file already inside the media folder is
-				// not copied.
+				// Both paths end in a separator, so a file already inside the media folder is not
+				// copied.
 				if( !imageFilesDir.Equals( imagesMediaPath ) )
 				{
 					string newImagePath = Path.Combine( imagesMediaPath , imageFile.Name );

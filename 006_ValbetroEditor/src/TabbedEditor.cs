@@ -1902,7 +1902,7 @@ namespace Valbetro.Editor
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The arguments.</param>
 		[BarItem("&View|&Window|Database", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
-		private void ViewWindowSlideAssets(System.Object sender, System.EventArgs e)
+		internal void ViewWindowSlideAssets(System.Object sender, System.EventArgs e)
 		{
 			Context ctx = ContextHandler.Instance.ActiveContext;
 			if ((ctx == null) || (ctx.Presentation == null))
@@ -2257,6 +2257,94 @@ namespace Valbetro.Editor
 			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertExcelChartCommand), null);
 		}
 
+		/// <summary>
+		/// Inserts a check box drawn from an image file.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Check box", Shortcut.None, true, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertCheckBox(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertCheckBoxCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts a combo box.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Combo box", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertComboBox(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertComboBoxCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts a list box.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|List box", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertListBox(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertListBoxCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts a scroll bar.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Scroll bar", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertScrollBar(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertScrollBarCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts a timer.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Timer", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertTimer(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertTimerCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts a navigation button drawn from an image file.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Nav button", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertNavButton(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertNavButtonCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts bulleted lines of text, from the bullet wizard.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Bullets", Shortcut.None, true, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertBullets(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.AddBulletsCommand), null);
+		}
+
+		/// <summary>
+		/// Inserts an entry for each child slide of the selected slide, from the table of contents wizard.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Insert|Table of contents", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void InsertTableOfContents(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.TocWizardCommand), null);
+		}
+
 		[BarItem("&Insert|Drop shadow", Shortcut.None, true, -1, false, MenuActivationRequirement.MultipleSelectedTextAsset)]
 		private void InsertDropShadow(System.Object sender, System.EventArgs e)
 		{
@@ -2585,6 +2673,28 @@ namespace Valbetro.Editor
 			// Problems are found first, then displayed. The display command relies on the find
 			// having run.
 			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.DisplaySlideErrors), null, false); 		}
+
+		/// <summary>
+		/// Lists the issues of every slide of the active presentation.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Tools|Review &Presentation Issues", Shortcut.None, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void DisplayOpfErrors(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.DisplayOpfErrors), null, false);
+		}
+
+		/// <summary>
+		/// Moves the files of the media folder that the presentation does not use into its Unused folder.
+		/// </summary>
+		/// <param name="sender">The sender.</param>
+		/// <param name="e">The arguments.</param>
+		[BarItem("&Tools|Move &Unused Files", Shortcut.None, true, -1, false, MenuActivationRequirement.ActiveDocument)]
+		private void MoveUnusedFiles(System.Object sender, System.EventArgs e)
+		{
+			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.MoveUnusedFilesCommand), null);
+		}
 		
 		/// <summary>
 		/// Resets window views.

@@ -154,6 +154,7 @@ namespace Valbetro.Editor
 			// wizardControl
 			// 
 			this.wizardControl.Name = "wizardControl";
+			this.wizardControl.Controls.AddRange(new System.Windows.Forms.Control[] {this._welcomePage, this._bulletAndFontPage, this._bulletPage, this._finishPage});
 			// 
 			// _welcomePage
 			// 
@@ -388,17 +389,15 @@ namespace Valbetro.Editor
             {
                 if (path.Name.Equals("HDMedia"))
                 {
-                    // The media path is joined onto the application path, then normalised the same
-                    // way as the source folder below. If the two were built differently, a file
+                    // The media path is joined onto the application path, then ends in a separator
+                    // as the source folder below does. If the two were built differently, a file
                     // already in the folder would be copied onto itself.
                     destinationDir = System.IO.Path.Combine(presentation.AppPath, path.Path);
 
-                    if (!destinationDir.EndsWith(@"\"))
+                    if (!destinationDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
-                        destinationDir += @"\";
+                        destinationDir += Path.DirectorySeparatorChar;
                     }
-
-                    destinationDir = destinationDir.ToLower(UsaCultureInfo);
 
                     break;
                 }
@@ -424,15 +423,14 @@ namespace Valbetro.Editor
                 FileInfo sourceFile = new FileInfo(dialog.FileName);
 
                 // Determine if the selected file already exists in the HD Media folder.
-                string sourceDir = sourceFile.Directory.FullName.ToLower(UsaCultureInfo);
-                if (!sourceDir.EndsWith(@"\"))
+                string sourceDir = sourceFile.Directory.FullName;
+                if (!sourceDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
-                    sourceDir += @"\";
+                    sourceDir += Path.DirectorySeparatorChar;
                 }
-                // Both directories are lower-cased with the invariant en-US culture and end in a
-                // backslash, so this ordinal comparison matches paths differing only in letter
-                // case or a trailing separator. A file already in the media folder is therefore
-                // used where it is, with no copy.
+                // Both directories end in a separator, so this ordinal comparison matches paths
+                // differing only in a trailing separator. A file already in the media folder is
+                // therefore used where it is, with no copy.
                 if (!sourceDir.Equals(destinationDir))
                 {
                     string filename = Path.Combine(destinationDir, sourceFile.Name);
@@ -561,12 +559,10 @@ namespace Valbetro.Editor
                 {
                     destinationDir = System.IO.Path.Combine(presentation.AppPath, path.Path);
 
-                    if (!destinationDir.EndsWith(@"\"))
+                    if (!destinationDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
-                        destinationDir += @"\";
+                        destinationDir += Path.DirectorySeparatorChar;
                     }
-
-                    destinationDir = destinationDir.ToLower(UsaCultureInfo);
 
                     break;
                 }
@@ -594,10 +590,10 @@ namespace Valbetro.Editor
                 FileInfo sourceFile = new FileInfo(dialog.FileName);
 
                 // Determine if the selected file already exists in the HD Media folder.
-                string sourceDir = sourceFile.Directory.FullName.ToLower(UsaCultureInfo);
-                if (!sourceDir.EndsWith(@"\"))
+                string sourceDir = sourceFile.Directory.FullName;
+                if (!sourceDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 {
-                    sourceDir += @"\";
+                    sourceDir += Path.DirectorySeparatorChar;
                 }
                 // This follows the same rules as the bullet image: a highlight file already in the
                 // media folder is not copied, and any other file is copied there under its own

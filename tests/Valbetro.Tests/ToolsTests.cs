@@ -264,14 +264,16 @@ namespace Valbetro.Tests
 			using (EditorSession session = Open(out show, "Title Page"))
 			{
 				session.Menu("&Tools|&Review Slide Issues");
+				session.Menu("&Tools|Review &Presentation Issues");
 				ArrayList lists = new ArrayList();
 				foreach (Form form in Application.OpenForms)
 				{
 					if (form is ShowSlideErrors)
 						lists.Add(Dialogs.Find<ListBox>(form));
 				}
-				Assert.Equal(1, lists.Count);
+				Assert.Equal(2, lists.Count);
 				Assert.Equal(new object[] { "No problems found." }, new ArrayList(((ListBox)lists[0]).Items).ToArray());
+				Assert.Contains("Main Menu: Main Menu: (LSP113) Missing Properly formatted 'Nav Button Down'", ((ListBox)lists[1]).Items.Cast<object>());
 				foreach (ListBox list in lists)
 					list.FindForm().Close();
 			}
@@ -318,6 +320,109 @@ namespace Valbetro.Tests
 						Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(".opf");
 					command.Close();
 				}
+			}
+		}
+
+		[Fact]
+		public void TheInsertMenuInsertsFormControlsTimersAndButtonsOnTheSlide()
+		{
+			Presentation show;
+			using (EditorSession session = Open(out show))
+			{
+				string picture = Picture(session, "Button.bmp");
+				session.Dialogs.Answer("Open", delegate(Form form) { ChooseFile(form, picture); }).Answer("Nav Button", delegate(Form form)
+				{
+					Dialogs.Press(form, "Select Image...");
+					Dialogs.Press(form, "OK");
+				});
+				foreach (string item in new string[] { "Check box", "Combo box", "List box", "Scroll bar", "Timer", "Nav button" })
+					session.Menu("&Insert|" + item);
+				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
+				Assert.True(File.Exists(Path.Combine(show.AppPath, "HDMedia", "Button.bmp")));
+			}
+		}
+
+		[Fact]
+		public void TheBulletAndTableOfContentsWizardsInsertGroupsOfABulletAndItsText()
+		{
+			Presentation show;
+			using (EditorSession session = Open(out show))
+			{
+				Slide title = show.Slides.FindByName("Title Page");
+				foreach (string child in new string[] { "Main Menu", "Control Panel" })
+				{
+					session.Active.Selection.Select(this, show.Slides.FindByName(child));
+					Hashtable args = new Hashtable();
+					args[ReorderHierarchyCommand.ArgsNewParent] = title;
+					args[ReorderHierarchyCommand.ArgsNewChildNumber] = title.TreeChildren.Count;
+					session.Active.CommandManager.Do(this, typeof(ReorderHierarchyCommand), args);
+				}
+				session.Active.Selection.Select(this, title);
+				string bullet = Picture(session, "Bullet.bmp");
+				session.Dialogs.Click("File Exists", "OK").Answer("Open", delegate(Form form) { ChooseFile(form, bullet); }).Answer("Insert Bullet Wizard", delegate(Form form)
+				{
+					Dialogs.Press(form, "Next >");
+					form.Controls.Find("BulletTextBox", true)[0].Text = "One\nTwo";
+					Dialogs.Press(form, "Next >");
+					Click(form, "ChangeBulletButton");
+					Dialogs.Press(form, "Next >");
+					Dialogs.Press(form, "Finish");
+				}).Answer("", delegate(Form form)
+				{
+					if (!(form is TocWizardDialog))
+						return;
+					Dialogs.Press(form, "Next >");
+					Dialogs.Press(form, "Next >");
+					Click(form, "ChangeBulletButton");
+					Dialogs.Press(form, "Next >");
+					Dialogs.Press(form, "Finish");
+				});
+
+				session.Menu("&Insert|Bullets");
+				Assert.Equal("GR,GR", AssetTypes(title));
+				Assert.True(File.Exists(Path.Combine(show.AppPath, "HDMedia", "Bullet.bmp")));
+				session.Menu("&Insert|Table of contents");
+				ArrayList links = new ArrayList();
+				foreach (Asset asset in title.Assets)
+				{
+					Asset[] items = asset.AssetType == "GR" ? (Asset[])asset.GroupItems.ToArray(typeof(Asset)) : new Asset[0];
+					if (items.Length > 0 && items[0].OnLeftClick.Length > 0)
+						links.Add(items[0].OnLeftClick + " " + items[1].OnLeftClick);
+				}
+				Assert.Equal(new string[] { "GotoPage(Main Menu) GotoPage(Main Menu)", "GotoPage(Control Panel) GotoPage(Control Panel)" }, links.ToArray(typeof(string)));
+			}
+		}
+
+		[Fact]
+		public void UnusedMediaFilesMoveToTheirOwnFolderUntilUndone()
+		{
+			Presentation show;
+			using (EditorSession session = Open(out show))
+			{
+				string media = Path.Combine(show.AppPath, "HDMedia");
+				File.Copy(Picture(session, "Spare.bmp"), Path.Combine(media, "Spare.bmp"));
+				session.Menu("&Tools|Move &Unused Files");
+				Assert.True(File.Exists(Path.Combine(media, "Unused", "Spare.bmp")));
+				Assert.True(File.Exists(Path.Combine(media, "Blank.png")));
+				session.Menu("&Edit|&Undo");
+				Assert.True(File.Exists(Path.Combine(media, "Spare.bmp")));
+			}
+		}
+
+		[Fact]
+		public void TheSlideLibraryShowsTheAssetsOfASlideAsAGrid()
+		{
+			Presentation show;
+			using (EditorSession session = Open(out show))
+			{
+				Control library = (Control)typeof(TabbedEditor).GetField("_slideLibraryWidget", Hidden).GetValue(session.Editor);
+				ListView slides = Dialogs.Find<ListView>(library);
+				slides.Items[0].Selected = true;
+				ContextMenu menu = slides.ContextMenu;
+				typeof(ContextMenu).GetMethod("OnPopup", Hidden).Invoke(menu, new object[] { EventArgs.Empty });
+				menu.MenuItems[0].PerformClick();
+				Assert.Equal("View Assets as Grid", menu.MenuItems[0].Text);
+				Assert.True(((Control)typeof(TabbedEditor).GetField("_assetsGridWidget", Hidden).GetValue(session.Editor)).Visible);
 			}
 		}
 	}

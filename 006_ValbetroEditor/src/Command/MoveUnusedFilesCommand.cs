@@ -38,13 +38,11 @@ namespace Valbetro.Editor.Command
 				if( mediaPath.Name.Equals("HDMedia") )
 				{
 					_srcFolder = Path.Combine(presentation.AppPath, mediaPath.Path);
-					// A trailing backslash is appended so the folder reads as a directory path and
-					// the lowered form compares consistently.
-					if( !_srcFolder.EndsWith("\\") )
+					// A trailing separator is appended so the folder reads as a directory path.
+					if( !_srcFolder.EndsWith(Path.DirectorySeparatorChar.ToString()) )
 					{
-						_srcFolder += "\\";
+						_srcFolder += Path.DirectorySeparatorChar;
 					}
-					_srcFolder = _srcFolder.ToLower(UsaCultureInfo);
 					break;
 				}
 			}
@@ -93,7 +91,9 @@ namespace Valbetro.Editor.Command
 				// Each file on disk is lowered before lookup, but names from assets and tables are
 				// added as stored, so a stored name with capitals never matches and its file is
 				// treated as unused.
-				if( !_usedFiles.Contains(Path.GetFileName(filename).ToLower(UsaCultureInfo) ) )
+				// A name that the model relinked keeps the separator in front of it.
+				string name = Path.GetFileName(filename).ToLower(UsaCultureInfo);
+				if( !_usedFiles.Contains(name) && !_usedFiles.Contains(Path.DirectorySeparatorChar + name) )
 				{
 					// The original casing is kept here because the name is later combined with
 					// both folders for the move and the move back.

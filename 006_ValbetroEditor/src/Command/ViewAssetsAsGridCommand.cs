@@ -17,6 +17,8 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected override CommandResult DoCommand( object sender )
 		{
+			// The editor's Database window is that grid.
+			((TabbedEditor)TargetContext.Form.MdiParent).ViewWindowSlideAssets(sender, System.EventArgs.Empty);
 			return 0;
 		}
 

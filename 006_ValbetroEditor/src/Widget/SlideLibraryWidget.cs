@@ -584,6 +584,7 @@ namespace Valbetro.Editor.Widget
 
         private void _onContextViewAssetsAsGrid(object sender, System.EventArgs e)
         {
+            ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(ViewAssetsAsGridCommand), null, false);
         }
 
         public SlideLibraryViewStyle ViewStyle
