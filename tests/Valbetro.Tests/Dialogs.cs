@@ -74,20 +74,6 @@ namespace Valbetro.Tests
 			return null;
 		}
 
-		/// <summary>
-		/// The first control of type T on any open form (a floating panel is a form of its own).
-		/// </summary>
-		public static T FindOpen<T>() where T : Control
-		{
-			foreach (Form form in Application.OpenForms)
-			{
-				T found = Find<T>(form);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		private void _watch()
 		{
 			Hashtable seen = new Hashtable();

@@ -141,7 +141,9 @@ namespace Valbetro.Tests
 				// The Database panel floats over the others, which it disables, and lists the
 				// slide's asset rows.
 				session.Menu("&View|&Window|Database");
-				AssetsGridWidget grid = Dialogs.FindOpen<AssetsGridWidget>();
+				AssetsGridWidget grid = null;
+				foreach (Form owned in session.Editor.OwnedForms)
+					grid = grid ?? Dialogs.Find<AssetsGridWidget>(owned);
 				Assert.True(grid.Visible && grid.Enabled);
 				Assert.False(window.SlideViewWidget.Enabled);
 				Assert.NotEqual(0, ((System.Data.DataTable)Dialogs.Find<Syncfusion.Windows.Forms.Grid.GridDataBoundGrid>(grid).DataSource).Rows.Count);
