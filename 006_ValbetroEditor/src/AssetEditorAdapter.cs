@@ -18,8 +18,8 @@ namespace Valbetro.Editor
 		private Asset mAsset;
         private bool isNamePropertyReadOnly = false;
         protected static CultureInfo UsaCultureInfo = new CultureInfo("en-US", false);
-        private static string mMediaPathFolder = string.Empty;
-        private static MediaPath mDefaultMediaPath = null;
+        private string mMediaPathFolder = string.Empty;
+        private MediaPath mDefaultMediaPath = null;
 
         /// <summary>
         /// Media Folder + HDMedia
@@ -34,7 +34,7 @@ namespace Valbetro.Editor
                 {
                     SetMediaPath();
                 }
-                return Editor.AssetEditorAdapter.mMediaPathFolder;
+                return mMediaPathFolder;
             }
         }
 
@@ -49,15 +49,14 @@ namespace Valbetro.Editor
                 {
                     SetMediaPath();
                 }
-                return Editor.AssetEditorAdapter.mDefaultMediaPath;
+                return mDefaultMediaPath;
             }
         }
 
         /// <summary>
-        /// Looks up the media path named "HDMedia" and caches it, with its lower-cased full folder,
-        /// in static fields shared by every adapter. The first presentation that fills them decides
-        /// them for the rest of the process. It throws when no such entry exists or when its folder
-        /// is missing on disk.
+        /// Looks up the media path named "HDMedia" of the asset's presentation and caches it, with
+        /// its full folder ending in a separator. It throws when no such entry exists or when its
+        /// folder is missing on disk.
         /// </summary>
         private void SetMediaPath()
         {
@@ -66,7 +65,7 @@ namespace Valbetro.Editor
                 if (mPath.Name.Equals("HDMedia"))
                 {
                     mDefaultMediaPath = mPath;
-                    mMediaPathFolder = Path.Combine(mAsset.Parent.Presentation.AppPath,mDefaultMediaPath.Path).ToLower(UsaCultureInfo);
+                    mMediaPathFolder = Path.Combine(mAsset.Parent.Presentation.AppPath,mDefaultMediaPath.Path) + Path.DirectorySeparatorChar;
                     break;
                 }
             }
@@ -1059,18 +1058,17 @@ namespace Valbetro.Editor
 				get{return mAsset.SliderNormalFileName;}
 				// The file is copied into the media folder when its folder differs, overwriting
 				// any file of the same name. The event still carries the path as entered, not the
-				// copied path. mMediaPathFolder is read directly here, so it is empty unless
-				// another adapter has already resolved it.
+				// copied path.
 				set
 				{
 					FileInfo file = new FileInfo(value);
 					string filePath=file.Directory.FullName.ToLower(UsaCultureInfo);
-					if (!filePath.EndsWith("\\"))
-						filePath += "\\";
+					if (!filePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+						filePath += Path.DirectorySeparatorChar;
 					
-					if (string.Compare(filePath,mMediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
+					if (string.Compare(filePath,MediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
 					{
-						string newName = Path.Combine(mMediaPathFolder,file.Name);
+						string newName = Path.Combine(MediaPathFolder,file.Name);
 						file.CopyTo(newName,true);
 						file = new FileInfo(newName);
 					}
@@ -1089,12 +1087,12 @@ namespace Valbetro.Editor
 				{
 					FileInfo file = value;
 					string filePath=file.Directory.FullName.ToLower(UsaCultureInfo);
-					if (!filePath.EndsWith("\\"))
-						filePath += "\\";
+					if (!filePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+						filePath += Path.DirectorySeparatorChar;
 					
-					if (string.Compare(filePath,mMediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
+					if (string.Compare(filePath,MediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
 					{
-						string newName = Path.Combine(mMediaPathFolder,file.Name);
+						string newName = Path.Combine(MediaPathFolder,file.Name);
 						file.CopyTo(newName,true);
 						file = new FileInfo(newName);
 					}
@@ -1111,12 +1109,12 @@ namespace Valbetro.Editor
 				{
 					FileInfo file = value;
 					string filePath=file.Directory.FullName.ToLower(UsaCultureInfo);
-					if (!filePath.EndsWith("\\"))
-						filePath += "\\";
+					if (!filePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+						filePath += Path.DirectorySeparatorChar;
 					
-					if (string.Compare(filePath,mMediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
+					if (string.Compare(filePath,MediaPathFolder,true,new CultureInfo("en-US", false)) != 0)
 					{
-						string newName = Path.Combine(mMediaPathFolder,file.Name);
+						string newName = Path.Combine(MediaPathFolder,file.Name);
 						file.CopyTo(newName,true);
 						file = new FileInfo(newName);
 					}
@@ -1589,12 +1587,12 @@ namespace Valbetro.Editor
 
             // if new file is not in HDMedia
             string filepath = Path.GetFullPath(Path.GetDirectoryName(fileName)).ToLower(UsaCultureInfo);
-            if (!filepath.EndsWith("\\"))
+            if (!filepath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                filepath += "\\";
+                filepath += Path.DirectorySeparatorChar;
             }
-            // The folder comparison is case-insensitive and needs a trailing backslash on both
-            // sides, since MediaPathFolder is built lower-case from the presentation folder. A
+            // The folder comparison is case-insensitive and needs a trailing separator on both
+            // sides, as MediaPathFolder has. A
             // file already inside the media folder is returned unchanged, with nothing copied and
             // no other asset touched.
             if (string.Compare(filepath, MediaPathFolder, true, UsaCultureInfo) != 0)

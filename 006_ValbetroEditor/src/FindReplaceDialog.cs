@@ -506,13 +506,14 @@ namespace Valbetro.Editor
 		    if(!mUndoData.Contains(mSelectedAsset))  
             {  
                 mUndoData[mSelectedAsset] = new Hashtable();  
+				// The caption before the first replace is the one undo brings back.
+				((Hashtable)(mUndoData[mSelectedAsset]))["Caption"] = mSelectedAsset.Caption;
             }  
 
 			if(!mRedoData.Contains(mSelectedAsset))  
             {  
                 mRedoData[mSelectedAsset] = new Hashtable();  
             }  
-				((Hashtable)(mUndoData[mSelectedAsset]))["Caption"] = mSelectedAsset.Caption;
 				string replacementCaption = _getReplacementCaption(mSelectedAsset.Caption);
 				((Hashtable)(mRedoData[mSelectedAsset]))["Caption"] = replacementCaption;
 				mSelectedAsset.Caption = replacementCaption;

@@ -993,6 +993,7 @@ namespace Valbetro.Model {
 			mKeywords_orig = mKeywords;
 			_onLoad_orig = _onLoad;
 			_onShow_orig = _onShow;
+			Layer all = _layers.FindByName(Layer.ALL_NAME);
 			_layers = new LayerCollection();
 
 			foreach (Asset a in this.Assets) {
@@ -1002,8 +1003,9 @@ namespace Valbetro.Model {
 				}
 			}
 
+			// ALL stays the same layer, which the default layer and the selection may hold.
 			if (_layers.FindByName(Layer.ALL_NAME) == null)
-				_layers.Add(new Layer(this, Layer.ALL_NAME));
+				_layers.Add(all ?? new Layer(this, Layer.ALL_NAME));
 
 			_isNew = false;
 		}

@@ -59,6 +59,34 @@ namespace Valbetro.Tests
 		}
 
 		/// <summary>
+		/// Types file into the file name box of a file dialog and clicks its button of that text.
+		/// </summary>
+		public static void ChooseFile(Form form, string file, string button)
+		{
+			foreach (ComboBox box in FindAll<ComboBox>(form))
+			{
+				if (box.DropDownStyle == ComboBoxStyle.DropDown)
+					box.Text = file;
+			}
+			Press(form, button);
+		}
+
+		/// <summary>
+		/// The controls of type T on form, at any depth.
+		/// </summary>
+		public static ArrayList FindAll<T>(Control form) where T : Control
+		{
+			ArrayList all = new ArrayList();
+			foreach (Control control in form.Controls)
+			{
+				if (control is T)
+					all.Add(control);
+				all.AddRange(FindAll<T>(control));
+			}
+			return all;
+		}
+
+		/// <summary>
 		/// The first control of type T on form, at any depth.
 		/// </summary>
 		public static T Find<T>(Control form) where T : Control

@@ -22,6 +22,9 @@ namespace Valbetro.Tests
 		{
 			// Mono finds the user's application-data folder there.
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+			// ... and its desktop, where a file dialog opens first, here.
+			Directory.CreateDirectory(Path.Combine(Folder, "config"));
+			File.WriteAllText(Path.Combine(Folder, "config", "user-dirs.dirs"), "XDG_DESKTOP_DIR=\"" + Folder + "\"\n");
 			Dialogs.Click("Invalid License", "OK");
 			Editor = new TabbedEditor();
 			Editor.Show();
@@ -48,32 +51,39 @@ namespace Valbetro.Tests
 		/// </summary>
 		public void Menu(string path)
 		{
+			ToolStripMenuItem item = Item(path);
+			Assert.True(item.Enabled, path + " is disabled");
+			item.PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Opens each menu on the path, as a user does before a click, and gives its last item.
+		/// </summary>
+		public ToolStripMenuItem Item(string path)
+		{
 			ToolStripItemCollection items = Editor.MainMenuStrip.Items;
 			ToolStripMenuItem top = null;
-			string[] names = path.Split('|');
-			for (int i = 0; i < names.Length; i++)
+			ToolStripMenuItem item = null;
+			foreach (string name in path.Split('|'))
 			{
-				ToolStripMenuItem item = null;
-				foreach (ToolStripItem candidate in items)
-				{
-					if (candidate.Text == names[i])
-						item = (ToolStripMenuItem)candidate;
-				}
-				Assert.True(item != null, path + ": no " + names[i]);
-				if (i == names.Length - 1)
-				{
-					Assert.True(item.Enabled, path + " is disabled");
-					item.PerformClick();
-				}
-				else
+				if (item != null)
 				{
 					top = top ?? item;
 					item.ShowDropDown();
 					items = item.DropDownItems;
 				}
+				item = null;
+				foreach (ToolStripItem candidate in items)
+				{
+					if (candidate.Text == name)
+						item = (ToolStripMenuItem)candidate;
+				}
+				Assert.True(item != null, path + ": no " + name);
 			}
-			top.HideDropDown();
-			Application.DoEvents();
+			if (top != null)
+				top.HideDropDown();
+			return item;
 		}
 
 		public void Dispose()

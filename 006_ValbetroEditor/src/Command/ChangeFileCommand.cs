@@ -105,11 +105,11 @@ namespace Valbetro.Editor.Command
 			ofd.Dispose();
 
 			FileInfo fi = new FileInfo(FileName);
-            // The trailing backslash is added so the directory compares equal to MediaPathFolder,
+            // The trailing separator is added so the directory compares equal to MediaPathFolder,
             // which is compared as a folder path ending in a separator.
             string didir = fi.Directory.FullName.ToLower(UsaCultureInfo);
-			if (!didir.EndsWith("\\"))
-				didir += "\\";
+			if (!didir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				didir += Path.DirectorySeparatorChar;
 
 			string TargetFileName = FileName;
 			// A file already inside the media folder is used in place, with no copy and no chart

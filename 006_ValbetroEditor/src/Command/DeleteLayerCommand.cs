@@ -109,10 +109,17 @@ namespace Valbetro.Editor.Command
             this.TargetLayer = this.TargetSlide.AddLayer(this.TargetLayer.Name);
             foreach(Asset asset in _assetsOnLayer)
             {
-                // Clears the removed flag on assets that were deleted outright, before putting
-                // every collected asset back on the layer.
-                asset.IsRemoved = false;
-                asset.AddToLayer(this.TargetLayer);
+                // An asset that was on the deleted layer alone left the slide with it, and comes
+                // back on the recreated layer alone.
+                if (!this.TargetSlide.Assets.Contains(asset))
+                {
+                    asset.NewLayer = this.TargetLayer;
+                    this.TargetSlide.Add(asset);
+                }
+                else
+                {
+                    asset.AddToLayer(this.TargetLayer);
+                }
             }
         }
         #endregion

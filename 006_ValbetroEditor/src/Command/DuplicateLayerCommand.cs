@@ -101,7 +101,7 @@ namespace Valbetro.Editor.Command
 								assetItem.IsNew = true;
 							}
 							assetItem.IsRemoved = false;
-							assetItem.AddToLayer(TargetLayer);
+							assetItem.NewLayer = TargetLayer;
 							TargetSlide.Add(assetItem);
 							this._pastedAssets.Add(assetItem);
 						}
@@ -111,11 +111,12 @@ namespace Valbetro.Editor.Command
 		}//end method
 
 		/// <summary>
-		/// Undo strips the new layer from every asset that carries it and then drops the layer; the
-		/// pasted clones are not removed from the slide here.
+		/// Undo takes the pasted clones off the slide, strips the new layer from every asset that
+		/// carries it and then drops the layer.
 		/// </summary>
 		protected override void UndoCommand(object sender) 
 		{
+			this.TargetSlide.Remove(this._pastedAssets, RemoveBehavior.RemoveFromSlide);
 			foreach(Asset asset in this.TargetSlide.Assets) 
 			{
 				if(asset.Layers.Contains(this._newLayer))

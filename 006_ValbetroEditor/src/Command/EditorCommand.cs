@@ -15,11 +15,11 @@ namespace Valbetro.Editor.Command
     {
         #region " Variables "
         /// <summary>
-        /// The media folder and default media path are static, so the first command to resolve them
-        /// fixes them for every later command, even one targeting another presentation.
+        /// The media folder and default media path of the command's target presentation, resolved
+        /// on first use.
         /// </summary>
-        private static string _mediaPathFolder = string.Empty;
-        private static MediaPath _defaultMediaPath = null;
+        private string _mediaPathFolder = string.Empty;
+        private MediaPath _defaultMediaPath = null;
         #endregion
         
         #region " Properties "
@@ -175,9 +175,9 @@ namespace Valbetro.Editor.Command
                 if (mp.Name.Equals("HDMedia"))
                 {
                     _defaultMediaPath = mp;
-                    // Lower-cased so later string comparisons against other lower-cased folders
-                    // match regardless of case.
-                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path).ToLower(Util.Command.Command.UsaCultureInfo);
+                    // Ends in a separator, as the folders compared with it do; the comparisons
+                    // ignore case.
+                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path) + Path.DirectorySeparatorChar;
                     break;
                 }
             }
@@ -298,11 +298,11 @@ namespace Valbetro.Editor.Command
 
             string fromFolder = fileInfo.Directory.FullName.ToLower(Util.Command.Command.UsaCultureInfo);
 
-            // A trailing backslash is added so the compare with toFolder matches when toFolder
+            // A trailing separator is added so the compare with toFolder matches when toFolder
             // also ends in one; for example "c:\media" becomes "c:\media\".
-            if(!fromFolder.EndsWith(@"\"))
+            if(!fromFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                fromFolder = fromFolder + @"\";
+                fromFolder = fromFolder + Path.DirectorySeparatorChar;
             }
 
             string toFileNameStr = string.Empty;

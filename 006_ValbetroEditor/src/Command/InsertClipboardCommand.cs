@@ -188,11 +188,11 @@ namespace Valbetro.Editor.Command
 				return new InsertAssetResult(CommandResult.Cancel);
 			}
 
-			// The directory gets a trailing backslash so it matches the media folder path in the
+			// The directory gets a trailing separator so it matches the media folder path in the
 			// case-insensitive comparison.
 			string thisDirName = mFileInfo.Directory.FullName.ToLower(UsaCultureInfo);
-			if(!thisDirName.EndsWith(@"\"))
-				thisDirName += @"\";
+			if(!thisDirName.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				thisDirName += Path.DirectorySeparatorChar;
 			if(0 != String.Compare(thisDirName, DestFilePath, true,  new CultureInfo("en-US", false)))
 			{ /* file not already in Media subdir */
 				string destFileName = Path.Combine(DestFilePath, mFileInfo.Name);
@@ -421,7 +421,8 @@ namespace Valbetro.Editor.Command
 
 			try
 			{
-				Bitmap bmp = (Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
+				// Asked by its type, which names the bitmap under either of its formats.
+				Bitmap bmp = (Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(typeof(Bitmap));
 				bmp.Save(fileName, imageFormat);
 				mFileInfo = new FileInfo(fileName); mCmdResult = CommandResult.Success;
 			}

@@ -86,6 +86,8 @@ namespace Valbetro.Editor.Command
 				// the assets were inserted through the standard Valbetro
 				// editor insert commands.
 				TargetSlide.MoveAssetTo(_shadowAssets[i], Convert.ToInt16(TargetAssets[i].Order - 1));
+				// The text goes transparent over its shadow, as AddDropShadow made it, on a redo too.
+				TargetAssets[i].BackColor = Color.Fuchsia;
 
 				// add these two assets to a new group
 				AssetCollection groupItems = new AssetCollection();

@@ -36,12 +36,7 @@ namespace Valbetro.Editor.Command
                 foreach (Asset asset in assets)
                 {
                     asset.GroupName = string.Empty;
-                    // On redo the members are already on the slide, only marked removed, so they
-                    // are unmarked rather than added again.
-                    if (IsRedoing)
-                        asset.IsRemoved = false;
-                    else
-                        TargetSlide.Add(asset);
+                    TargetSlide.Add(asset);
                 }
                 TargetSlide.Remove(group, RemoveBehavior.Delete);
             }
@@ -83,8 +78,12 @@ namespace Valbetro.Editor.Command
             // remove the assets, restore the group
             foreach (Asset group in _groupsToAssets.Keys)
             {
-                // Undo only adds the group back; the members still carry an empty GroupName and
-                // are not removed here.
+                // The members leave the slide for the group again, as grouping takes them.
+                foreach (Asset asset in (ArrayList)_groupsToAssets[group])
+                {
+                    asset.GroupName = group.Name;
+                    TargetSlide.Remove(asset, RemoveBehavior.AlwaysRemoveFromCollection);
+                }
                 TargetSlide.Add(group);
             }
         }

@@ -561,9 +561,7 @@ namespace Valbetro.Editor.Widget
 				{
 					//We got our defaults..
 					mDefaultMediaPath = m;
-					// The media folder is lower-cased with a fixed culture so the result does not
-					// depend on the user's locale.
-					mMediaPathFolder = Path.Combine(currentPresentation.AppPath,mDefaultMediaPath.Path).ToLower(new System.Globalization.CultureInfo("en-US", false));
+					mMediaPathFolder = Path.Combine(currentPresentation.AppPath,mDefaultMediaPath.Path);
 					break;
 				}
 			}

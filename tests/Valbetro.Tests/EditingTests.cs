@@ -1,0 +1,465 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Valbetro.Editor;
+using Valbetro.Editor.Command;
+using Valbetro.Editor.Widget;
+using Valbetro.Model;
+using Xunit;
+
+namespace Valbetro.Tests
+{
+	/// <summary>
+	/// The Editor's editing jobs (Edit, Insert and Format menus, the slide view and the panels),
+	/// each run as the Editor runs it on an open presentation, then undone and redone.
+	/// </summary>
+	public class EditingTests
+	{
+		/// <summary>
+		/// Opens a new presentation in the session; its Main Menu slide is selected.
+		/// </summary>
+		private static Slide Open(EditorSession session)
+		{
+			session.Editor.OpenPresentation(session, session.NewFile("Show"));
+			return session.Active.Selection.Slide;
+		}
+
+		private static SlideViewWidget SlideView(EditorSession session)
+		{
+			return ((PresentationForm)session.Editor.ActiveMdiChild).SlideViewWidget;
+		}
+
+		/// <summary>
+		/// Gives the keyboard to control, as a click on it does, so that the Edit menu acts on it.
+		/// </summary>
+		private static void Focus(Control control)
+		{
+			control.Focus();
+			Application.DoEvents();
+		}
+
+		private static Asset Text(EditorSession session, string caption, Rectangle bounds)
+		{
+			session.Menu("&Insert|Text");
+			Asset text = session.Active.Selection.Assets[0];
+			text.Caption = caption;
+			text.Bounds = bounds;
+			return text;
+		}
+
+		private static string Captions(Slide slide)
+		{
+			ArrayList captions = new ArrayList();
+			foreach (Asset asset in slide.Assets.Sort())
+				captions.Add(asset.Caption);
+			return string.Join(",", (string[])captions.ToArray(typeof(string)));
+		}
+
+		[Fact]
+		public void EditMenuCutsCopiesPastesDeletesAndSelectsTheSlideViewsAssetsAndUndoesThem()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				Valbetro.Editor.Clipboard.SetDataObject(null);
+				Asset a = Text(session, "a", new Rectangle(10, 10, 50, 20));
+				Text(session, "b", new Rectangle(100, 10, 50, 20));
+				Focus(SlideView(session));
+
+				session.Menu("&Edit|&Select all");
+				Assert.Equal(2, session.Active.Selection.Assets.Count);
+				session.Menu("&Edit|&Copy");
+				session.Menu("&Edit|&Paste");
+				Assert.Equal("a,b,a,b", Captions(slide));
+				Assert.Equal(new Rectangle(25, 25, 50, 20), session.Active.Selection.Assets[0].Bounds);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("a,b", Captions(slide));
+				session.Menu("&Edit|&Redo");
+				Assert.Equal("a,b,a,b", Captions(slide));
+
+				session.Active.Selection.Select(this, a);
+				session.Menu("&Edit|&Cut");
+				Assert.Equal("b,a,b", Captions(slide));
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("a,b,a,b", Captions(slide));
+			}
+		}
+
+		[Fact]
+		public void DeleteSlideRefusesTheFourRequiredSlidesAndDeleteLayerTakesItsAssets()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide menu = Open(session);
+				session.Dialogs.Click("Delete Slide - 'Main Menu'", "OK");
+				session.Menu("&Edit|&Delete slide");
+				Assert.Contains("This is a require slide for the Presenter", session.Dialogs.Text);
+				Assert.False(menu.IsRemoved);
+
+				session.Dialogs.Answer("Insert Slide", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = "Extra"; Dialogs.Press(form, "&OK"); });
+				session.Menu("&Insert|&New Slide");
+				Slide extra = session.Active.Selection.Slide;
+				session.Dialogs.Click("Delete Slide - 'Extra'", "Yes");
+				session.Menu("&Edit|&Delete slide");
+				Assert.True(extra.IsRemoved);
+				Assert.NotSame(extra, session.Active.Selection.Slide);
+				session.Menu("&Edit|&Undo");
+				Assert.False(extra.IsRemoved);
+
+				session.Active.Selection.Select(this, menu);
+				session.Menu("&Insert|New layer");
+				Layer layer = session.Active.Selection.Layer;
+				Assert.Equal("New Layer", layer.Name);
+				Asset text = Text(session, "on the new layer", new Rectangle(0, 0, 50, 20));
+				session.Menu("&Edit|&Delete layer");
+				Assert.Null(menu.Layers.FindByName("New Layer"));
+				Assert.Equal(0, menu.Assets.Count);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("New Layer", ((Layer)menu.Layers.FindByName("New Layer")).Name);
+				Assert.Same(text, menu.Assets[0]);
+				Assert.Equal("New Layer", text.Layers[0].Name);
+				session.Menu("&Edit|&Redo");
+				Assert.Equal(0, menu.Assets.Count);
+			}
+		}
+
+		[Fact]
+		public void InsertMakesSlidesFromAMasterOfUniqueNamesDuplicatesSlidesAndLayersAndAddsLayers()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide menu = Open(session);
+				Presentation show = session.Active.Presentation;
+				string name = "main menu";
+				session.Dialogs.Answer("Insert Slide", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = name; name = "Intro"; Dialogs.Press(form, "&OK"); });
+				session.Dialogs.Click("", "OK");
+				session.Menu("&Insert|&New Slide");
+				Assert.Contains("A slide named main menu already exists.", session.Dialogs.Text);
+				Slide intro = show.Slides.FindByName("Intro");
+				Assert.Same(intro, session.Active.Selection.Slide);
+				Assert.Equal("_BlankSlide", intro.SlideMaster.Name);
+				Assert.NotNull(intro.DefaultLayer);
+				session.Menu("&Edit|&Undo");
+				Assert.True(intro.IsRemoved);
+				session.Menu("&Edit|&Redo");
+				Assert.False(intro.IsRemoved);
+
+				session.Active.Selection.Select(this, menu);
+				Text(session, "copied", new Rectangle(10, 10, 50, 20));
+				session.Menu("&Insert|&Duplicate Slide");
+				Slide copy = session.Active.Selection.Slide;
+				Assert.NotSame(menu, copy);
+				Assert.Equal("copied", Captions(copy));
+				session.Menu("&Edit|&Undo");
+				Assert.True(copy.IsRemoved);
+				Assert.Same(menu, session.Active.Selection.Slide);
+
+				session.Menu("&Insert|New layer");
+				session.Menu("&Insert|New layer");
+				Assert.Equal("New Layer (1)", session.Active.Selection.Layer.Name);
+				session.Menu("&Edit|&Undo");
+				Assert.Null(menu.Layers.FindByName("New Layer (1)"));
+
+				Layer all = menu.Layers.FindByName(Layer.ALL_NAME);
+				session.Active.Selection.Select(this, all);
+				session.Menu("&Insert|Duplicate layer");
+				Layer twin = session.Active.Selection.Layer;
+				Assert.Equal(Layer.ALL_NAME + " (1)", twin.Name);
+				Assert.Equal("copied,copied", Captions(menu));
+				Assert.Equal(1, menu.Assets.FindByLayer(all).Count);
+				Assert.Equal(1, menu.Assets.FindByLayer(twin).Count);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("copied", Captions(menu));
+				Assert.Null(menu.Layers.FindByName(twin.Name));
+			}
+		}
+
+		/// <summary>
+		/// Writes a file of each kind that Insert takes into folder: pictures, an animated gif,
+		/// media and Office files, and a workbook with a worksheet and two chart sheets.
+		/// </summary>
+		private static string Sources(string folder)
+		{
+			Directory.CreateDirectory(folder);
+			using (Bitmap picture = new Bitmap(40, 30))
+				picture.Save(Path.Combine(folder, "picture.png"), System.Drawing.Imaging.ImageFormat.Png);
+			File.Copy(Path.Combine("Data", "Animated.gif"), Path.Combine(folder, "anim.gif"));
+			foreach (string name in new string[] { "sound.wav", "video.wmv", "movie.mov", "clip.swf", "slide.ppt", "letter.doc" })
+				File.WriteAllText(Path.Combine(folder, name), name);
+			string rels = "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">{0}</Relationships>";
+			string rel = "<Relationship Id=\"rId{0}\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/{1}\" Target=\"{2}\"/>";
+			using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.Open(Path.Combine(folder, "book.xlsx"), System.IO.Compression.ZipArchiveMode.Create))
+			{
+				string[] parts = {
+					"_rels/.rels", string.Format(rels, string.Format(rel, 1, "officeDocument", "xl/workbook.xml")),
+					"xl/workbook.xml", "<workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><sheets>"
+						+ "<sheet name=\"Data\" sheetId=\"1\" r:id=\"rId1\"/><sheet name=\"Sales\" sheetId=\"2\" r:id=\"rId2\"/><sheet name=\"Costs\" sheetId=\"3\" r:id=\"rId3\"/></sheets></workbook>",
+					"xl/_rels/workbook.xml.rels", string.Format(rels, string.Format(rel, 1, "worksheet", "worksheets/sheet1.xml")
+						+ string.Format(rel, 2, "chartsheet", "chartsheets/sheet1.xml") + string.Format(rel, 3, "chartsheet", "chartsheets/sheet2.xml")) };
+				for (int i = 0; i < parts.Length; i += 2)
+				{
+					using (StreamWriter entry = new StreamWriter(zip.CreateEntry(parts[i]).Open()))
+						entry.Write(parts[i + 1]);
+				}
+			}
+			return folder;
+		}
+
+		[Fact]
+		public void InsertTakesEachKindOfAssetFromAFileIntoTheMediaFolderAndAsksWhenADifferentFileHasItsName()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				string media = Path.Combine(session.Active.Presentation.AppPath, "HDMedia");
+				string source = Sources(Path.Combine(session.Folder, "source"));
+				string file = null;
+				session.Dialogs.Answer("Open", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(source, file), "Open"); });
+				session.Dialogs.Answer("Excel Spreadsheet", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = "A1:C4"; Dialogs.Press(form, "&OK"); });
+				session.Dialogs.Answer("Excel Chart", delegate(Form form) { Dialogs.Find<ListBox>(form).SelectedIndex = 1; Dialogs.Press(form, "&OK"); });
+				string[] kinds = {
+					"&Insert|Image|Normal", "picture.png", "IM", "picture.png",
+					"&Insert|Image|Highlight", "picture.png", "IM", "",
+					"&Insert|Sound", "sound.wav", "SN", "sound.wav",
+					"&Insert|Video|Windows Media Player", "video.wmv", "MV", "video.wmv",
+					"&Insert|Video|QuickTime", "movie.mov", "QT", "movie.mov",
+					"&Insert|Flash .swf file", "clip.swf", "FL", "clip.swf",
+					"&Insert|Animated .gif file", "anim.gif", "GA", "anim.gif",
+					"&Insert|MS Office &Object|&Powerpoint  slide", "slide.ppt", "OL", "slide.ppt",
+					"&Insert|MS Office &Object|&Word document", "letter.doc", "OL", "letter.doc",
+					"&Insert|MS Office &Object|Excel &spreadsheet", "book.xlsx", "OL", "book.xlsx!Data!A1:C4",
+					"&Insert|MS Office &Object|Excel &chart", "book.xlsx", "OL", "book.xlsx!Costs" };
+				for (int i = 0; i < kinds.Length; i += 4)
+				{
+					file = kinds[i + 1];
+					session.Menu(kinds[i]);
+					Asset asset = session.Active.Selection.Assets[0];
+					Assert.Equal(kinds[i + 2], asset.AssetType);
+					Assert.Equal(kinds[i + 3], asset.FileName.TrimStart(Path.DirectorySeparatorChar));
+					Assert.True(File.Exists(Path.Combine(media, file)), kinds[i]);
+					Assert.Equal(i / 4 + 1, slide.Assets.Count);
+				}
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(kinds.Length / 4 - 1, slide.Assets.Count);
+
+				// A different file of the same name: renamed, then overwritten.
+				using (Bitmap picture = new Bitmap(20, 10))
+					picture.Save(Path.Combine(source, "other.png"), System.Drawing.Imaging.ImageFormat.Png);
+				Directory.CreateDirectory(Path.Combine(source, "other"));
+				File.Move(Path.Combine(source, "other.png"), Path.Combine(source, "other", "picture.png"));
+				file = Path.Combine("other", "picture.png");
+				session.Dialogs.Answer("File Exists", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = "renamed.png"; Dialogs.Press(form, "&Rename"); });
+				session.Menu("&Insert|Image|Normal");
+				Assert.Equal("/renamed.png", session.Active.Selection.Assets[0].FileName);
+				Assert.Equal(new Size(20, 10), session.Active.Selection.Assets[0].Bounds.Size);
+				session.Dialogs.Click("File Exists", "&Overwrite");
+				session.Menu("&Insert|Image|Normal");
+				Assert.Equal("/picture.png", session.Active.Selection.Assets[0].FileName);
+				Assert.Equal(File.ReadAllBytes(Path.Combine(source, file)), File.ReadAllBytes(Path.Combine(media, "picture.png")));
+			}
+		}
+
+		private static string Orders(params Asset[] assets)
+		{
+			string[] orders = new string[assets.Length];
+			for (int i = 0; i < assets.Length; i++)
+				orders[i] = assets[i].Order.ToString();
+			return string.Join(",", orders);
+		}
+
+		[Fact]
+		public void FormatSetsLayersZOrderAndBuildOrderGroupsAndAlignsAssets()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				Asset a = Text(session, "a", new Rectangle(300, 10, 50, 20));
+				Asset b = Text(session, "b", new Rectangle(10, 200, 60, 30));
+				Asset c = Text(session, "c", new Rectangle(100, 100, 40, 20));
+				Assert.Equal("1,2,3", Orders(a, b, c));
+
+				session.Active.Selection.Select(this, a);
+				session.Menu("F&ormat|Bring to &front");
+				Assert.Equal("4,1,2", Orders(a, b, c));
+				session.Menu("F&ormat|Send b&ackward");
+				Assert.Equal("3,1,2", Orders(a, b, c));
+				session.Menu("F&ormat|Send to &back");
+				Assert.Equal("0,2,3", Orders(a, b, c));
+				session.Menu("F&ormat|Bring f&orward");
+				Assert.Equal("1,2,3", Orders(a, b, c));
+				session.Menu("&Edit|&Undo");
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("3,1,2", Orders(a, b, c));
+
+				string[] directions = { "&Top to bottom", "1,3,2", "&Bottom to top", "3,1,2", "&Left to right", "3,1,2", "&Right to left", "1,3,2" };
+				for (int i = 0; i < directions.Length; i += 2)
+				{
+					session.Menu("F&ormat|S&et build order|" + directions[i]);
+					Assert.Equal(directions[i + 1], Orders(a, b, c));
+				}
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("3,1,2", Orders(a, b, c));
+
+				// Layers: b goes onto a new layer alone, then onto none, which takes it off the slide.
+				session.Menu("&Insert|New layer");
+				Layer all = slide.Layers.FindByName(Layer.ALL_NAME);
+				session.Active.Selection.Select(this, b);
+				session.Dialogs.Answer("Set Asset Layers", delegate(Form form)
+				{
+					CheckedListBox layers = Dialogs.Find<CheckedListBox>(form);
+					for (int i = 0; i < layers.Items.Count; i++)
+						layers.SetItemChecked(i, layers.Items[i] != all);
+					Dialogs.Press(form, "&OK");
+				});
+				session.Menu("F&ormat|&Set asset layers");
+				Assert.Equal("New Layer", b.Layers.ToString());
+				session.Dialogs.Answer("Set Asset Layers", delegate(Form form)
+				{
+					CheckedListBox layers = Dialogs.Find<CheckedListBox>(form);
+					for (int i = 0; i < layers.Items.Count; i++)
+						layers.SetItemChecked(i, false);
+					Dialogs.Press(form, "&OK");
+				});
+				session.Active.Selection.Select(this, b);
+				session.Menu("F&ormat|&Set asset layers");
+				Assert.Equal("c,a", Captions(slide));
+				session.Menu("&Edit|&Undo");
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("b,c,a", Captions(slide));
+				Assert.Equal(Layer.ALL_NAME, b.Layers.ToString());
+
+				AssetCollection selected = new AssetCollection();
+				selected.Add(a);
+				selected.Add(b);
+				session.Active.Selection.Select(this, selected);
+				session.Menu("F&ormat|A&lign assets|Align &left");
+				Assert.Equal(new Point(10, 10), a.Bounds.Location);
+				session.Menu("F&ormat|A&lign assets|Align &bottom");
+				Assert.Equal(new Rectangle(10, 210, 50, 20), a.Bounds);
+				Assert.Equal(new Rectangle(10, 200, 60, 30), b.Bounds);
+				session.Menu("F&ormat|A&lign assets|Align &right");
+				Assert.Equal(20, a.Bounds.X);
+				session.Menu("F&ormat|A&lign assets|Align &top");
+				Assert.Equal(200, a.Bounds.Y);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(new Rectangle(20, 210, 50, 20), a.Bounds);
+
+				session.Menu("F&ormat|&Group assets");
+				Asset group = session.Active.Selection.Assets[0];
+				Assert.Equal("GR", group.AssetType);
+				Assert.Equal(new Rectangle(10, 200, 60, 30), group.Bounds);
+				Assert.Equal(2, group.GroupItems.Count);
+				Assert.Equal(2, slide.Assets.Count);
+				session.Menu("F&ormat|&Ungroup assets");
+				Assert.Equal(3, slide.Assets.Count);
+				Assert.False(slide.Assets.Contains(group));
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(2, slide.Assets.Count);
+				Assert.Equal(group.Name, a.GroupName);
+				session.Menu("&Edit|&Redo");
+				Assert.Equal(3, slide.Assets.Count);
+				session.Menu("&Edit|&Undo");
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("b,c,a", Captions(slide));
+				Assert.Equal("", a.GroupName);
+			}
+		}
+
+		[Fact]
+		public void FindAndReplaceChangesCaptionsOfTheLayerTheSlideOrThePresentationAndUndoesThem()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide menu = Open(session);
+				Asset cat = Text(session, "a cat", new Rectangle(0, 0, 50, 20));
+				session.Menu("&Insert|New layer");
+				Asset other = Text(session, "other cat", new Rectangle(0, 40, 50, 20));
+				Slide title = session.Active.Presentation.Slides.FindByName("Title Page");
+				session.Active.Selection.Select(this, title);
+				Asset far = Text(session, "far CAT", new Rectangle(0, 0, 50, 20));
+				session.Active.Selection.Select(this, menu);
+
+				string scope = "Current &layers";
+				session.Dialogs.Click("End of Document", "No");
+				session.Dialogs.Answer("Find and Replace", delegate(Form form)
+				{
+					foreach (Control control in Dialogs.FindAll<Control>(form))
+					{
+						if (control.Name == "_findTextBox")
+							control.Text = "cat";
+						else if (control.Name == "_replaceTextBox")
+							control.Text = "dog";
+						else if (control.Text == "Replace w&ith:")
+							((CheckBox)control).Checked = true;
+						else if (control.Text == scope)
+							((RadioButton)control).Checked = true;
+					}
+					Dialogs.Press(form, "&Find Next");
+					for (int i = 0; i < 3; i++)
+						Dialogs.Press(form, "&Replace");
+					Dialogs.Press(form, "&Close");
+				});
+				session.Menu("&Edit|&Find and Replace");
+				Assert.Equal("a cat,other dog,far CAT", cat.Caption + "," + other.Caption + "," + far.Caption);
+				scope = "Current &slide";
+				session.Menu("&Edit|&Find and Replace");
+				Assert.Equal("a dog,other dog,far CAT", cat.Caption + "," + other.Caption + "," + far.Caption);
+				scope = "Current &presentation";
+				session.Menu("&Edit|&Find and Replace");
+				Assert.Equal("far dog", far.Caption);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("far CAT", far.Caption);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("a cat,other dog", cat.Caption + "," + other.Caption);
+				session.Menu("&Edit|&Redo");
+				Assert.Equal("a dog", cat.Caption);
+			}
+		}
+
+		[Fact]
+		public void InsertTakesAPictureFromTheClipboardRichTextAndADropShadowUnderText()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				string media = Path.Combine(session.Active.Presentation.AppPath, "HDMedia");
+				// A bitmap, under its type's name: Mono's clipboard holds no Bitmap format.
+				System.Windows.Forms.Clipboard.SetDataObject(new DataObject(typeof(Bitmap).FullName, new Bitmap(100, 50)), true);
+				session.Dialogs.Answer("Saving Clipboard Image To File", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(media, "pasted.png"), "Save"); });
+				session.Menu("&Insert|Image|Clipboard");
+				Asset pasted = session.Active.Selection.Assets[0];
+				Assert.Equal("/pasted.png", pasted.FileName);
+				Assert.Equal(new Rectangle(462, 359, 100, 50), pasted.Bounds);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(0, slide.Assets.Count);
+
+				session.Dialogs.Answer("Rich Text", delegate(Form form) { Dialogs.Find<RichTextBox>(form).Text = "Rich words"; Dialogs.Press(form, "OK"); });
+				session.Menu("&Insert|Rich Text");
+				Asset rich = session.Active.Selection.Assets[0];
+				Assert.Equal("RT", rich.AssetType);
+				Assert.Contains("Rich words", rich.Caption);
+
+				Asset text = Text(session, "shadowed", new Rectangle(50, 60, 80, 20));
+				text.BackColor = Color.Blue;
+				session.Dialogs.Click("Drop Shadow", "&OK");
+				session.Menu("&Insert|Drop shadow");
+				Asset group = session.Active.Selection.Assets[0];
+				Assert.Equal("GR", group.AssetType);
+				Asset shadow = (Asset)group.GroupItems[0] == text ? (Asset)group.GroupItems[1] : (Asset)group.GroupItems[0];
+				Assert.Equal(new Rectangle(53, 63, 80, 20), shadow.Bounds);
+				Assert.Equal(Color.Blue, shadow.BackColor);
+				Assert.Equal(Color.Fuchsia, text.BackColor);
+				Assert.True(shadow.Order < text.Order);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(2, slide.Assets.Count);
+				Assert.True(slide.Assets.Contains(text) && slide.Assets.Contains(rich));
+				Assert.Equal(Color.Blue, text.BackColor);
+				session.Menu("&Edit|&Redo");
+				Assert.Equal(Color.Fuchsia, text.BackColor);
+				Assert.Equal("GR", session.Active.Selection.Assets[0].AssetType);
+			}
+		}
+	}
+}
