@@ -1411,10 +1411,11 @@ namespace Valbetro.Model
 		{
 			string mediaPathName_ = Path.Combine(AppPath, mediaPath.Path);
 			// This is a case-insensitive prefix strip. For example, AppPath "D:\Pres\" with media
-			// path "Media" gives "D:\Pres\Media". Then "d:\pres\media\a.jpg" returns "\a.jpg" with
-			// the leading backslash kept. A file outside the media folder is returned unchanged.
+			// path "Media" gives "D:\Pres\Media". Then "d:\pres\media\a.jpg" returns "a.jpg", a
+			// name that resolves against the media folder again. A file outside the media folder
+			// is returned unchanged.
 			if (FileFullName.ToLower(UsaCultureInfo).StartsWith(mediaPathName_.ToLower(UsaCultureInfo)))
-				return FileFullName.Substring(mediaPathName_.Length);
+				return FileFullName.Substring(mediaPathName_.Length).TrimStart(Path.DirectorySeparatorChar);
 			else
 				return FileFullName;
 		}

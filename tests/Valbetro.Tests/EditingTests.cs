@@ -237,7 +237,7 @@ namespace Valbetro.Tests
 					session.Menu(kinds[i]);
 					Asset asset = session.Active.Selection.Assets[0];
 					Assert.Equal(kinds[i + 2], asset.AssetType);
-					Assert.Equal(kinds[i + 3], asset.FileName.TrimStart(Path.DirectorySeparatorChar));
+					Assert.Equal(kinds[i + 3], asset.FileName);
 					Assert.True(File.Exists(Path.Combine(media, file)), kinds[i]);
 					Assert.Equal(i / 4 + 1, slide.Assets.Count);
 				}
@@ -252,11 +252,11 @@ namespace Valbetro.Tests
 				file = Path.Combine("other", "picture.png");
 				session.Dialogs.Answer("File Exists", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = "renamed.png"; Dialogs.Press(form, "&Rename"); });
 				session.Menu("&Insert|Image|Normal");
-				Assert.Equal("/renamed.png", session.Active.Selection.Assets[0].FileName);
+				Assert.Equal("renamed.png", session.Active.Selection.Assets[0].FileName);
 				Assert.Equal(new Size(20, 10), session.Active.Selection.Assets[0].Bounds.Size);
 				session.Dialogs.Click("File Exists", "&Overwrite");
 				session.Menu("&Insert|Image|Normal");
-				Assert.Equal("/picture.png", session.Active.Selection.Assets[0].FileName);
+				Assert.Equal("picture.png", session.Active.Selection.Assets[0].FileName);
 				Assert.Equal(File.ReadAllBytes(Path.Combine(source, file)), File.ReadAllBytes(Path.Combine(media, "picture.png")));
 			}
 		}
@@ -430,7 +430,7 @@ namespace Valbetro.Tests
 				session.Dialogs.Answer("Saving Clipboard Image To File", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(media, "pasted.png"), "Save"); });
 				session.Menu("&Insert|Image|Clipboard");
 				Asset pasted = session.Active.Selection.Assets[0];
-				Assert.Equal("/pasted.png", pasted.FileName);
+				Assert.Equal("pasted.png", pasted.FileName);
 				Assert.Equal(new Rectangle(462, 359, 100, 50), pasted.Bounds);
 				session.Menu("&Edit|&Undo");
 				Assert.Equal(0, slide.Assets.Count);
@@ -459,6 +459,148 @@ namespace Valbetro.Tests
 				session.Menu("&Edit|&Redo");
 				Assert.Equal(Color.Fuchsia, text.BackColor);
 				Assert.Equal("GR", session.Active.Selection.Assets[0].AssetType);
+			}
+		}
+
+		/// <summary>
+		/// What the mouse does at x, y of the slide view, as its events bring it ("Down", "Move",
+		/// "Up").
+		/// </summary>
+		private static void Mouse(Control view, string what, MouseButtons button, int x, int y)
+		{
+			typeof(Control).GetMethod("OnMouse" + what, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+		}
+
+		private static void Drag(Control view, int x, int y, int toX, int toY)
+		{
+			Mouse(view, "Down", MouseButtons.Left, x, y);
+			Mouse(view, "Move", MouseButtons.Left, (x + toX) / 2, (y + toY) / 2);
+			Mouse(view, "Move", MouseButtons.Left, toX, toY);
+			Mouse(view, "Up", MouseButtons.Left, toX, toY);
+		}
+
+		private static void DoubleClick(Control view)
+		{
+			typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(view, new object[] { EventArgs.Empty });
+		}
+
+		private static void Key(Control view, Keys key)
+		{
+			typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(view, new object[] { new KeyEventArgs(key) });
+		}
+
+		[Fact]
+		public void SlideViewSelectsMovesResizesNudgesAndEditsAssetsWithTheMouseAndKeysAndAddsGuides()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				Presentation show = session.Active.Presentation;
+				show.GridInfo.Visible = false;
+				show.GuidesInfo.Visible = false;
+				SlideViewWidget view = SlideView(session);
+				Asset a = Text(session, "a", new Rectangle(100, 100, 60, 30));
+				Asset b = Text(session, "b", new Rectangle(300, 100, 60, 30));
+				Focus(view);
+				Assert.True(view.ContainsFocus);
+
+				Mouse(view, "Down", MouseButtons.Left, 130, 115);
+				Mouse(view, "Up", MouseButtons.Left, 130, 115);
+				Assert.Same(a, session.Active.Selection.Assets[0]);
+				Drag(view, 50, 50, 400, 200);
+				Assert.Equal(2, session.Active.Selection.Assets.Count);
+				Drag(view, 130, 115, 150, 125);
+				Assert.Equal(new Point(120, 110), a.Bounds.Location);
+				Assert.Equal(new Point(320, 110), b.Bounds.Location);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(new Point(100, 100), a.Bounds.Location);
+
+				Drag(view, 20, 20, 30, 30);
+				Assert.Equal(0, session.Active.Selection.Assets.Count);
+				Mouse(view, "Down", MouseButtons.Left, 130, 115);
+				Drag(view, 158, 115, 178, 135);
+				Assert.Equal(new Rectangle(100, 100, 80, 30), a.Bounds);
+
+				Key(view, Keys.Right);
+				Key(view, Keys.Down | Keys.Shift);
+				Key(view, Keys.D2);
+				Key(view, Keys.D5);
+				Key(view, Keys.Left);
+				Assert.Equal(new Point(76, 110), a.Bounds.Location);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(new Point(101, 110), a.Bounds.Location);
+
+				// Grid and guides pull what moves onto them, unless Alt is down.
+				show.GridInfo.Visible = show.GridInfo.SnapToGrid = true;
+				show.GridInfo.XInterval = show.GridInfo.YInterval = 20;
+				show.GridInfo.Gravity = 0.25f;
+				Drag(view, 130, 120, 142, 136);
+				Assert.Equal(new Point(113, 130), a.Bounds.Location);
+				show.GridInfo.Visible = false;
+				show.GuidesInfo.Visible = true;
+				show.Add(new GuideLine(show, 250, GuideLineAxis.Vertical));
+				Drag(view, 150, 145, 200, 145);
+				Assert.Equal(new Point(170, 130), a.Bounds.Location);
+
+				// The context menu adds a guide where it opened and removes the one under it.
+				int guides = show.Guides.Count;
+				Mouse(view, "Down", MouseButtons.Right, 500, 400);
+				view.ContextMenuStrip.Show(view, 500, 400);
+				foreach (ToolStripItem item in view.ContextMenuStrip.Items)
+				{
+					if (item.Text == "Add Horizontal Guide")
+						item.PerformClick();
+				}
+				view.ContextMenuStrip.Close();
+				Assert.Equal(guides + 1, show.Guides.Count);
+				GuideLine added = (GuideLine)show.Guides[guides];
+				Assert.Equal(400, added.Position);
+				Assert.Equal(GuideLineAxis.Horizontal, added.Axis);
+				Drag(view, 600, 400, 600, 420);
+				Assert.Equal(420, added.Position);
+				Mouse(view, "Down", MouseButtons.Right, 600, 420);
+				view.ContextMenuStrip.Show(view, 600, 420);
+				foreach (ToolStripItem item in view.ContextMenuStrip.Items)
+				{
+					if (item.Text == "Remove Guide")
+						item.PerformClick();
+				}
+				view.ContextMenuStrip.Close();
+				Assert.True(added.IsRemoved);
+
+				// A double click edits a caption, a rich text, or the file of another asset.
+				session.Active.Selection.Select(this, a);
+				session.Dialogs.Answer("Caption", delegate(Form form) { Dialogs.Find<TextBox>(form).Text = "edited"; Dialogs.Press(form, "&OK"); });
+				DoubleClick(view);
+				Assert.Equal("edited", a.Caption);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("a", a.Caption);
+
+				session.Dialogs.Answer("Rich Text", delegate(Form form) { Dialogs.Find<RichTextBox>(form).Text = "rich"; Dialogs.Press(form, "OK"); });
+				session.Menu("&Insert|Rich Text");
+				Asset rich = session.Active.Selection.Assets[0];
+				session.Dialogs.Answer("Rich Text", delegate(Form form) { Dialogs.Find<RichTextBox>(form).Text = "richer"; Dialogs.Press(form, "OK"); });
+				DoubleClick(view);
+				Assert.Contains("richer", rich.Caption);
+				session.Menu("&Edit|&Undo");
+				Assert.DoesNotContain("richer", rich.Caption);
+
+				// A file already in the media folder is taken as it is.
+				string media = Path.Combine(show.AppPath, "HDMedia");
+				File.Copy(Path.Combine(media, "Blank.png"), Path.Combine(media, "Other.png"));
+				string file = "Blank.png";
+				session.Dialogs.Answer("Open", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(media, file), "Open"); });
+				session.Dialogs.Click("File Exists", "&Cancel");
+				session.Menu("&Insert|Image|Normal");
+				Asset image = session.Active.Selection.Assets[0];
+				file = "Other.png";
+				DoubleClick(view);
+				Assert.Equal("Other.png", image.FileName);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("Blank.png", image.FileName);
 			}
 		}
 	}

@@ -149,7 +149,15 @@ namespace Veldetix.Util.Windows.Forms
 					
 					if (lvi!=null)
 					{
-						this._update(lvi, thumbnailSource, _thumbnailSize);
+						try
+						{
+							this._update(lvi, thumbnailSource, _thumbnailSize);
+						}
+						catch (ArgumentOutOfRangeException)
+						{
+							// The item, or the image list it pointed into, was cleared while its
+							// thumbnail was made: there is nothing left to show it in.
+						}
 					}
 				}
 				else
