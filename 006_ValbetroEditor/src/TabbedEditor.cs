@@ -694,6 +694,12 @@ namespace Valbetro.Editor
 				return null;
 
 			BaseWidget focusedWidget = FindFocusedWidget(this);
+			// A floating panel, such as the Database, is a window of its own that this form owns.
+			foreach (Form owned in OwnedForms)
+			{
+				if (focusedWidget == null)
+					focusedWidget = FindFocusedWidget(owned);
+			}
 			// With no widget focused this returns null, even when the form itself has a handler in
 			// the list.
 			if(focusedWidget == null)

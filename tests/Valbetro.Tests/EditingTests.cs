@@ -603,5 +603,276 @@ namespace Valbetro.Tests
 				Assert.Equal("Blank.png", image.FileName);
 			}
 		}
+
+		/// <summary>
+		/// Gives the property of that label a value as its row in the grid does when edited.
+		/// </summary>
+		private static void SetProperty(PropertyGrid grid, string label, object value)
+		{
+			GridItem root = grid.SelectedGridItem;
+			while (root.Parent != null)
+				root = root.Parent;
+			ArrayList items = new ArrayList();
+			items.Add(root);
+			for (int i = 0; i < items.Count; i++)
+			{
+				GridItem item = (GridItem)items[i];
+				if (item.Label == label)
+				{
+					item.GetType().GetMethod("SetValue", new Type[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(item, new object[] { value, null });
+					Application.DoEvents();
+					return;
+				}
+				for (int j = 0; j < item.GridItems.Count; j++)
+					items.Add(item.GridItems[j]);
+			}
+			Assert.True(false, "no property " + label);
+		}
+
+		[Fact]
+		public void PanelsSelectRenameAndTakeDroppedFilesOnLayersSaveTypedNotesAndSetPropertiesUndoably()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide slide = Open(session);
+				session.Menu("&Insert|New layer");
+				Layer layer = session.Active.Selection.Layer;
+				ListView layers = Dialogs.Find<ListView>(Dialogs.Find<LayersWidget>(session.Editor));
+				Layer all = slide.Layers.FindByName(Layer.ALL_NAME);
+				foreach (ListViewItem item in layers.Items)
+				{
+					if (item.Tag == all)
+						item.Selected = true;
+				}
+				Assert.Same(all, session.Active.Selection.Layer);
+
+				// Renamed in its label; a name the slide has already, or none, is refused.
+				System.Reflection.MethodInfo afterLabelEdit = typeof(ListView).GetMethod("OnAfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+				session.Active.Selection.Select(this, layer);
+				afterLabelEdit.Invoke(layers, new object[] { new LabelEditEventArgs(0, "Backdrop") });
+				Assert.Equal("Backdrop", session.Active.Selection.Layer.Name);
+				Assert.Null(slide.Layers.FindByName("New Layer"));
+				session.Dialogs.Answer("EditorCommand Execute", delegate(Form form) { session.Dialogs.Messages.Add(Dialogs.Find<Label>(form).Text); Dialogs.Press(form, "OK"); });
+				afterLabelEdit.Invoke(layers, new object[] { new LabelEditEventArgs(0, Layer.ALL_NAME) });
+				Assert.Contains("A layer with this name already exists.", session.Dialogs.Text);
+				Assert.NotNull(slide.Layers.FindByName("Backdrop"));
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("New Layer", session.Active.Selection.Layer.Name);
+
+				// Files dropped from the file manager come onto the slide on the selected layer.
+				string source = Sources(Path.Combine(session.Folder, "source"));
+				DataObject files = new DataObject(DataFormats.FileDrop, new string[] { Path.Combine(source, "picture.png"), Path.Combine(source, "anim.gif"), Path.Combine(source, "sound.wav") });
+				typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(Dialogs.Find<LayersWidget>(session.Editor), new object[] { new DragEventArgs(files, 0, 10, 10, DragDropEffects.Copy, DragDropEffects.Copy) });
+				Assert.Equal(3, slide.Assets.Count);
+				foreach (Asset asset in slide.Assets)
+				{
+					Assert.Equal("New Layer", asset.Layers.ToString());
+					Assert.True(File.Exists(asset.File.FullName));
+					Assert.Equal(Path.Combine(session.Active.Presentation.AppPath, "HDMedia"), asset.File.DirectoryName);
+				}
+
+				// Notes typed in Speaker Notes go to the slide when the panel is left.
+				TextBox notes = Dialogs.Find<TextBox>(Dialogs.Find<SpeakerNotesWidget>(session.Editor));
+				Focus(notes);
+				notes.Text = "Say hello";
+				Focus(SlideView(session));
+				Assert.Equal("Say hello", slide.SpeakerNotes);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("", slide.SpeakerNotes);
+				Assert.Equal("", notes.Text);
+
+				// Properties: each change, of one asset or of several at once, undoes as one.
+				PropertyGrid grid = Dialogs.Find<PropertyGrid>(Dialogs.Find<PropertyGridWidget>(session.Editor));
+				session.Active.Selection.Select(this, new AssetCollection());
+				SetProperty(grid, "SpeakerNotes", "From the grid");
+				Assert.Equal("From the grid", slide.SpeakerNotes);
+				Asset a = Text(session, "a", new Rectangle(0, 0, 40, 20));
+				Asset b = Text(session, "b", new Rectangle(0, 50, 40, 20));
+				SetProperty(grid, "BackColor", Color.Red);
+				Assert.Equal(Color.Red, b.BackColor);
+				AssetCollection both = new AssetCollection();
+				both.Add(a);
+				both.Add(b);
+				session.Active.Selection.Select(this, both);
+				SetProperty(grid, "BackColor", Color.Green);
+				Assert.Equal(Color.Green, a.BackColor);
+				Assert.Equal(Color.Green, b.BackColor);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(Color.Red, b.BackColor);
+				Assert.Equal(Color.Fuchsia, a.BackColor);
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(Color.Fuchsia, b.BackColor);
+			}
+		}
+
+		[Fact]
+		public void EditMenuCopiesAndPastesSlidesInTheLibraryAndTheProjectViewTextInSpeakerNotesAndCellsInTheDatabase()
+		{
+			using (EditorSession session = new EditorSession())
+			{
+				Slide menu = Open(session);
+				Presentation show = session.Active.Presentation;
+				Text(session, "on the menu", new Rectangle(0, 0, 50, 20));
+				Slide title = show.Slides.FindByName("Title Page");
+				int slides = show.Slides.Count;
+
+				// The Slide Library: a copied slide is pasted as a new slide; the required ones stay.
+				ListView library = Dialogs.Find<ListView>(Dialogs.Find<SlideLibraryWidget>(session.Editor));
+				Focus(library);
+				session.Menu("&Edit|&Copy");
+				session.Active.Selection.Select(this, title);
+				session.Menu("&Edit|&Paste");
+				Slide pasted = session.Active.Selection.Slide;
+				Assert.Equal(slides + 1, show.Slides.Count);
+				Assert.Equal("on the menu", Captions(pasted));
+				session.Dialogs.Click("Delete Slide - 'Title Page'", "OK");
+				session.Active.Selection.Select(this, title);
+				session.Menu("&Edit|&Delete");
+				Assert.False(title.IsRemoved);
+				session.Active.Selection.Select(this, pasted);
+				session.Dialogs.Click("Delete Slide - '" + pasted.Name + "'", "Yes");
+				Focus(library);
+				session.Menu("&Edit|&Cut");
+				Assert.True(pasted.IsRemoved);
+				session.Menu("&Edit|&Undo");
+				session.Menu("&Edit|&Undo");
+				Assert.Equal(slides, show.Slides.Count - 1);
+				Assert.True(pasted.IsRemoved);
+
+				// The Project View: the copy becomes a child of the selected slide, and one undo
+				// takes both steps back.
+				Focus(Dialogs.Find<TreeView>(Dialogs.Find<SlideHierarchyWidget>(session.Editor)));
+				session.Active.Selection.Select(this, menu);
+				session.Menu("&Edit|&Copy");
+				session.Active.Selection.Select(this, title);
+				session.Menu("&Edit|&Paste");
+				Slide child = session.Active.Selection.Slide;
+				Assert.Same(title, child.TreeParent);
+				Assert.Equal("on the menu", Captions(child));
+				session.Menu("&Edit|&Undo");
+				Assert.True(child.IsRemoved);
+				Assert.Equal(0, title.TreeChildren.Count);
+
+				// Speaker Notes: text through the Windows clipboard.
+				session.Active.Selection.Select(this, menu);
+				TextBox notes = Dialogs.Find<TextBox>(Dialogs.Find<SpeakerNotesWidget>(session.Editor));
+				Focus(notes);
+				notes.Text = "Hello there";
+				session.Menu("&Edit|&Select all");
+				session.Menu("&Edit|&Copy");
+				Assert.Equal("Hello there", System.Windows.Forms.Clipboard.GetText());
+				notes.Select(5, 6);
+				session.Menu("&Edit|&Cut");
+				Assert.Equal("Hello", notes.Text);
+				session.Menu("&Edit|&Paste");
+				Assert.Equal(" thereHello", notes.Text.Substring(0, 5) == "Hello" ? notes.Text.Substring(5) + "Hello" : notes.Text);
+				Focus(SlideView(session));
+				Assert.Equal(notes.Text, menu.SpeakerNotes);
+
+				// The Database: cells through the Windows clipboard.
+				session.Dialogs.Click("Save Presentation", "OK");
+				session.Menu("&View|&Window|Database");
+				AssetsGridWidget database = (AssetsGridWidget)typeof(TabbedEditor).GetField("_assetsGridWidget", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(session.Editor);
+				DataGridView cells = Dialogs.Find<DataGridView>(database);
+				int file = cells.Columns["Filename"].Index;
+				int comment = cells.Columns["Comment"].Index;
+				Focus(cells);
+				cells.CurrentCell = cells[file, 0];
+				session.Menu("&Edit|&Copy");
+				Assert.Equal("Blank.png", System.Windows.Forms.Clipboard.GetText());
+				Assert.False(session.Item("&Edit|&Delete").Enabled);
+				Assert.False(session.Item("&Edit|&Select all").Enabled);
+				cells.CurrentCell = cells[comment, 0];
+				session.Menu("&Edit|&Paste");
+				Assert.Equal("Blank.png", cells[comment, 0].Value);
+				session.Menu("&Edit|&Cut");
+				Assert.Equal(DBNull.Value, cells[comment, 0].Value);
+			}
+		}
+
+		private static object Snap(SlideViewWidget view, string rule, params object[] args)
+		{
+			return typeof(SlideViewWidget).GetMethod(rule, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(view, args);
+		}
+
+		/// <summary>
+		/// What the slide view's gestures and the Format commands rest on: snapping to the grid
+		/// and the guides, renumbering the z-order, and the bounds and layers of a group.
+		/// </summary>
+		[Fact]
+		public void SnappingZOrderAndGroupBoundsFollowTheirRules()
+		{
+			Presentation show = new ModelTests().NewShow();
+			Slide slide = show.Slides.FindByName("Main Menu");
+			using (Form form = new Form())
+			{
+				SlideViewWidget view = new SlideViewWidget(new Context(show, form));
+				show.GridInfo.Visible = show.GridInfo.SnapToGrid = true;
+				show.GridInfo.XInterval = show.GridInfo.YInterval = 20;
+				show.GridInfo.Gravity = 0.25f;
+				show.GuidesInfo.Visible = false;
+				// Within a quarter of the interval of a line, onto it; between, where it is.
+				Assert.Equal(new Point(100, 120), Snap(view, "GetGridSnappedPoint", new Point(104, 116)));
+				Assert.Equal(new Point(110, 105), Snap(view, "GetGridSnappedPoint", new Point(110, 105)));
+				// A rectangle snaps by its edge nearer a line and keeps its size; a tie leaves it.
+				Assert.Equal(new Rectangle(44, 30, 36, 20), Snap(view, "GetGridSnappedRectangle", new Rectangle(43, 30, 36, 20)));
+				Assert.Equal(new Rectangle(40, 40, 30, 15), Snap(view, "GetGridSnappedRectangle", new Rectangle(43, 42, 30, 15)));
+				show.GridInfo.Visible = false;
+				show.GuidesInfo.Visible = true;
+				show.Add(new GuideLine(show, 200, GuideLineAxis.Vertical));
+				show.Add(new GuideLine(show, 205, GuideLineAxis.Vertical));
+				show.Add(new GuideLine(show, 300, GuideLineAxis.Horizontal));
+				// The nearest guide under ten away, on each axis by itself.
+				Assert.Equal(new Point(205, 300), Snap(view, "GetGuideSnappedPoint", new Point(207, 291)));
+				Assert.Equal(new Point(190, 310), Snap(view, "GetGuideSnappedPoint", new Point(190, 310)));
+				Assert.Equal(new Rectangle(155, 260, 50, 40), Snap(view, "GetGuideSnappedRectangle", new Rectangle(153, 258, 50, 40)));
+				// Alt snaps to nothing.
+				Assert.Equal(new Point(207, 291), Snap(view, "GetSnapAdjustedPoint", new SlideViewWidget.Stimulus(MouseButtons.Left, 1, 0, 207, 291, Keys.Alt)));
+				Assert.Equal(new Point(205, 300), Snap(view, "GetSnapAdjustedPoint", new SlideViewWidget.Stimulus(MouseButtons.Left, 1, 0, 207, 291, Keys.None)));
+			}
+
+			Asset[] assets = new Asset[4];
+			using (Bitmap bitmap = new Bitmap(1, 1))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				for (int i = 0; i < assets.Length; i++)
+				{
+					assets[i] = Asset.CreateTextAsset(slide, "t" + i, new Layer[] { slide.Layers.FindByName(Layer.ALL_NAME) }, g);
+					slide.Add(assets[i]);
+				}
+			}
+			Assert.Equal("1,2,3,4", Orders(assets));
+			// To the front: those in front close up behind; to the back: those behind move up.
+			slide.MoveAssetToFront(assets[1]);
+			Assert.Equal("1,5,2,3", Orders(assets));
+			slide.MoveAssetToBack(assets[3]);
+			Assert.Equal("2,5,3,0", Orders(assets));
+			// One step, swapping with the asset there, if any.
+			slide.MoveAssetBackward(assets[2]);
+			Assert.Equal("3,5,2,0", Orders(assets));
+			slide.MoveAssetForward(assets[1]);
+			Assert.Equal("3,6,2,0", Orders(assets));
+			// To a place: those between shift by one toward the gap.
+			slide.MoveAssetTo(assets[1], 1);
+			Assert.Equal("4,1,3,0", Orders(assets));
+			slide.MoveAssetTo(assets[3], 4);
+			Assert.Equal("3,0,2,4", Orders(assets));
+
+			// A group spans its members, takes the layers of all of them, and takes them off the
+			// slide.
+			Layer other = slide.AddLayer("Other");
+			assets[0].Bounds = new Rectangle(10, 10, 20, 20);
+			assets[1].Bounds = new Rectangle(50, 5, 10, 10);
+			assets[1].NewLayer = other;
+			AssetCollection members = new AssetCollection();
+			members.Add(assets[0]);
+			members.Add(assets[1]);
+			Asset group = Asset.CreateGroupAsset(slide, members);
+			Assert.Equal(new Rectangle(10, 5, 50, 25), group.Bounds);
+			Assert.Equal(Layer.ALL_NAME + ",Other", group.Layers.ToString());
+			Assert.Equal(group.Name, assets[1].GroupName);
+			Assert.False(slide.Assets.Contains(assets[0]));
+		}
 	}
 }

@@ -18,7 +18,8 @@ namespace Util.Command
         Required = Shared,
         /// <summary>
         /// Opens a transaction that the command starts and CommitTransaction ends, so the commands
-        /// done until then undo and redo with it as one.
+        /// done until then undo and redo with it as one; a command done so while the transaction
+        /// is open joins it.
         /// </summary>
         TransactionBegin,
         /// <summary>
@@ -124,7 +125,7 @@ namespace Util.Command
 		{
 			Command cmd = (Command)Activator.CreateInstance(command, true);
 			cmd.SetArgs(args);
-			if (transactionOption == TransactionOption.TransactionBegin)
+			if (transactionOption == TransactionOption.TransactionBegin && _openTransactions == 0)
 				BeginTransaction();
 			if (!async)
 			{

@@ -54,7 +54,8 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool IsBMP()
 		{
-			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
+			// An empty clipboard gives no data object on some platforms: as one with no formats.
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			string[] sfa = data.GetFormats();
 			bool isValidFmt = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -79,7 +80,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool RequireConversion()
 		{
-			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			string[] sfa = data.GetFormats();
 			bool isMetaFile = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -272,7 +273,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		void UndefinedClipboard()
 		{
-			IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
+			IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			if(iData.GetDataPresent(DataFormats.CommaSeparatedValue))
 			{
 				MessageBox.Show("Unsupported Clipboard Format:CommaSeparatedValue",

@@ -614,8 +614,9 @@ namespace Valbetro.Editor.Widget
             newParent = (_treeView.Nodes[0].Tag as Slide);
          }
 
-         // The duplicate and the move run in one transaction, so they undo as one step. newParent
-         // is read before the duplicate is inserted.
+         // The duplicate, of the slide on the clipboard, and the move run in one transaction, so
+         // they undo as one step. newParent is read before the duplicate is inserted.
+         ActiveContext.Selection.Select(sender, (Slide)Clipboard.GetData());
          ActiveContext.CommandManager.BeginTransaction();
 
          ActiveContext.CommandManager.Do(sender, typeof(InsertDuplicateSlideCommand), null);

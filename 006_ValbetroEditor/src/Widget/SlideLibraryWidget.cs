@@ -452,6 +452,8 @@ namespace Valbetro.Editor.Widget
 
         private void Paste(object sender, EventArgs args)
         {
+            // The slide duplicated is the one on the clipboard.
+            ActiveContext.Selection.Select(sender, (Slide)Clipboard.GetData());
             ActiveContext.CommandManager.Do(sender, typeof(InsertDuplicateSlideCommand), null);
         }
 

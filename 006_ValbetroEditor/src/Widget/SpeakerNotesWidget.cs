@@ -95,7 +95,7 @@ namespace Valbetro.Editor.Widget
 
 		bool CanPaste(object sender, EventArgs args)
 		{
-			return System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
+			return System.Windows.Forms.Clipboard.ContainsText(TextDataFormat.Text);
 		}
 		
 		/// <summary>
@@ -163,7 +163,9 @@ namespace Valbetro.Editor.Widget
 			// 
 			this.Controls.Add(this._textBox);
 			this.Name = "SpeakerNotesWidget";
-			this.Leave += new EventHandler(SpeakerNotesWidget_Leave);
+			// The text box losing the keyboard, also to the slide view, which takes it without
+			// the focus change that raises Leave.
+			this._textBox.LostFocus += new EventHandler(SpeakerNotesWidget_Leave);
 			this.ResumeLayout(false);
 
 		}
