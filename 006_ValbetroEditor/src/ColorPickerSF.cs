@@ -92,6 +92,18 @@ namespace Valbetro.Editor
         /// </summary>
         private System.ComponentModel.Container components = null;
 
+        /// <summary>
+        /// Opens on the palette alone, where a pick is the answer; More Colors opens the rest.
+        /// </summary>
+        public ColorPickerSF()
+        {
+            InitializeComponent();
+            maxSize = Size;
+            ClientSize = new System.Drawing.Size(colorUIControl.Right + colorUIControl.Left, ClientSize.Height);
+            // Taken once shown, when the window has the least size the platform gives it.
+            Load += delegate { minSize = Size; };
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

@@ -29,8 +29,10 @@ namespace Valbetro.Model
                 return;
 
             _slide = slide;
-            // Restores the layer last used on that slide, or its default on first visit.
+            // Restores the layer last used on that slide, or its default on first visit; the
+            // assets selected were the other slide's.
             _layer = _getLastSelectedLayer(slide);
+            _assets = new AssetCollection();
 
             FireSelectionChanged(sender, SelectionChangeTypes.Slide |
                 SelectionChangeTypes.Layer);

@@ -364,6 +364,13 @@ namespace Valbetro.Tests
 				session.Menu("&Edit|&Undo");
 				Assert.Equal("b,c,a", Captions(slide));
 				Assert.Equal("", a.GroupName);
+
+				// Another slide chosen in the Slide Library leaves no asset of this one to format.
+				session.Active.Selection.Select(this, a);
+				foreach (ListViewItem item in Dialogs.Find<ListView>(Dialogs.Find<SlideLibraryWidget>(session.Editor)).Items)
+					item.Selected = item.Text == "Title Page";
+				Assert.Equal("Title Page", session.Active.Selection.Slide.Name);
+				Assert.False(session.Item("F&ormat|Bring to &front").Enabled);
 			}
 		}
 
