@@ -95,6 +95,10 @@ namespace Valbetro.Tests
 			// The program ends here: the next session starts with no open presentations and
 			// nothing listening to them.
 			ProgramEnd.Reset();
+			// Its drawing objects are let go now, while nothing draws: libgdiplus takes no font from
+			// two threads at once, the finalizer's and the next session's.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			Directory.Delete(Folder, true);
 		}
 

@@ -171,9 +171,9 @@ namespace Veldetix.Util.Windows.Forms
 
 		private void _update(ListViewItem listViewItem_, object thumbnailSource_, Size thumbnailSize_)
 		{
-			// The generator runs on the background thread with no lock held, so it must not touch
-			// the list view or other UI-thread objects.
-			Image thumb = _thumbnailGenerator(thumbnailSource_, thumbnailSize_);
+			// The generator paints on the list view's thread: the drawing library of this platform
+			// (libgdiplus) takes no fonts from two threads at once.
+			Image thumb = (Image)_listView.Invoke(_thumbnailGenerator, new object[] {thumbnailSource_, thumbnailSize_});
 			// A generator that makes no thumbnail (the slide library's names view) leaves the item
 			// as it is.
 			if (thumb == null)
