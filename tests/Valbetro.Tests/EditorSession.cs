@@ -56,33 +56,40 @@ namespace Valbetro.Tests
 		/// </summary>
 		public void Menu(string path)
 		{
+			ToolStripMenuItem item = Item(path);
+			Assert.True(item.Enabled, path + " is disabled");
+			item.PerformClick();
+			for (int i = 0; i < 10; i++)
+				Application.DoEvents();
+		}
+
+		/// <summary>
+		/// Opens each menu on the path, as a user does before a click, and gives its last item.
+		/// </summary>
+		public ToolStripMenuItem Item(string path)
+		{
 			ToolStripItemCollection items = Editor.MainMenuStrip.Items;
 			ToolStripMenuItem top = null;
-			string[] names = path.Split('|');
-			for (int i = 0; i < names.Length; i++)
+			ToolStripMenuItem item = null;
+			foreach (string name in path.Split('|'))
 			{
-				ToolStripMenuItem item = null;
-				foreach (ToolStripItem candidate in items)
-				{
-					if (candidate.Text == names[i])
-						item = (ToolStripMenuItem)candidate;
-				}
-				Assert.True(item != null, path + ": no " + names[i]);
-				if (i == names.Length - 1)
-				{
-					Assert.True(item.Enabled, path + " is disabled");
-					item.PerformClick();
-				}
-				else
+				if (item != null)
 				{
 					top = top ?? item;
 					item.ShowDropDown();
 					items = item.DropDownItems;
 				}
+				item = null;
+				foreach (ToolStripItem candidate in items)
+				{
+					if (candidate.Text == name)
+						item = (ToolStripMenuItem)candidate;
+				}
+				Assert.True(item != null, path + ": no " + name);
 			}
-			top.HideDropDown();
-			for (int i = 0; i < 10; i++)
-				Application.DoEvents();
+			if (top != null)
+				top.HideDropDown();
+			return item;
 		}
 
 		public void Dispose()
@@ -94,6 +101,10 @@ namespace Valbetro.Tests
 			// The program ends here: the next session starts with no open presentations and
 			// nothing listening to them.
 			ProgramEnd.Reset();
+			// Its drawing objects are let go now, while nothing draws: libgdiplus takes no font from
+			// two threads at once, the finalizer's and the next session's.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			Folders.Add(Folder);
 			foreach (string folder in Folders)
 			{

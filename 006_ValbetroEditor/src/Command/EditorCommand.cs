@@ -175,9 +175,9 @@ namespace Valbetro.Editor.Command
                 if (mp.Name.Equals("HDMedia"))
                 {
                     _defaultMediaPath = mp;
-                    // Kept in its own case, which a case-sensitive file system needs; the
-                    // comparisons against other folders ignore case.
-                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path);
+                    // Ends in a separator, as the folders compared with it do; the comparisons
+                    // ignore case.
+                    _mediaPathFolder = Path.Combine(TargetPresentation.AppPath, _defaultMediaPath.Path) + Path.DirectorySeparatorChar;
                     break;
                 }
             }
@@ -298,11 +298,11 @@ namespace Valbetro.Editor.Command
 
             string fromFolder = fileInfo.Directory.FullName.ToLower(Util.Command.Command.UsaCultureInfo);
 
-            // A trailing backslash is added so the compare with toFolder matches when toFolder
+            // A trailing separator is added so the compare with toFolder matches when toFolder
             // also ends in one; for example "c:\media" becomes "c:\media\".
-            if(!fromFolder.EndsWith(@"\"))
+            if(!fromFolder.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                fromFolder = fromFolder + @"\";
+                fromFolder = fromFolder + Path.DirectorySeparatorChar;
             }
 
             string toFileNameStr = string.Empty;

@@ -54,7 +54,8 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool IsBMP()
 		{
-			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
+			// An empty clipboard gives no data object on some platforms: as one with no formats.
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			string[] sfa = data.GetFormats();
 			bool isValidFmt = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -79,7 +80,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected bool RequireConversion()
 		{
-			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject();
+			IDataObject data = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			string[] sfa = data.GetFormats();
 			bool isMetaFile = false;
 			for(int i = 0; i < sfa.Length; i++)
@@ -188,11 +189,11 @@ namespace Valbetro.Editor.Command
 				return new InsertAssetResult(CommandResult.Cancel);
 			}
 
-			// The directory gets a trailing backslash so it matches the media folder path in the
+			// The directory gets a trailing separator so it matches the media folder path in the
 			// case-insensitive comparison.
 			string thisDirName = mFileInfo.Directory.FullName.ToLower(UsaCultureInfo);
-			if(!thisDirName.EndsWith(@"\"))
-				thisDirName += @"\";
+			if(!thisDirName.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				thisDirName += Path.DirectorySeparatorChar;
 			if(0 != String.Compare(thisDirName, DestFilePath, true,  new CultureInfo("en-US", false)))
 			{ /* file not already in Media subdir */
 				string destFileName = Path.Combine(DestFilePath, mFileInfo.Name);
@@ -272,7 +273,7 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		void UndefinedClipboard()
 		{
-			IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject();
+			IDataObject iData = System.Windows.Forms.Clipboard.GetDataObject() ?? new DataObject();
 			if(iData.GetDataPresent(DataFormats.CommaSeparatedValue))
 			{
 				MessageBox.Show("Unsupported Clipboard Format:CommaSeparatedValue",
@@ -421,7 +422,8 @@ namespace Valbetro.Editor.Command
 
 			try
 			{
-				Bitmap bmp = (Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
+				// Asked by its type, which names the bitmap under either of its formats.
+				Bitmap bmp = (Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(typeof(Bitmap));
 				bmp.Save(fileName, imageFormat);
 				mFileInfo = new FileInfo(fileName); mCmdResult = CommandResult.Success;
 			}
