@@ -734,9 +734,11 @@ namespace Valbetro.Tests
 				Slide pasted = session.Active.Selection.Slide;
 				Assert.Equal(slides + 1, show.Slides.Count);
 				Assert.Equal("on the menu", Captions(pasted));
-				session.Dialogs.Click("Delete Slide - 'Title Page'", "OK");
+				// The initial slide is asked about, and kept on No.
+				session.Dialogs.Click("Delete Slide - 'Title Page'", "No");
 				session.Active.Selection.Select(this, title);
 				session.Menu("&Edit|&Delete");
+				Assert.Contains("This is the initial slide", session.Dialogs.Text);
 				Assert.False(title.IsRemoved);
 				session.Active.Selection.Select(this, pasted);
 				session.Dialogs.Click("Delete Slide - '" + pasted.Name + "'", "Yes");

@@ -33,24 +33,24 @@ namespace Valbetro.Editor.Command
 			if(!this.IsRedoing)			
 			{
 				string message;
-				// These four slides are refused outright rather than confirmed, the initial one
-				// too, and the command cancels with nothing changed.
-				if(TargetSlide.Name == "Control Panel"
-					||TargetSlide.Name == "Title Page"
-					|| TargetSlide.Name == "Exit Page"
-					|| TargetSlide.Name == "Main Menu")
-				{
-					MessageBox.Show(" This is a require slide for the Presenter", 
-						 			string.Format("Delete Slide - '{0}'", TargetSlide.Name));
-													  
-					return CommandResult.Cancel;
-				}
 				if(isInitSlide)
 				{
 					message = "This is the initial slide for presentation. Are you sure you want to delete this slide?";
 				}
 				else
 				{
+					// These four slides are refused outright rather than confirmed, and the
+					// command cancels with nothing changed.
+					if(TargetSlide.Name == "Control Panel"
+						||TargetSlide.Name == "Title Page"
+						|| TargetSlide.Name == "Exit Page"
+						|| TargetSlide.Name == "Main Menu")
+					{
+						MessageBox.Show(" This is a require slide for the Presenter", 
+							 			string.Format("Delete Slide - '{0}'", TargetSlide.Name));
+														  
+						return CommandResult.Cancel;
+					}
 					message = "Are you sure you want to delete this slide?";
 				}
 
