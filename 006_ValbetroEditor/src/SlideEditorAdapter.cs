@@ -278,9 +278,9 @@ namespace Valbetro.Editor
 					AppPath = System.IO.Path.Combine(p.AppPath, m.Path);
 					// Ensures a trailing separator so it can be compared with the chosen folder,
 					// which also gets one.
-					if (AppPath.EndsWith("\\"))
+					if (AppPath.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 						break;
-					AppPath += "\\";
+					AppPath += System.IO.Path.DirectorySeparatorChar;
 					break;
 				}
 			}
@@ -290,8 +290,8 @@ namespace Valbetro.Editor
 			{
 				//This folder is the staging area for all content
 				string folder = System.IO.Path.GetDirectoryName(dialog.FileName);
-				if (!folder.EndsWith("\\"))
-					folder += "\\";
+				if (!folder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
+					folder += System.IO.Path.DirectorySeparatorChar;
 
 				string fileName = System.IO.Path.GetFileName(dialog.FileName);
 				//This path is the folder where all ValbetroProject background images reside

@@ -25,7 +25,6 @@ namespace Util.Win32
 		/// </summary>
 		private sealed class DeviceContext
 		{
-			public IntPtr Selected = IntPtr.Zero;
 			public IntPtr Font = IntPtr.Zero;
 			public IntPtr Clip = IntPtr.Zero;
 			public int TextColor = 0x000000;
@@ -43,23 +42,22 @@ namespace Util.Win32
 		}
 
 		/// <summary>
-		/// Selects a font (the handle of Font.ToHfont) into the hdc; the hdc keeps its own copy.
-		/// Returns the handle selected before, or zero.
+		/// Selects a font (the handle of Font.ToHfont) into the hdc; the hdc keeps its own copy and
+		/// frees the one before. Returns zero: the handle selected before may belong to a Font
+		/// that has freed it since, so it is not given back to be selected again.
 		/// </summary>
 		public static IntPtr SelectObject(IntPtr hdc, IntPtr obj)
 		{
 			lock(_contexts)
 			{
 				DeviceContext dc = _context(hdc);
-				IntPtr old = dc.Selected;
 				IntPtr copy = IntPtr.Zero;
 				if(obj != IntPtr.Zero && GdipCloneFont(obj, out copy) != 0)
 					return IntPtr.Zero;
 				if(dc.Font != IntPtr.Zero)
 					GdipDeleteFont(dc.Font);
 				dc.Font = copy;
-				dc.Selected = obj;
-				return old;
+				return IntPtr.Zero;
 			}
 		}
 

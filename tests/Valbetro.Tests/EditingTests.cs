@@ -613,9 +613,10 @@ namespace Valbetro.Tests
 		}
 
 		/// <summary>
-		/// Gives the property of that label a value as its row in the grid does when edited.
+		/// Gives the property of that label a value as its row in the grid does when edited; with
+		/// no value given, the value its editor gives, as the row's button opens it.
 		/// </summary>
-		private static void SetProperty(PropertyGrid grid, string label, object value)
+		private static void SetProperty(PropertyGrid grid, string label, object value = null)
 		{
 			GridItem root = grid.SelectedGridItem;
 			while (root.Parent != null)
@@ -627,6 +628,9 @@ namespace Valbetro.Tests
 				GridItem item = (GridItem)items[i];
 				if (item.Label == label)
 				{
+					if (value == null)
+						value = ((System.Drawing.Design.UITypeEditor)item.PropertyDescriptor.GetEditor(typeof(System.Drawing.Design.UITypeEditor)))
+							.EditValue(item as System.ComponentModel.ITypeDescriptorContext, item as IServiceProvider, item.Value);
 					item.GetType().GetMethod("SetValue", new Type[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(item, new object[] { value, null });
 					Application.DoEvents();
 					return;
@@ -680,6 +684,23 @@ namespace Valbetro.Tests
 					Assert.Equal(Path.Combine(session.Active.Presentation.AppPath, "HDMedia"), asset.File.DirectoryName);
 				}
 
+				// A picture's highlight file, chosen through its row's file dialog, is copied into the media folder.
+				PropertyGrid grid = Dialogs.Find<PropertyGrid>(Dialogs.Find<PropertyGridWidget>(session.Editor));
+				Asset picture = null;
+				foreach (Asset asset in slide.Assets)
+				{
+					if (asset.File.Name == "picture.png")
+						picture = asset;
+				}
+				session.Active.Selection.Select(this, picture);
+				File.Copy(Path.Combine(source, "picture.png"), Path.Combine(source, "other.png"));
+				session.Dialogs.Answer("Open", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(source, "other.png"), "Open"); });
+				SetProperty(grid, "HighlightFileName");
+				Assert.True(File.Exists(Path.Combine(session.Active.Presentation.AppPath, "HDMedia", "other.png")));
+				Assert.EndsWith("other.png", picture.HighlightFileName);
+				session.Menu("&Edit|&Undo");
+				Assert.DoesNotContain("other.png", picture.HighlightFileName ?? "");
+
 				// Notes typed in Speaker Notes go to the slide when the panel is left.
 				TextBox notes = Dialogs.Find<TextBox>(Dialogs.Find<SpeakerNotesWidget>(session.Editor));
 				Focus(notes);
@@ -691,7 +712,6 @@ namespace Valbetro.Tests
 				Assert.Equal("", notes.Text);
 
 				// Properties: each change, of one asset or of several at once, undoes as one.
-				PropertyGrid grid = Dialogs.Find<PropertyGrid>(Dialogs.Find<PropertyGridWidget>(session.Editor));
 				session.Active.Selection.Select(this, new AssetCollection());
 				SetProperty(grid, "SpeakerNotes", "From the grid");
 				Assert.Equal("From the grid", slide.SpeakerNotes);

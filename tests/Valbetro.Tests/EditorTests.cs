@@ -42,31 +42,6 @@ namespace Valbetro.Tests
 			Dialogs.Press(form, "&OK");
 		}
 
-		/// <summary>
-		/// Answers a file dialog with that file, typed into its file name box.
-		/// </summary>
-		internal static void ChooseFile(Form form, string file, string button)
-		{
-			foreach (Control control in Controls(form))
-			{
-				ComboBox box = control as ComboBox;
-				if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown)
-					box.Text = file;
-			}
-			Dialogs.Press(form, button);
-		}
-
-		private static System.Collections.ArrayList Controls(Control parent)
-		{
-			System.Collections.ArrayList all = new System.Collections.ArrayList();
-			foreach (Control control in parent.Controls)
-			{
-				all.Add(control);
-				all.AddRange(Controls(control));
-			}
-			return all;
-		}
-
 		[Fact]
 		public void FileMenuMakesOpensSavesAndClosesPresentations()
 		{
@@ -91,7 +66,7 @@ namespace Valbetro.Tests
 				// Save As in another folder makes a project folder of that name there, and opens
 				// the copy.
 				string copy = Path.Combine(session.Folder, "Copy", "Copy.opf");
-				session.Dialogs.Answer("Save As", delegate(Form form) { ChooseFile(form, Path.Combine(session.Folder, "Copy.opf"), "Save"); });
+				session.Dialogs.Answer("Save As", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(session.Folder, "Copy.opf"), "Save"); });
 				session.Menu("&File|S&ave as");
 				Assert.Equal(copy, session.Active.Presentation.Filename);
 				Assert.Equal("saved", Presentation.Load(this, copy).Slides.FindByName("Main Menu").SpeakerNotes);
@@ -106,7 +81,7 @@ namespace Valbetro.Tests
 				session.Menu("&File|&Recent Files|&1  " + copy);
 				Assert.Equal(copy, session.Active.Presentation.Filename);
 				Assert.Equal("saved", session.Active.Presentation.Slides.FindByName("Main Menu").SpeakerNotes);
-				session.Dialogs.Answer("Open", delegate(Form form) { ChooseFile(form, created, "Open"); });
+				session.Dialogs.Answer("Open", delegate(Form form) { Dialogs.ChooseFile(form, created, "Open"); });
 				session.Menu("&File|&Open");
 				Assert.Equal(created, session.Active.Presentation.Filename);
 				Assert.Equal(2, ContextHandler.Instance.Contexts.Count);

@@ -209,7 +209,7 @@ namespace Valbetro.Tests
 				string deck = Path.Combine(session.Folder, "deck.pptx");
 				Directory.CreateDirectory(session.Folder);
 				WriteDeck(deck);
-				session.Dialogs.Answer("Pick PowerPoint File", delegate(Form form) { EditorTests.ChooseFile(form, deck, "Open"); });
+				session.Dialogs.Answer("Pick PowerPoint File", delegate(Form form) { Dialogs.ChooseFile(form, deck, "Open"); });
 				session.Dialogs.Answer("PowerPoint Importer", delegate(Form form)
 				{
 					((Button)form.Controls.Find("GotoStartButton", true)[0]).PerformClick();

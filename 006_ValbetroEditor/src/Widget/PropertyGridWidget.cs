@@ -212,6 +212,10 @@ namespace Valbetro.Editor.Widget
          h.Add("PropertyValue", e.value);
          ContextHandler.Instance.ActiveContext.CommandManager.Do( sender, typeof(ModifyObjectPropertyCommand), h,
             Util.Command.TransactionOption.TransactionBegin);
+         // Mono's grid reports no change of a property that reads back other than it was set,
+         // as a file name copied into the media folder does; the transaction is then committed
+         // once the grid is done.
+         BeginInvoke(new MethodInvoker(ContextHandler.Instance.ActiveContext.CommandManager.CommitTransaction));
       }
 
       /// <summary>
