@@ -65,6 +65,10 @@ namespace Valbetro.Tests
 		/// </summary>
 		public static void ChooseFile(Form form, string file, string button)
 		{
+			// Mono's dialog lists the folder on a thread of its own, which a name typed at once
+			// can deadlock; a user takes longer.
+			for (DateTime until = DateTime.Now.AddMilliseconds(500); DateTime.Now < until; Thread.Sleep(10))
+				Application.DoEvents();
 			foreach (ComboBox box in FindAll<ComboBox>(form))
 			{
 				if (box.DropDownStyle == ComboBoxStyle.DropDown)

@@ -44,16 +44,8 @@ namespace Valbetro.Tests
 		/// </summary>
 		private static void ChooseFile(Form dialog, string file)
 		{
-			ComboBox name = null;
-			foreach (Control control in dialog.Controls)
-			{
-				if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
-					name = (ComboBox)control;
-			}
-			name.Text = Path.GetDirectoryName(file);
-			Dialogs.Press(dialog, "Open");
-			name.Text = Path.GetFileName(file);
-			Dialogs.Press(dialog, "Open");
+			Dialogs.ChooseFile(dialog, Path.GetDirectoryName(file), "Open");
+			Dialogs.ChooseFile(dialog, Path.GetFileName(file), "Open");
 		}
 
 		/// <summary>
