@@ -133,6 +133,11 @@ namespace Valbetro.Synchronization
 
 		public static bool ConfirmTransferSize(IWin32Window owner, long upSize, long downSize, ConfirmTransfer flag)
 		{
+			// Asked from the command's own thread: the question is put on the owner's thread,
+			// which this platform's windowing needs.
+			Control ownerControl = owner as Control;
+			if (ownerControl != null && ownerControl.InvokeRequired)
+				return (bool)ownerControl.Invoke(new Func<IWin32Window, long, long, ConfirmTransfer, bool>(ConfirmTransferSize), owner, upSize, downSize, flag);
 			// Nothing to confirm when no data moves, or when only downloads are confirmed and
 			// there are none.
 			if((upSize == 0 && downSize == 0) || (downSize == 0 && flag == ConfirmTransfer.confirmDown))

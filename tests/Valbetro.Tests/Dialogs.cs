@@ -112,14 +112,22 @@ namespace Valbetro.Tests
 			while (!_stop)
 			{
 				Thread.Sleep(50);
+				// The forms are listed on the form's thread, which may open or close one meanwhile:
+				// the list is then read again, and a place left empty is passed over.
 				Form[] forms;
-				lock (Application.OpenForms)
+				try
 				{
 					forms = new Form[Application.OpenForms.Count];
 					((ICollection)Application.OpenForms).CopyTo(forms, 0);
 				}
+				catch (ArgumentException)
+				{
+					continue;
+				}
 				foreach (Form form in forms)
 				{
+					if (form == null)
+						continue;
 					Action<Form> answer = (Action<Form>)_answers[form.Text];
 					if (answer == null || !form.Visible || _busy.Contains(form))
 						continue;

@@ -116,6 +116,17 @@ namespace Valbetro.Tests
 		/// <summary>
 		/// Answers FileSynch's message boxes by clicking that button on each.
 		/// </summary>
+		/// <summary>
+		/// A window of the test's thread to own the synchronisation's questions, as the Editor's
+		/// and PresenterSynch's windows do.
+		/// </summary>
+		private static Form Owner()
+		{
+			Form owner = new Form();
+			GC.KeepAlive(owner.Handle);
+			return owner;
+		}
+
 		private static Dialogs Answerer(string button)
 		{
 			Dialogs dialogs = new Dialogs();
@@ -186,7 +197,7 @@ namespace Valbetro.Tests
 
 			using (Dialogs answerer = Answerer("OK"))
 			{
-				Assert.True(new FileSynch(null).DoSynch(this, FileSynch.SynchType.Upload, _info(repository), _credentials()));
+				Assert.True(new FileSynch(Owner()).DoSynch(this, FileSynch.SynchType.Upload, _info(repository), _credentials()));
 				Assert.Contains("You are about to upload 10 bytes", answerer.Text);
 			}
 			Assert.Equal("changed", _read(repository.Dir, "Media/Changed.txt"));
@@ -211,7 +222,7 @@ namespace Valbetro.Tests
 
 			using (Dialogs answerer = Answerer("OK"))
 			{
-				Assert.True(new FileSynch(null).DoSynch(this, FileSynch.SynchType.Download, _info(repository), _credentials()));
+				Assert.True(new FileSynch(Owner()).DoSynch(this, FileSynch.SynchType.Download, _info(repository), _credentials()));
 				Assert.Contains("You are about to download 9 bytes", answerer.Text);
 			}
 			Assert.Equal("newer", _read(_local, "Media/Newer.txt"));
@@ -239,7 +250,7 @@ namespace Valbetro.Tests
 
 			using (Dialogs answerer = Answerer("OK"))
 			{
-				FileSynch synch = new FileSynch(null);
+				FileSynch synch = new FileSynch(Owner());
 				long up, down;
 				Assert.True(synch.GetPlayerTransferBytes(info, _credentials(), out up, out down), answerer.Text);
 				Assert.Equal(5, down);
@@ -267,7 +278,7 @@ namespace Valbetro.Tests
 
 			using (Dialogs answerer = Answerer("OK"))
 			{
-				FileSynch synch = new FileSynch(null);
+				FileSynch synch = new FileSynch(Owner());
 				Assert.False(synch.DoSynch(this, FileSynch.SynchType.Upload, _info(repository), _credentials()));
 				Assert.Contains("Update Failed: The update failed due to the following error: Another user is currently accessing the repository", answerer.Text);
 				long up, down;
@@ -285,7 +296,7 @@ namespace Valbetro.Tests
 			using (Dialogs answerer = Answerer("OK"))
 			{
 				long up, down;
-				Assert.False(new FileSynch(null).GetPlayerTransferBytes(_info(repository), new Credentials(DavServer.User, "wrong"), out up, out down));
+				Assert.False(new FileSynch(Owner()).GetPlayerTransferBytes(_info(repository), new Credentials(DavServer.User, "wrong"), out up, out down));
 				Assert.Contains("Error accessing the repository:\nAccess denied", answerer.Text);
 			}
 		}
