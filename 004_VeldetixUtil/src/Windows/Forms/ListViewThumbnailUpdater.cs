@@ -161,7 +161,9 @@ namespace Veldetix.Util.Windows.Forms
 					{
 						try
 						{
-							this._update(lvi, thumbnailSource, _thumbnailSize);
+							// Made and put in the list on the list view's own thread: under Mono,
+							// drawing and the windowing system take one thread at a time.
+							_listView.Invoke(new _updateDelegate(_update), new object[] { lvi, thumbnailSource, _thumbnailSize });
 						}
 						catch (ArgumentOutOfRangeException)
 						{
@@ -181,9 +183,7 @@ namespace Veldetix.Util.Windows.Forms
 
 		private void _update(ListViewItem listViewItem_, object thumbnailSource_, Size thumbnailSize_)
 		{
-			// The generator paints on the list view's own thread: under Mono, text is laid out by
-			// one thread at a time, and the list view's thread paints the windows.
-			Image thumb = (Image)_listView.Invoke(_thumbnailGenerator, new object[] { thumbnailSource_, thumbnailSize_ });
+			Image thumb = _thumbnailGenerator(thumbnailSource_, thumbnailSize_);
 			// A generator that makes no thumbnail (the slide library's names view) leaves the item
 			// as it is.
 			if (thumb == null)
@@ -260,5 +260,6 @@ namespace Veldetix.Util.Windows.Forms
 		public delegate Image GenerateThumbnailDelegate(object thumbnailSource_, Size thumbnailSize_);
 
 		private delegate void _invalidateRectangleDelegate(Rectangle rect);
+		private delegate void _updateDelegate(ListViewItem listViewItem_, object thumbnailSource_, Size thumbnailSize_);
 	}
 }
