@@ -2822,10 +2822,10 @@ namespace Valbetro.Editor
 			try 
 			{
 				// When no presentation remains open, ActiveContext is null here and the access
-				// throws. The empty catch lets the sync go ahead. If a context is still active,
-				// the close did not happen and the sync is skipped without reopening.
+				// throws. The empty catch lets the sync go ahead. If the same presentation is still
+				// active, the close did not happen and the sync is skipped without reopening.
 				if 
-					(ContextHandler.Instance.ActiveContext.Presentation != null)
+					(ContextHandler.Instance.ActiveContext.Presentation.Filename == filePath)
 						return;
 			}
 			catch {}
@@ -2851,7 +2851,7 @@ namespace Valbetro.Editor
 			try 
 			{
 				if 
-					(ContextHandler.Instance.ActiveContext.Presentation != null)
+					(ContextHandler.Instance.ActiveContext.Presentation.Filename == filePath)
 						return;
 			}
 			catch {}

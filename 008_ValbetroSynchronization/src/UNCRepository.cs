@@ -150,6 +150,7 @@ namespace Valbetro.Synchronization
 			// Acts as a lock: returns false when the marker already exists. The check and create
 			// are separate steps.
 			if (TouchFileExists()) return false;
+			Directory.CreateDirectory(Path.GetDirectoryName(remoteRoot + touchfile));
 			FileStream file = File.Create(remoteRoot + touchfile);
 			file.Close();
 			return true;

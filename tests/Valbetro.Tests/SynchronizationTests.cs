@@ -57,9 +57,9 @@ namespace Valbetro.Tests
 			string name = Guid.NewGuid().ToString("N");
 			if (kind == Folder)
 			{
+				// An empty shared folder: the first upload makes the Users folder for its lock.
 				repository.Server = repository.Dir = Path.Combine(_dir, name);
-				// A shared repository folder holds the Users folder, where the editor's lock goes.
-				Directory.CreateDirectory(Path.Combine(repository.Dir, "Users"));
+				Directory.CreateDirectory(repository.Dir);
 			}
 			else
 			{
@@ -144,6 +144,9 @@ namespace Valbetro.Tests
 			using (EditorSession session = new EditorSession())
 			using (Dialogs answerer = Answerer("OK"))
 			{
+				// Another presentation open beside it stays open through the synchronisation.
+				string other = session.NewFile("Other");
+				session.Editor.OpenPresentation(session.Editor, other);
 				string file = session.NewFile("Synched");
 				session.Editor.OpenPresentation(session.Editor, file);
 				session.Dialogs.Answer("Repository Settings", delegate(Form form)
@@ -178,6 +181,7 @@ namespace Valbetro.Tests
 				session.Menu("&File|Synchronize|Download");
 				Assert.Equal("newer", _read(Path.GetDirectoryName(file), "HDMedia/Newer.txt"));
 				Assert.Equal(file, session.Active.Presentation.Filename);
+				Assert.Equal(2, session.Editor.MdiChildren.Length);
 			}
 		}
 
