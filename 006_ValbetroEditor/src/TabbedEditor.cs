@@ -1602,7 +1602,7 @@ namespace Valbetro.Editor
                     continue;
                 }
 
-				DirectoryInfo di = new DirectoryInfo(saveAsDir);
+				DirectoryInfo di = new DirectoryInfo(System.IO.Path.GetDirectoryName(fullFilename));
 				if (di.Exists)
 				{
 					StringBuilder files = new StringBuilder("There are existing opf in the directory you have chosen:\n");

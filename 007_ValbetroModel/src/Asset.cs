@@ -1137,6 +1137,10 @@ namespace Valbetro.Model
 				{
 					_fileNameFullPath = fi.FullName + wtf;
 					_fileName = _presentation.MediaFileName(_mediaPath, _fileNameFullPath);
+
+					//send notification
+					NotifyChange();
+					FireAssetChanged( new string[1] {"FileName"} );
 				}//if
 			}// set
 		}// set property FileName

@@ -253,7 +253,8 @@ namespace Valbetro.Model
 			int limitSlashes_ = meeting.Length;
 			string[] nodes_ = InodeStatic.SplitPath(inodeName);
 			int len_ = nodes_.Length;
-			string building = nodes_[0];
+			// The first piece is the drive, or empty for a path from the root.
+			string building = nodes_[0] + Path.DirectorySeparatorChar;
 			int index_ = 0;
 
 			// This walks the target path from its root while each level exists. Any existing level

@@ -11,11 +11,11 @@ namespace Valbetro.Model
 		SlideAddedToHierarchy,
 		SlideRemovedFromHierarchy,
 		GridGuidePropertyChange,
-		SlideMasterCreated,
-		SlideMasterRemoved,
 
 		SlideRoomCreated = SlideAdded,
-		SlideRoomRemoved = SlideRemoved
+		SlideRoomRemoved = SlideRemoved,
+		SlideMasterCreated = SlideAddedToHierarchy,
+		SlideMasterRemoved = SlideRemovedFromHierarchy
 	}
 
 	public delegate void PresentationChangedEventHandler(object sender, PresentationChangeEventArgs args);

@@ -345,6 +345,8 @@ namespace Valbetro.Model {
             // matches it yet.
             newSlide._name_orig = string.Empty;
             newSlide._presentation = original._presentation;
+            // The copy's name counters start where the original's stand.
+            newSlide._namePrefixCounters = (Hashtable)original._namePrefixCounters.Clone();
             newSlide._onLoad = newSlide._onLoad_orig =original._onLoad;
             newSlide._onShow = newSlide._onShow_orig =original._onShow;
             newSlide._speakerNotes_orig = newSlide._speakerNotes = original._speakerNotes;

@@ -175,6 +175,16 @@ namespace Valbetro.Tests
 				Color grey = canvas.GetPixel(210, 40);
 				Assert.True(grey.R > 0 && grey.R == grey.G && grey.G == grey.B, grey.ToString());
 			}
+
+			// The slide view keeps its adapter: another file is painted by it at once.
+			AssetDisplayAdapter shown = AssetDisplayAdapter.For(plain);
+			plain.FileName = MediaFile("Moving.gif").Name;
+			using (Bitmap canvas = new Bitmap(100, 100))
+			using (Graphics g = Graphics.FromImage(canvas))
+			{
+				shown.Paint(g, false);
+				Assert.False(IsRed(canvas.GetPixel(50, 40)));
+			}
 		}
 
 		[Fact]

@@ -152,6 +152,10 @@ namespace Valbetro.Tests
 				Slide copy = session.Active.Selection.Slide;
 				Assert.NotSame(menu, copy);
 				Assert.Equal("copied", Captions(copy));
+				// A new asset on the copy is named on from the copied ones, as on the original: a
+				// name that a group holds would not be seen by the slide's renaming.
+				Assert.Equal("Text2", Text(session, "added", new Rectangle(10, 40, 50, 20)).Name);
+				session.Menu("&Edit|&Undo");
 				session.Menu("&Edit|&Undo");
 				Assert.True(copy.IsRemoved);
 				Assert.Same(menu, session.Active.Selection.Slide);
@@ -425,6 +429,14 @@ namespace Valbetro.Tests
 			}
 		}
 
+		/// <summary>
+		/// The rows of the Assets table in the presentation's file.
+		/// </summary>
+		private static int Rows(Presentation presentation)
+		{
+			return Presentation.GetSqlHelper().ExecuteDataset(presentation.ConnectionString, System.Data.CommandType.Text, "SELECT Name FROM Assets").Tables[0].Rows.Count;
+		}
+
 		[Fact]
 		public void InsertTakesAPictureFromTheClipboardRichTextAndADropShadowUnderText()
 		{
@@ -450,8 +462,12 @@ namespace Valbetro.Tests
 
 				Asset text = Text(session, "shadowed", new Rectangle(50, 60, 80, 20));
 				text.BackColor = Color.Blue;
+				Presentation show = session.Active.Presentation;
+				show.Save();
+				int rows = Rows(show);
 				session.Dialogs.Click("Drop Shadow", "&OK");
 				session.Menu("&Insert|Drop shadow");
+				show.Save();
 				Asset group = session.Active.Selection.Assets[0];
 				Assert.Equal("GR", group.AssetType);
 				Asset shadow = (Asset)group.GroupItems[0] == text ? (Asset)group.GroupItems[1] : (Asset)group.GroupItems[0];
@@ -463,6 +479,9 @@ namespace Valbetro.Tests
 				Assert.Equal(2, slide.Assets.Count);
 				Assert.True(slide.Assets.Contains(text) && slide.Assets.Contains(rich));
 				Assert.Equal(Color.Blue, text.BackColor);
+				// The shadow's row goes with the group's.
+				show.Save();
+				Assert.Equal(rows, Rows(show));
 				session.Menu("&Edit|&Redo");
 				Assert.Equal(Color.Fuchsia, text.BackColor);
 				Assert.Equal("GR", session.Active.Selection.Assets[0].AssetType);
@@ -772,13 +791,16 @@ namespace Valbetro.Tests
 
 				// The Project View: the copy becomes a child of the selected slide, and one undo
 				// takes both steps back.
-				Focus(Dialogs.Find<TreeView>(Dialogs.Find<SlideHierarchyWidget>(session.Editor)));
+				TreeView tree = Dialogs.Find<TreeView>(Dialogs.Find<SlideHierarchyWidget>(session.Editor));
+				Focus(tree);
 				session.Active.Selection.Select(this, menu);
 				session.Menu("&Edit|&Copy");
 				session.Active.Selection.Select(this, title);
 				session.Menu("&Edit|&Paste");
 				Slide child = session.Active.Selection.Slide;
 				Assert.Same(title, child.TreeParent);
+				// The tree shows it at once under Title Page, its first root.
+				Assert.Same(child, tree.Nodes[0].Nodes[0].Tag);
 				Assert.Equal("on the menu", Captions(child));
 				session.Menu("&Edit|&Undo");
 				Assert.True(child.IsRemoved);

@@ -70,6 +70,12 @@ namespace Valbetro.Tests
 				session.Menu("&File|S&ave as");
 				Assert.Equal(copy, session.Active.Presentation.Filename);
 				Assert.Equal("saved", Presentation.Load(this, copy).Slides.FindByName("Main Menu").SpeakerNotes);
+				// A folder that holds a presentation is refused, its name in any case.
+				session.Dialogs.Answer("Save As", delegate(Form form) { Dialogs.ChooseFile(form, Path.Combine(Path.GetDirectoryName(created), "Clash.opf"), "Save"); });
+				session.Dialogs.Click("SaveAs Warning:03", "Cancel");
+				session.Menu("&File|S&ave as");
+				Assert.Contains("There are existing opf in the directory you have chosen:\n" + name + ".opf", session.Dialogs.Text);
+				Assert.Equal(copy, session.Active.Presentation.Filename);
 
 				// Close asks to save a changed presentation; Recent Files and Open bring them back.
 				session.Active.Presentation.Slides.FindByName("Main Menu").SpeakerNotes = "not saved";
@@ -126,6 +132,7 @@ namespace Valbetro.Tests
 				// The Window menu lists both and switches to the one chosen.
 				session.Menu("&Window|&0: " + first);
 				Assert.Equal(first, session.Active.Presentation.Filename);
+				Assert.Equal("Main Menu", session.Active.Selection.Slide.Name);
 				session.Menu("&Tools|Reset &Windows");
 			}
 		}

@@ -204,6 +204,13 @@ namespace Valbetro.Tests
 			Assert.Equal(new string[] { Path.Combine(target, "Moved.opf") }, Directory.GetFiles(target, "*.opf"));
 			Assert.True(File.Exists(Path.Combine(target, "HDMedia", "Blank.png")));
 			Assert.Equal(1, moved.Slides.FindByName("Main Menu").Assets.Count);
+
+			// Not into a folder that holds a presentation.
+			using (Dialogs dialogs = new Dialogs().Click("SaveAsDifferentPath:01", "OK"))
+			{
+				Assert.Null(show.SaveAsDifferentPath(this, target, "Clash.opf"));
+				Assert.Contains("since it contains an opf file 'Moved.opf'", dialogs.Text);
+			}
 		}
 
 		[Fact]

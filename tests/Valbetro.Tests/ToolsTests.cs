@@ -398,6 +398,13 @@ namespace Valbetro.Tests
 				Assert.True(File.Exists(Path.Combine(media, "Blank.png")));
 				session.Menu("&Edit|&Undo");
 				Assert.True(File.Exists(Path.Combine(media, "Spare.bmp")));
+				// Redo moves it again, and can be undone: a redo that failed (its error window
+				// closed as a user would) could not.
+				session.Dialogs.Click("EditorCommand Execute", "OK");
+				session.Menu("&Edit|&Redo");
+				Assert.True(File.Exists(Path.Combine(media, "Unused", "Spare.bmp")));
+				session.Menu("&Edit|&Undo");
+				Assert.True(File.Exists(Path.Combine(media, "Spare.bmp")));
 			}
 		}
 

@@ -130,6 +130,9 @@ namespace Valbetro.Editor.Command
 
 			// remove the shadow group asset
 			TargetSlide.Remove(_shadowGroups, RemoveBehavior.DeleteFromSlide);
+			// and the shadows, which come back to the slide from their groups only to leave it
+			TargetSlide.Add(_shadowAssets);
+			TargetSlide.Remove(_shadowAssets, RemoveBehavior.DeleteFromSlide);
 		}
 		
 	}

@@ -54,6 +54,9 @@ namespace Valbetro.Editor.Command
 		/// </summary>
 		protected override CommandResult DoCommand( object sender )
 		{
+			// A redo lists the files anew.
+			_usedFiles.Clear();
+			_unusedFiles.Clear();
 			// Find all the files being used by each slide and add it to the _usedFiles list
 			foreach( Slide slide in ContextHandler.Instance.ActiveContext.Presentation.Slides )
 			{
@@ -121,8 +124,7 @@ namespace Valbetro.Editor.Command
 		}
 
 		/// <summary>
-		/// Undo relies on _unusedFiles and both folders kept from DoCommand; the lists are not
-		/// cleared, so a second DoCommand adds to them.
+		/// Undo relies on _unusedFiles and both folders kept from DoCommand.
 		/// </summary>
 		protected override void UndoCommand( object sender )
 		{

@@ -248,6 +248,9 @@ namespace Valbetro.Editor.Widget
 
       protected override void OnContextDeselected()
       {
+         // Mono's Clear hands the selection on from each node that it removes, and with it the
+         // presentation's slide: no node is selected first.
+         _treeView.SelectedNode = null;
          _treeView.Nodes.Clear();
 
          _resynchToolbarButtons();
