@@ -781,7 +781,8 @@ namespace Valbetro.Tests
 				Assert.False(title.IsRemoved);
 				session.Active.Selection.Select(this, pasted);
 				session.Dialogs.Click("Delete Slide - '" + pasted.Name + "'", "Yes");
-				Focus(library);
+				// After the message box, a press on the library gives it the keyboard.
+				Mouse(library, "Down", MouseButtons.Left, 5, 5);
 				session.Menu("&Edit|&Cut");
 				Assert.True(pasted.IsRemoved);
 				session.Menu("&Edit|&Undo");

@@ -133,6 +133,11 @@ namespace Valbetro.Tests
 				session.Menu("&Window|&0: " + first);
 				Assert.Equal(first, session.Active.Presentation.Filename);
 				Assert.Equal("Main Menu", session.Active.Selection.Slide.Name);
+				// The tabs of four open presentations scroll in their row, which stays shown.
+				session.Editor.OpenPresentation(session.Editor, session.NewFile("Third"));
+				session.Editor.OpenPresentation(session.Editor, session.NewFile("Fourth"));
+				TabControl tabs = Dialogs.Find<TabControl>(session.Editor);
+				Assert.True(tabs.Visible && tabs.Height > tabs.GetTabRect(tabs.SelectedIndex).Bottom, tabs.Height.ToString());
 				session.Menu("&Tools|Reset &Windows");
 			}
 		}

@@ -254,6 +254,7 @@ namespace Syncfusion.Windows.Forms.Tools
 			panel.DesignSize = panel.Content.Size;
 			panel.Content.Dock = DockStyle.Fill;
 			panel.Body.Controls.Add(panel.Content);
+			FocusOnPress(panel.Content);
 			panel.Side = DockStyle.Bottom;
 			if (panel.DesignSize.Width * 2 < HostForm.ClientSize.Width)
 			{
@@ -281,6 +282,25 @@ namespace Syncfusion.Windows.Forms.Tools
 			else
 			{
 				site.Width = Math.Max(site.Width, panel.DesignSize.Width);
+			}
+		}
+
+		/// <summary>
+		/// A press on a control of a panel gives it the keyboard, as a click on a docked window
+		/// does, also while no control of the host form has it (after a dialog closed).
+		/// </summary>
+		private static void FocusOnPress(Control control)
+		{
+			control.MouseDown += delegate
+			{
+				if (control.CanSelect)
+				{
+					control.Focus();
+				}
+			};
+			foreach (Control child in control.Controls)
+			{
+				FocusOnPress(child);
 			}
 		}
 

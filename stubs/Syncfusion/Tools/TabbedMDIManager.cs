@@ -98,8 +98,9 @@ namespace Syncfusion.Windows.Forms.Tools
 				page = new TabPage(child.Text);
 				page.Tag = child;
 				_tabs.TabPages.Add(page);
-				// Only the row of tabs shows: the windows fill the MDI area below.
-				_tabs.Height = _tabs.GetTabRect(0).Bottom + 2;
+				// Only the row of tabs shows, as high as a tab, however the tabs scroll: the
+				// windows fill the MDI area below.
+				_tabs.Height = _tabs.ItemSize.Height + 2;
 			}
 			else if (!shown && page != null)
 			{
