@@ -806,6 +806,7 @@ namespace Valbetro.Tests
 				session.Menu("&Edit|&Undo");
 				Assert.True(child.IsRemoved);
 				Assert.Equal(0, title.TreeChildren.Count);
+				Assert.Equal(0, tree.Nodes[0].Nodes.Count);
 
 				// Speaker Notes: text through the Windows clipboard.
 				session.Active.Selection.Select(this, menu);

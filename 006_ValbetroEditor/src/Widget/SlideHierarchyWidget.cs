@@ -304,7 +304,7 @@ namespace Valbetro.Editor.Widget
 
          if(tn != null)
          {
-            _treeView.Nodes.Remove( tn );
+            tn.Remove();
          }
       }
 
