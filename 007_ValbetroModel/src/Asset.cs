@@ -4494,6 +4494,11 @@ namespace Valbetro.Model
 			foreach ( DataRow item in table.Rows)
 			{
 				Asset curAsset = new Asset(this.Parent, item);
+				// A member's name is counted as a top-level asset's is, so a new asset of the slide
+				// does not take it.
+				string suggestedAssetName;
+				if (this.Parent is Slide)
+					((Slide)this.Parent).SuggestAssetName(curAsset, out suggestedAssetName);
 				try
 				{
 					// The Hashtable key is the member name, so two members with the same name make

@@ -175,6 +175,17 @@ namespace Valbetro.Tests
 			GuideLine guide = (GuideLine)show.Guides[0];
 			Assert.Equal(new object[] { 120, GuideLineAxis.Vertical }, new object[] { guide.Position, guide.Axis });
 			Assert.Equal(Color.FromArgb(10, 20, 30).ToArgb(), ((Color)show.CustomColors[3]).ToArgb());
+
+			// Reopened, a new asset takes no name that a group's member holds.
+			AssetCollection members = new AssetCollection();
+			members.Add(menu.Assets.FindByName(kept));
+			members.Add(menu.Assets.FindByName("Logo"));
+			menu.Add(Asset.CreateGroupAsset(menu, members));
+			show.Save();
+			show = Reload(show);
+			menu = show.Slides.FindByName("Main Menu");
+			Assert.Equal(1, menu.Assets.Count);
+			Assert.NotEqual(kept, AddImage(show, menu).Name);
 		}
 
 		[Fact]
