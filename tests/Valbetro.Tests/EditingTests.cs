@@ -108,7 +108,13 @@ namespace Valbetro.Tests
 				session.Menu("&Edit|&Undo");
 				Assert.False(extra.IsRemoved);
 
-				session.Active.Selection.Select(this, menu);
+				// After the message box, with a slide out of the tree shown, one click on Main Menu in
+				// the Project View selects it.
+				session.Active.Selection.Select(this, extra);
+				TreeView tree = Dialogs.Find<TreeView>(Dialogs.Find<SlideHierarchyWidget>(session.Editor));
+				Rectangle node = tree.Nodes[1].Bounds;
+				Click(tree, node.X + 5, node.Y + node.Height / 2);
+				Assert.Same(menu, session.Active.Selection.Slide);
 				session.Menu("&Insert|New layer");
 				Layer layer = session.Active.Selection.Layer;
 				Assert.Equal("New Layer", layer.Name);
@@ -498,6 +504,21 @@ namespace Valbetro.Tests
 				.Invoke(view, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
 		}
 
+		/// <summary>
+		/// Clicks at x, y of control through the windowing system's queue, as the user's click
+		/// comes: past the message filters, then to the control.
+		/// </summary>
+		private static void Click(Control control, int x, int y)
+		{
+			Type messages = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			System.Reflection.MethodInfo post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
+				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static, null, new Type[] { typeof(IntPtr), messages, typeof(IntPtr), typeof(IntPtr) }, null);
+			foreach (int message in new int[] { 0x0201, 0x0202 })
+				post.Invoke(null, new object[] { control.Handle, Enum.ToObject(messages, message), (IntPtr)(message == 0x0201 ? 1 : 0), (IntPtr)((y << 16) | x) });
+			for (int i = 0; i < 10; i++)
+				Application.DoEvents();
+		}
+
 		private static void Drag(Control view, int x, int y, int toX, int toY)
 		{
 			Mouse(view, "Down", MouseButtons.Left, x, y);
@@ -781,14 +802,17 @@ namespace Valbetro.Tests
 				Assert.False(title.IsRemoved);
 				session.Active.Selection.Select(this, pasted);
 				session.Dialogs.Click("Delete Slide - '" + pasted.Name + "'", "Yes");
-				// After the message box, a press on the library gives it the keyboard.
-				Mouse(library, "Down", MouseButtons.Left, 5, 5);
+				// After a message box, a click on the library's list gives it the keyboard.
+				Control items = (Control)typeof(ListView).GetField("item_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(library);
+				Click(items, 5, items.Height - 5);
 				session.Menu("&Edit|&Cut");
 				Assert.True(pasted.IsRemoved);
 				session.Menu("&Edit|&Undo");
 				session.Menu("&Edit|&Undo");
 				Assert.Equal(slides, show.Slides.Count - 1);
 				Assert.True(pasted.IsRemoved);
+				Click(items, 5, items.Height - 5);
+				Assert.True(session.Item("&Edit|&Copy").Enabled);
 
 				// The Project View: the copy becomes a child of the selected slide, and one undo
 				// takes both steps back.

@@ -50,8 +50,11 @@ namespace Syncfusion.Windows.Forms.Tools
 		/// <summary>
 		/// A docked control with its caption, which names it and holds the button that hides it.
 		/// </summary>
-		private sealed class DockPanel : Panel
+		private sealed class DockPanel : Panel, IMessageFilter
 		{
+			private const int WM_LBUTTONDOWN = 0x0201;
+			private const int WM_RBUTTONDOWN = 0x0204;
+
 			internal readonly Control Content;
 			internal readonly Label Caption = new Label();
 			internal readonly Panel Body = new Panel();
@@ -81,6 +84,37 @@ namespace Syncfusion.Windows.Forms.Tools
 				Caption.Controls.Add(close);
 				Controls.Add(Body);
 				Controls.Add(Caption);
+				Disposed += delegate
+				{
+					Application.RemoveMessageFilter(this);
+				};
+			}
+
+			/// <summary>
+			/// A press on a control of the panel gives it the keyboard before the control handles
+			/// the press, as a click on a docked window does, also while no control of the host
+			/// form has it (after a dialog closed).
+			/// </summary>
+			public bool PreFilterMessage(ref Message m)
+			{
+				Control pressed = m.Msg == WM_LBUTTONDOWN || m.Msg == WM_RBUTTONDOWN ? Control.FromHandle(m.HWnd) : null;
+				if (pressed != null && (pressed == Content || Content.Contains(pressed)))
+				{
+					// A part that hands the keyboard on, as a list's items do, or that Mono still
+					// counts as holding it, leaves it to the control it is part of.
+					for (Control part = pressed; !part.ContainsFocus; part = part.Parent)
+					{
+						if (part.CanSelect)
+						{
+							part.Focus();
+						}
+						if (part == Content)
+						{
+							break;
+						}
+					}
+				}
+				return false;
 			}
 		}
 
@@ -254,7 +288,7 @@ namespace Syncfusion.Windows.Forms.Tools
 			panel.DesignSize = panel.Content.Size;
 			panel.Content.Dock = DockStyle.Fill;
 			panel.Body.Controls.Add(panel.Content);
-			FocusOnPress(panel.Content);
+			Application.AddMessageFilter(panel);
 			panel.Side = DockStyle.Bottom;
 			if (panel.DesignSize.Width * 2 < HostForm.ClientSize.Width)
 			{
@@ -282,25 +316,6 @@ namespace Syncfusion.Windows.Forms.Tools
 			else
 			{
 				site.Width = Math.Max(site.Width, panel.DesignSize.Width);
-			}
-		}
-
-		/// <summary>
-		/// A press on a control of a panel gives it the keyboard, as a click on a docked window
-		/// does, also while no control of the host form has it (after a dialog closed).
-		/// </summary>
-		private static void FocusOnPress(Control control)
-		{
-			control.MouseDown += delegate
-			{
-				if (control.CanSelect)
-				{
-					control.Focus();
-				}
-			};
-			foreach (Control child in control.Controls)
-			{
-				FocusOnPress(child);
 			}
 		}
 
