@@ -337,7 +337,6 @@ namespace Valbetro.Model {
             Slide newSlide = new Slide();
             newSlide._isNew = true;
             newSlide._isUsed_orig = newSlide._isUsed = true;
-            newSlide._isRemoved = original._isRemoved;
             newSlide._isPrintable = newSlide._isPrintable_orig = original._isPrintable_orig;
             newSlide._isShownInHistory = newSlide._isShownInHistory_orig = original._isShownInHistory_orig;
             newSlide._name = String.Format(newSlideName, i);

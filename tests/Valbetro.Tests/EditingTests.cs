@@ -807,9 +807,16 @@ namespace Valbetro.Tests
 				Click(items, 5, items.Height - 5);
 				session.Menu("&Edit|&Cut");
 				Assert.True(pasted.IsRemoved);
+				// Pasted after a Cut, the copy is a live slide that Undo takes away.
+				Click(items, 5, items.Height - 5);
+				session.Menu("&Edit|&Paste");
+				Slide again = session.Active.Selection.Slide;
+				Assert.False(again.IsRemoved);
+				session.Menu("&Edit|&Undo");
+				Assert.True(again.IsRemoved);
 				session.Menu("&Edit|&Undo");
 				session.Menu("&Edit|&Undo");
-				Assert.Equal(slides, show.Slides.Count - 1);
+				Assert.Equal(slides, show.Slides.Count - 2);
 				Assert.True(pasted.IsRemoved);
 				Click(items, 5, items.Height - 5);
 				Assert.True(session.Item("&Edit|&Copy").Enabled);
