@@ -838,6 +838,11 @@ namespace Valbetro.Tests
 				Assert.True(child.IsRemoved);
 				Assert.Equal(0, title.TreeChildren.Count);
 				Assert.Equal(0, tree.Nodes[0].Nodes.Count);
+				// Redo gives back that very copy, under the same parent.
+				session.Menu("&Edit|&Redo");
+				Assert.False(child.IsRemoved);
+				Assert.Same(child, tree.Nodes[0].Nodes[0].Tag);
+				Assert.Equal(slides + 3, show.Slides.Count);
 
 				// Speaker Notes: text through the Windows clipboard.
 				session.Active.Selection.Select(this, menu);

@@ -13,10 +13,15 @@ namespace Valbetro.Editor.Command
 		// Methods to implement
 		protected override CommandResult DoCommand(object sender)
 		{
-			// The duplicate is kept so that undo and the post-do selection act on the same slide
-			// that was added.
-			mNewSlide = Slide.Duplicate(TargetSlide);
-			TargetPresentation.AddSlide(sender, mNewSlide);
+			// The duplicate is kept so that undo, redo and the post-do selection act on the same
+			// slide that was added.
+			if (IsRedoing)
+				mNewSlide.Unremove(sender);
+			else
+			{
+				mNewSlide = Slide.Duplicate(TargetSlide);
+				TargetPresentation.AddSlide(sender, mNewSlide);
+			}
 			return CommandResult.Success;
 		}
 		protected override void SetPostDoSelectionState(object sender)
