@@ -145,9 +145,8 @@ namespace Util.Data
                             IDbCommand cmd = inserts[i];
                             cmd.Connection = con;
                             cmd.Transaction = trans;
-                            // A failing insert is written to standard error and is not rethrown.
-                            // The remaining commands and the children still run, and the caller is
-                            // not told.
+                            // A failing insert is written to standard error and rethrown, so the
+                            // walk stops and the caller is told.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -155,6 +154,7 @@ namespace Util.Data
                             catch (Exception ex)
                             {
                                 Console.Error.WriteLine("saveNode1::{0}", ex.Message);
+                                throw;
                             }
                             cmd.Dispose();
                         }
@@ -179,7 +179,7 @@ namespace Util.Data
                             IDbCommand cmd = updates[i];
                             cmd.Connection = con;
                             cmd.Transaction = trans;
-                            // As with inserts, a failing update is only written to standard error.
+                            // As with inserts, a failing update is written to standard error and rethrown.
                             try
                             {
                                 cmd.ExecuteNonQuery();
@@ -187,6 +187,7 @@ namespace Util.Data
                             catch (Exception ex)
                             {
                                 Console.Error.WriteLine("saveNode2::{0}", ex.Message);
+                                throw;
                             }
                             cmd.Dispose();
                         }
