@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Collections;
 
 namespace Util.Data
 {
@@ -64,18 +65,24 @@ namespace Util.Data
 		/// </summary>
 		public static void repackNode(IPersistentNodeEx p)
 		{
-			if( p != null )
+			repackNode( p, new Hashtable() );
+		}
+
+		private static void repackNode(IPersistentNodeEx p, Hashtable visited)
+		{
+			if( p != null && !visited.Contains( p ) )
 			{
+				visited.Add( p, null );
 				IPersistentNodeEx[] referencedNodes = p.ChildNodes;
 				IPersistentNodeEx[] referringNodes = p.ParentNodes;
 				int i;
 				for( i=0; i<referencedNodes.Length; i++ )
-					repackNode( referencedNodes[i] );
+					repackNode( referencedNodes[i], visited );
 
 				for( i=0; i<referringNodes.Length; i++ )
-					repackNode( referringNodes[i] );
+					repackNode( referringNodes[i], visited );
 
-			    // Repack runs after all child and parent nodes have been repacked.
+			    // Repack runs after all child and parent nodes not already visited have been repacked.
 			    p.Repack();
 			}
 		}

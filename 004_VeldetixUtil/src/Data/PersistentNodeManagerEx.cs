@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Data;
 
 namespace Veldetix.Util.Data
@@ -125,8 +126,14 @@ namespace Veldetix.Util.Data
 		/// </summary>
 		public static void repackNode(PersistentNodeEx p)
 		{
-			if(p==null)
+			repackNode(p,new Hashtable());
+		}
+
+		private static void repackNode(PersistentNodeEx p,Hashtable visited)
+		{
+			if(p==null || visited.Contains(p))
 				return;
+			visited.Add(p,null);
 
 			PersistentNodeEx[] children=p.ChildNodes;
 			PersistentNodeEx[] parents=p.ParentNodes;
@@ -134,12 +141,12 @@ namespace Veldetix.Util.Data
 			int i;
 			for(i=0;i<children.Length;i++)
 			{
-				repackNode(children[i]);
+				repackNode(children[i],visited);
 			}
 
 			for(i=0;i<parents.Length;i++)
 			{
-				repackNode(parents[i]);
+				repackNode(parents[i],visited);
 			}
 
 			p.Repack();
