@@ -224,7 +224,7 @@ namespace Util.Dav
 				}
 
 				//Add response uri to array only if not similar to current requested uri
-				if (System.Web.HttpUtility.UrlDecode(davResponse.Uri.AbsoluteUri.ToUpper()).Equals(_path.ToUpper()))
+				if (System.Web.HttpUtility.UrlDecode(davResponse.Uri.AbsoluteUri).ToUpper().Equals(System.Web.HttpUtility.UrlDecode(_path).ToUpper()))
 				{
 					continue;
 				}
