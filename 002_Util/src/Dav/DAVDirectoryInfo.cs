@@ -13,10 +13,9 @@ namespace Util.Dav
 	public sealed class DAVDirectoryInfo:DAV
 	{
 		/// <summary>
-		/// Creates the target as a collection and overwrites an existing item at that URL.
+		/// Creates the target as a collection; fails if an item already exists at that URL.
 		/// </summary>
-		private const int COL_CREATE_FLAGS = (int)(RecordCreateOptionsEnum.adCreateCollection |
-			RecordCreateOptionsEnum.adCreateOverwrite);
+		private const int COL_CREATE_FLAGS = (int)(RecordCreateOptionsEnum.adCreateCollection);
 		
 		private ArrayList _dirList;
 		private ArrayList _fileList;

@@ -261,7 +261,7 @@ namespace Veldetix.Util.Dav
         /// <summary>
         /// CreateOptionsENUM for creating a new collection
         /// </summary>
-		private const int COL_CREATE_FLAGS = unchecked((int)0x4000000) + unchecked((int)0x2000);
+		private const int COL_CREATE_FLAGS = unchecked((int)0x2000);
 		#endregion
 	}
 }
