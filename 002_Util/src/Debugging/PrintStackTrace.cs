@@ -27,7 +27,7 @@ namespace Util.Debugging {
 			// The width grows only for frames that carry a source file, so a long name from a
 			// frame without symbols does not widen the column.
 			if  (maxSize < methodName.Length) {
-				if (!frame.GetFileName().Length.Equals(0)) {
+				if (!string.IsNullOrEmpty(frame.GetFileName())) {
 					maxSize = methodName.Length;
 				}
 			}
@@ -49,7 +49,7 @@ namespace Util.Debugging {
 
 				methodName = frame.GetMethod().Name;
 				if  (maxSize < methodName.Length) {
-					if (!frame.GetFileName().Length.Equals(0)) {
+					if (!string.IsNullOrEmpty(frame.GetFileName())) {
 						maxSize = methodName.Length;
 					}
 				}
@@ -81,7 +81,7 @@ namespace Util.Debugging {
 
 					methodName = frame.GetMethod().Name;
 					if  (maxSize < methodName.Length) {
-						if (!frame.GetFileName().Length.Equals(0)) {
+						if (!string.IsNullOrEmpty(frame.GetFileName())) {
 							maxSize = methodName.Length;
 						}
 					}
@@ -111,7 +111,7 @@ namespace Util.Debugging {
 				Console.Error.WriteLine("'{0}' '{1}' '{2}'", 
 					methodName,
 					frame.GetFileLineNumber(),
-					frame.GetFileName().Remove(0,charsToRemoveFromFileName));
+					frame.GetFileName() == null ? null : frame.GetFileName().Remove(0,charsToRemoveFromFileName));
 			}
 		}
 
