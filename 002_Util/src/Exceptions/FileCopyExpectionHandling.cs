@@ -100,13 +100,13 @@ namespace Util.Exceptions {
 
 			catch(PathTooLongException)
 			{
-				int pathLen = Path.GetFullPath(sourceFileName).Length;
+				int pathLen = FullPathLength(sourceFileName);
 				// 247 is the longest accepted directory path; for example, a full path of 248
 				// characters names that file.
 				if (pathLen > 247) {
 					errorType = sourceFileName;
 				}
-				pathLen = Path.GetFullPath(destFileName).Length;
+				pathLen = FullPathLength(destFileName);
 				if (pathLen > 247) {
 					if (errorType.Length == 0) {
 						errorType = destFileName;
@@ -193,6 +193,14 @@ namespace Util.Exceptions {
 			}
 
 			return errorType;
+		}
+
+		private static int FullPathLength(string path) {
+			try {
+				return Path.GetFullPath(path).Length;
+			} catch (PathTooLongException) {
+				return int.MaxValue;
+			}
 		}
 
 	}	// end-of-class
