@@ -41,8 +41,8 @@ namespace Util.Graphics {
 							
 					IntPtr meta_handle = GetClipboardData(CF_ENHMETAFILE);
 					if(!meta_handle.Equals(new IntPtr(0))) {
-						// true makes the Metafile delete the handle when disposed.
-						mf = new Metafile(meta_handle, true);
+						// false leaves the handle to the clipboard, which still owns it.
+						mf = new Metafile(meta_handle, false);
 					}
 
 				}
@@ -51,7 +51,7 @@ namespace Util.Graphics {
 				CloseClipboard();
 			}
 
-			return new Bitmap(mf);
+			return mf == null ? null : new Bitmap(mf);
 		}
 
 	}	// end-of-class
