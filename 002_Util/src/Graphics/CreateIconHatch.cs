@@ -23,6 +23,7 @@ namespace Util.Graphics {
 			g.FillRectangle(new HatchBrush(HatchStyle.LargeCheckerBoard, Color.Blue, Color.White),rect);
 
 			if (icon == null) {
+				NoWarning = true;
 				return;
 			}
 
