@@ -200,6 +200,8 @@ namespace Util.IO
 
 			FoundFilesArrayList.Clear();
 			FoundDirsCollection.Clear();
+			fileBaseNames = new Util.Collections.MultMap();
+			warnings.Clear();
 
 			DirectoryInfo d = new DirectoryInfo(dirName);
 			if (!d.Exists) {
@@ -232,15 +234,25 @@ namespace Util.IO
 			DirectoryInfo d = new DirectoryInfo(dirName);
 			if (!d.Exists) return;
 
+			FileInfo[] filesInDir;
+			DirectoryInfo[] dirsInDir;
+			try {
+				filesInDir = d.GetFiles();
+				dirsInDir = d.GetDirectories();
+			} catch (UnauthorizedAccessException ex) {
+				warnings.Add(dirName + ": " + ex.Message);
+				return;
+			}
+
 			// get Files
-			foreach ( FileInfo fileFound in d.GetFiles() ) {
+			foreach ( FileInfo fileFound in filesInDir ) {
 				FoundFilesArrayList.Add(fileFound);
 				fileBaseNames.Add(fileFound.Name, fileFound, false);
 			}
 
 			string dirNameSave;
 
-			foreach ( DirectoryInfo dirFound in d.GetDirectories() ) {
+			foreach ( DirectoryInfo dirFound in dirsInDir ) {
 				dirNameSave = Path.Combine(dirName, dirFound.Name);
 				FoundDirsCollection.Add(dirNameSave);
 				FindItPrivate(dirNameSave);

@@ -85,6 +85,8 @@ namespace Util.IO
 					throw new DirectoryNotFoundException();
 				Find find = new Find();
 				find.FindIt(source);
+				if (find.GotWarnings)
+					throw new UnauthorizedAccessException(find.Warnings[0]);
 				Directory.CreateDirectory(_toFolder);
 				foreach (string dir in find.Dirs)
 					Directory.CreateDirectory(Path.Combine(_toFolder, dir.Substring(source.Length + 1)));
