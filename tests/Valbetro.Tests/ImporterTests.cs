@@ -100,7 +100,7 @@ namespace Valbetro.Tests
 
 		/// <summary>
 		/// deck.pptx, 720 by 540 points: a title and a text box that jumps to slide 3, with
-		/// speaker notes; a title, a picture and a linked film; a title and a box that jumps back
+		/// speaker notes beside a text box on the notes page; a title, a picture and a linked film; a title and a box that jumps back
 		/// to slide 1.
 		/// </summary>
 		internal static void WriteDeck(string path)
@@ -124,7 +124,8 @@ namespace Valbetro.Tests
 				"ppt/slides/slide1.xml", Slide("sld", Title("Welcome"), Text(textBox, new int[] { 100, 200, 300, 50 }, "rId2", "To the end")),
 				"ppt/slides/_rels/slide1.xml.rels", Relations("notesSlide ../notesSlides/notesSlide1.xml", "slide slide3.xml"),
 				"ppt/notesSlides/notesSlide1.xml", Slide("notes",
-					Text("<p:cNvSpPr/><p:nvPr><p:ph type=\"body\" idx=\"1\"/></p:nvPr>", new int[] { 50, 300, 400, 100 }, null, "Say hello")),
+					Text("<p:cNvSpPr/><p:nvPr><p:ph type=\"body\" idx=\"1\"/></p:nvPr>", new int[] { 50, 300, 400, 100 }, null, "Say hello"),
+					Text(textBox, new int[] { 50, 450, 400, 50 }, null, "Aside")),
 				"ppt/slides/slide2.xml", Slide("sld", Title("Picture"), Shape("pic", "Photo", "<p:cNvPicPr/><p:nvPr/>", new int[] { 100, 100, 150, 95 }, null, ""),
 					Shape("pic", "Film", "<p:cNvPicPr/><p:nvPr><a:videoFile r:link=\"rId2\"/></p:nvPr>", new int[] { 400, 100, 160, 120 }, null, "")),
 				"ppt/slides/_rels/slide2.xml.rels", Relations("image ../media/image1.png", "video file:///films/clip.avi"),

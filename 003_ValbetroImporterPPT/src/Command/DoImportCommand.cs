@@ -398,11 +398,11 @@ namespace Valbetro.Importer.PPT.Command
 											
 				#region Moving Power point notes to Valbetro asset
 				// Only body placeholders count as notes; if several have text, the last one wins.
-				// Reading PlaceholderFormat on a shape that is not a placeholder throws, which is
-				// not caught here.
+				// Reading PlaceholderFormat on a shape that is not a placeholder throws, so such
+				// shapes are skipped before it is read.
 				foreach(PowerPoint.Shape shape in ppslide.NotesPage.Shapes)
 				{
-					if( shape.PlaceholderFormat.Type == PpPlaceholderType.ppPlaceholderBody )
+					if( shape.Type == MsoShapeType.msoPlaceholder && shape.PlaceholderFormat.Type == PpPlaceholderType.ppPlaceholderBody )
 					{
 						if (shape.HasTextFrame == MsoTriState.msoTrue) {
 							if (shape.TextFrame.HasText == MsoTriState.msoTrue) {		
@@ -1017,7 +1017,7 @@ namespace Valbetro.Importer.PPT.Command
 			}
 	        
 			//Check Direction of slide 
-			if( newName == null && direction.Length>0)
+			if( (newName == null || newName.Length == 0) && direction.Length>0)
 			{			
 				switch(direction)
 				{					
