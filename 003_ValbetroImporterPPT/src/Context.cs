@@ -314,7 +314,7 @@ namespace Valbetro.Importer.PPT
 				}
 				return mApplication;
 			}
-			set { mApplication = new PowerPoint.ApplicationClass(); }
+			set { mApplication = value; }
 		}
 
 		public Valbetro.Model.Presentation ValbetroPresentation
