@@ -1514,13 +1514,13 @@ namespace Valbetro.Importer.PPT
 							new DirectoryInfo(mContext.ValbetroDirectory),
 							OPFName);
                         
-						mContext.ValbetroPresentation.ScreenWidth =  mContext.ValbetroSlideSize.Width;
-						mContext.ValbetroPresentation.ScreenHeight = mContext.ValbetroSlideSize.Height;
-
 						if (mContext.ValbetroPresentation == null)
 						{
 							return;
 						}
+						mContext.ValbetroPresentation.ScreenWidth =  mContext.ValbetroSlideSize.Width;
+						mContext.ValbetroPresentation.ScreenHeight = mContext.ValbetroSlideSize.Height;
+
 						this.Refresh();
 					}
 					else if (MergeIntoExistingRB.Checked == true)
@@ -1697,7 +1697,7 @@ namespace Valbetro.Importer.PPT
 		{
 			// Click fires for a clicked item, so SelectedItems holds one entry (MultiSelect is
 			// off). The text box shows "Chosen:" followed by the template name.
-			mContext.ValbetroBackgroundFilename = ValbetroTemplateListView.SelectedItems[0].SubItems[1].ToString();
+			mContext.ValbetroBackgroundFilename = ValbetroTemplateListView.SelectedItems[0].SubItems[1].Text;
 			// Changes the textbox to the choosen slide
 			ChoosenSlideTextBox.Text = "Chosen:"+ValbetroTemplateListView.SelectedItems[0].Text;
 			// Removes the error provider when the user has choosen
