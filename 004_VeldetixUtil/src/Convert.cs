@@ -23,11 +23,17 @@ namespace Veldetix.Util
 		}
 
 		/// <summary>
-		/// A type counts as numeric only if it has a public parameterless constructor and its
-		/// default instance's text parses as a number.
+		/// A type counts as numeric only if it is a value type or has a public parameterless
+		/// constructor, and its default instance's text parses as a number.
 		/// </summary>
 		public static bool IsNumeric(Type type)
 		{
+			if (type.IsValueType)
+			{
+				object vo = Activator.CreateInstance(type);
+				return vo != null && IsNumeric(vo);
+			}
+
 			Type[] parameterTypes = new Type[] {};
 			ConstructorInfo ci = type.GetConstructor(parameterTypes);
 
