@@ -67,6 +67,24 @@ namespace Veldetix.Util.Data
 			}
 		}
 
+		private static OleDbParameter[] _toOleDbParameters(IDataParameter[] commandParameters)
+		{
+			if((commandParameters == null) || (commandParameters is OleDbParameter[]))
+				return (OleDbParameter[])commandParameters;
+			OleDbParameter[] result = new OleDbParameter[commandParameters.Length];
+			Array.Copy(commandParameters,result,commandParameters.Length);
+			return result;
+		}
+
+		private static SqlParameter[] _toSqlParameters(IDataParameter[] commandParameters)
+		{
+			if((commandParameters == null) || (commandParameters is SqlParameter[]))
+				return (SqlParameter[])commandParameters;
+			SqlParameter[] result = new SqlParameter[commandParameters.Length];
+			Array.Copy(commandParameters,result,commandParameters.Length);
+			return result;
+		}
+
 		private string _parameterName(string fieldName)
 		{
 			switch(_type)
@@ -441,15 +459,14 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					// Casting the array needs its runtime type to be OleDbParameter[] or
-					// SqlParameter[]. An array created as IDataParameter[], which is what the
-					// compiler makes when separate arguments are passed to params, throws
-					// InvalidCastException even if every element is of the right type. A null
-					// array casts to null without error.
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset(connectionString, commandType, commandText,(OleDbParameter[])commandParameters);
+					// The array is copied into OleDbParameter[] or SqlParameter[], so an array
+					// created as IDataParameter[], which is what the compiler makes when separate
+					// arguments are passed to params, works too; each element must be of the right
+					// type. A null array stays null.
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset(connectionString, commandType, commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset(connectionString, commandType, commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset(connectionString, commandType, commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -538,13 +555,13 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					// Both the connection and the parameter array are cast, and either cast can
-					// throw InvalidCastException if it does not match the provider set in the
+					// The connection and each parameter are cast, and either cast can throw
+					// InvalidCastException if it does not match the provider set in the
 					// constructor.
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset((OleDbConnection)connection, commandType, commandText, (OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset((OleDbConnection)connection, commandType, commandText, _toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset((SqlConnection)connection, commandType, commandText, (SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset((SqlConnection)connection, commandType, commandText, _toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -628,10 +645,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset((OleDbTransaction)transaction,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteDataset((OleDbTransaction)transaction,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset((SqlTransaction)transaction,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteDataset((SqlTransaction)transaction,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -717,12 +734,12 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					// The same array cast rule applies as for ExecuteDataset: the runtime type
-					// must be the provider's own parameter array type.
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery(connectionString, commandType, commandText,(OleDbParameter[])commandParameters);
+					// The array is copied into the provider's own parameter array type, so each
+					// element must be a parameter of that provider.
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery(connectionString, commandType, commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery(connectionString, commandType, commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery(connectionString, commandType, commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return -1;
@@ -803,10 +820,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery((OleDbConnection)connection, commandType, commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery((OleDbConnection)connection, commandType, commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery((SqlConnection)connection, commandType, commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery((SqlConnection)connection, commandType, commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return -1;
@@ -887,10 +904,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery((OleDbTransaction)transaction,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteNonQuery((OleDbTransaction)transaction,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery((SqlTransaction)transaction,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteNonQuery((SqlTransaction)transaction,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return -1;
@@ -951,10 +968,10 @@ namespace Veldetix.Util.Data
 				case DataProviderName.OleDb:
 					// The reader comes from the provider helper. Its lifetime and what closes its
 					// connection are set there, not in this class.
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader(connectionString,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader(connectionString,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader(connectionString,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader(connectionString,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -1041,10 +1058,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader((OleDbConnection)connection, commandType, commandText, (OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader((OleDbConnection)connection, commandType, commandText, _toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader((SqlConnection)connection, commandType, commandText, (SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader((SqlConnection)connection, commandType, commandText, _toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -1159,10 +1176,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader((OleDbTransaction)transaction,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteReader((OleDbTransaction)transaction,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader((SqlTransaction)transaction,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteReader((SqlTransaction)transaction,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -1221,10 +1238,10 @@ namespace Veldetix.Util.Data
 					// The result is the provider's scalar value. For a command built by
 					// CreateInsertCommand with selectScopeIdentity, this is the place the id
 					// column is read back.
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar(connectionString,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar(connectionString,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar(connectionString,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar(connectionString,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -1307,10 +1324,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar((OleDbConnection)connection, commandType, commandText, (OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar((OleDbConnection)connection, commandType, commandText, _toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar((SqlConnection)connection, commandType, commandText, (SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar((SqlConnection)connection, commandType, commandText, _toSqlParameters(commandParameters));
 
 				default:
 					return null;
@@ -1392,10 +1409,10 @@ namespace Veldetix.Util.Data
 			switch(_type)
 			{
 				case DataProviderName.OleDb:
-					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar((OleDbTransaction)transaction,commandType,commandText,(OleDbParameter[])commandParameters);
+					return Veldetix.Util.Data.OleDb.SqlHelper.ExecuteScalar((OleDbTransaction)transaction,commandType,commandText,_toOleDbParameters(commandParameters));
 
 				case DataProviderName.SqlClient:
-					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar((SqlTransaction)transaction,commandType,commandText,(SqlParameter[])commandParameters);
+					return Veldetix.Util.Data.SqlClient.SqlHelper.ExecuteScalar((SqlTransaction)transaction,commandType,commandText,_toSqlParameters(commandParameters));
 
 				default:
 					return null;
