@@ -167,9 +167,9 @@ namespace Veldetix.Util.Dav
 								if (!uri.StartsWith("http"))
 								{
 									string uriprefix = _path.Split("//".ToCharArray())[0] + "//";
-									// The scheme of _path and the host alone are used, so a port
-									// in _path is not carried over to relative hrefs.
-									davResponse.Uri = new Uri(new Uri(uriprefix + _host), uri);
+									// The scheme of _path and its host and port are carried over
+									// to relative hrefs.
+									davResponse.Uri = new Uri(new Uri(uriprefix + new Uri(_path).Authority), uri);
 								}
 								else
 								{
@@ -194,7 +194,7 @@ namespace Veldetix.Util.Dav
 
 				// if the uri of the response object is the same as the directory we are trying to list
 				// then we want to ignore it because it is not actually a valid file (just the containing directory)
-				if (!System.Web.HttpUtility.UrlDecode(davResponse.Uri.AbsoluteUri.ToUpper()).Equals(_path.ToUpper())) davResponseCollection.Add(davResponse);
+				if (!System.Web.HttpUtility.UrlDecode(davResponse.Uri.AbsoluteUri).ToUpper().Equals(System.Web.HttpUtility.UrlDecode(_path).ToUpper())) davResponseCollection.Add(davResponse);
 			}
 			return (DAVResponse[])davResponseCollection.ToArray(typeof(DAVResponse));
 		}
@@ -417,6 +417,8 @@ namespace Veldetix.Util.Dav
 			Stream streamResponse = httpWebResponse.GetResponseStream();
 			StreamReader streamReader = new StreamReader(streamResponse);
 			string str2 = streamReader.ReadToEnd();
+			streamReader.Close();
+			httpWebResponse.Close();
 			if (str2 == "")
 			{
 				// An empty response is swapped for a placeholder document so that LoadXml does not
