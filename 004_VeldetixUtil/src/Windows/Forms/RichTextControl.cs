@@ -319,6 +319,11 @@ namespace Veldetix.Util.Windows.Forms
 				if (richTextBox.SelectionFont.Underline)
 					isUnderline = true;
 
+				// The toggles are set before the combo boxes change, since their handlers restyle the selection.
+				fontboldButton.Pushed = isBold;
+				fontitalicButton.Pushed = isItalic;
+				fontunderlineButton.Pushed = isUnderline;
+
 				String fontName = richTextBox.SelectionFont.Name;
 				// Sizes are matched as text, so 10.5 finds no entry and the size box keeps its old
 				// value.
