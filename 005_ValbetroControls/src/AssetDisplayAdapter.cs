@@ -219,7 +219,8 @@ namespace Valbetro.Controls
 		{
 			if (asset.File != null && asset.File.FullName != null)
 			{
-				_bitmap = (Bitmap)Image.FromFile(asset.File.FullName);
+				using (Image fileImage = Image.FromFile(asset.File.FullName))
+					_bitmap = new Bitmap(fileImage);
 			}
 			else
 			{
@@ -341,7 +342,8 @@ namespace Valbetro.Controls
 			string s = asset.File.FullName;
 			if (s != null)
 			{
-				_bitmap = (Bitmap)Image.FromFile(s);
+				using (Image fileImage = Image.FromFile(s))
+					_bitmap = new Bitmap(fileImage);
 			}
 			else
 			{
@@ -498,6 +500,7 @@ namespace Valbetro.Controls
 				mAsset.ErrorMsgCollectionAdd(mAsset.Name, message);
 				bool tmpBool = false;
 				CreateImageHatch.DoPaint(g, mAsset.Bounds, @"Valbetro.Controls.Graphics.aniGifRequired.jpg", System.Reflection.Assembly.GetExecutingAssembly(), ref tmpBool, false, false);
+				img.Dispose();
 				return; 
 			}
 			
@@ -508,6 +511,7 @@ namespace Valbetro.Controls
 
 			Bitmap imgSmall = (Bitmap)img.GetThumbnailImage(tmpRect.Width
 				, tmpRect.Height, animationCallBack, System.IntPtr.Zero);
+			img.Dispose();
 
 			if (imgSmall == null)
 			{
@@ -519,6 +523,8 @@ namespace Valbetro.Controls
 			}
 		
 
+			if (bitMapToDraw != null)
+				bitMapToDraw.Dispose();
 			bitMapToDraw = new Bitmap(imgSmall);
 
 			Rectangle _targetBitmapRect = new Rectangle(Asset.Bounds.Location, imgSmall.Size);
@@ -651,6 +657,8 @@ namespace Valbetro.Controls
 				_thumbNailSize.Width = tnWidth;
 				_thumbNailSize.Height = tnHeight;
 			}
+			using (bitmap)
+			{
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
 				Rectangle r = new Rectangle(0, 0, (int)width, (int)height);
@@ -663,7 +671,8 @@ namespace Valbetro.Controls
 					Asset backgroundAsset = slide.Background;
 					if (backgroundAsset != null && backgroundAsset.FileName != null && backgroundAsset.File.FullName != null)
 					{
-						graphics.DrawImage(Image.FromFile(backgroundAsset.File.FullName), r);
+						using (Image backgroundImage = Image.FromFile(backgroundAsset.File.FullName))
+							graphics.DrawImage(backgroundImage, r);
 					}
 				}
 				catch (Exception)
@@ -701,6 +710,7 @@ namespace Valbetro.Controls
 				}
 			}
 			return new Bitmap(bitmap, tnWidth, tnHeight);
+			}
 		}
 	}
 
