@@ -212,7 +212,11 @@ namespace Valbetro.Controls {
 				}
 			}
 			// A decoded image that is not a Bitmap, such as a metafile, comes back as null.
-			return Image.FromStream(new System.IO.MemoryStream(imgData)) as Bitmap;
+			try {
+				return Image.FromStream(new System.IO.MemoryStream(imgData)) as Bitmap;
+			} catch(ArgumentException) {
+				return null;
+			}
 		}
 		
 		/// <summary>
@@ -265,20 +269,26 @@ namespace Valbetro.Controls {
 				case ".gif":
 					// Animated GIFs are rejected. An error is recorded on the asset, and an
 					// embedded warning picture scaled to the asset bounds is returned instead.
-					using(System.Drawing.Image gifImg = Image.FromFile(File.FullName)) {
-						if(ImageAnimator.CanAnimate(gifImg)) {
-							string errorMsg = string.Format("Unable to load asset '{0}' because file '{1}' is an Animation GIF.", Asset.Name, File.FullName);
-							Asset.ErrorMsgCollectionAdd(Asset.Name, errorMsg);
-							// display warning image
-							Assembly myAssembly = Assembly.GetExecutingAssembly();
-							System.IO.Stream fromStream = myAssembly.GetManifestResourceStream("Valbetro.Controls.Graphics.Please-Select-Non-Animated-GIF.jpg");
-							using(System.Drawing.Image result = Image.FromStream(fromStream)) {
-								fromStream.Close();
-								// A new Bitmap copies the pixels, so the resource image can be
-								// disposed by the using block.
-								return new Bitmap(result, Asset.Bounds.Size);
+					// A file GDI+ cannot read leaves the warning aside; _getBitmap below then gives
+					// null, and Missing File is painted.
+					try {
+						using(System.Drawing.Image gifImg = Image.FromFile(File.FullName)) {
+							if(ImageAnimator.CanAnimate(gifImg)) {
+								string errorMsg = string.Format("Unable to load asset '{0}' because file '{1}' is an Animation GIF.", Asset.Name, File.FullName);
+								Asset.ErrorMsgCollectionAdd(Asset.Name, errorMsg);
+								// display warning image
+								Assembly myAssembly = Assembly.GetExecutingAssembly();
+								System.IO.Stream fromStream = myAssembly.GetManifestResourceStream("Valbetro.Controls.Graphics.Please-Select-Non-Animated-GIF.jpg");
+								using(System.Drawing.Image result = Image.FromStream(fromStream)) {
+									// A new Bitmap copies the pixels, so the resource image can be
+									// disposed by the using block.
+									Bitmap warning = new Bitmap(result, Asset.Bounds.Size);
+									fromStream.Close();
+									return warning;
+								}
 							}
 						}
+					} catch(OutOfMemoryException) {
 					}
 					return _getBitmap();
 				case ".jpg":
