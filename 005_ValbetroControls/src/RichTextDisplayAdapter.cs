@@ -183,7 +183,6 @@ namespace Valbetro.Controls {
 			
 			// release DC and clear memory
 			g_.ReleaseHdc(myHdc);
-			wUtil.GDI32.DeleteObject(currHFont);
 			#endregion
 		}
 
@@ -454,7 +453,6 @@ namespace Valbetro.Controls {
 				#endregion
 
 			}
-			wUtil.GDI32.DeleteObject(tmpFont);
 			wUtil.GDI32.DeleteObject(oldFont);
 			wUtil.GDI32.DeleteObject(region);
 			backingRegion.Dispose();

@@ -334,7 +334,6 @@ namespace Valbetro.Controls {
 			// set the foreground color
 			_oldForeColor = wUtil.GDI32.SetTextColor(_hdc,ColorTranslator.ToWin32(Asset.ForeColor));
 			
-			wUtil.GDI32.DeleteObject(_tempFont);
 
 		}
 		
