@@ -108,7 +108,7 @@ namespace Valbetro.Editor
 			// The background fills the whole repainted region before any text is drawn over it.
 			e.Graphics.FillRectangle(backBrush, e.ClipRectangle);
 
-			Rectangle assetRectangle = e.ClipRectangle;
+			Rectangle assetRectangle = _previewPanel.ClientRectangle;
 			// Shrinks by 20 on every side. For example, a full 480x240 panel repaint gives 440x200
 			// at (20,20).
 			assetRectangle.Inflate(-20, -20);
