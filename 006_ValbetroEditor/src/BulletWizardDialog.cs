@@ -365,21 +365,32 @@ namespace Valbetro.Editor
 						}
 					}
 				}
-				mSelectedBulletImage = imageFile;
-				UpdateBulletImage();
+				else
+				{
+					mSelectedBulletImage = imageFile;
+					UpdateBulletImage();
+				}
 			}
 		}
 
 		private void UpdateBulletImage()
 		{
-			BulletImagePictureBox.Image = Image.FromFile( mSelectedBulletImage.FullName );
+			Image oldImage = BulletImagePictureBox.Image;
+			using( Image loadedImage = Image.FromFile( mSelectedBulletImage.FullName ) )
+			{
+				BulletImagePictureBox.Image = new Bitmap( loadedImage );
+			}
+			if( oldImage != null )
+			{
+				oldImage.Dispose();
+			}
 
 		}
 
 		private void wizardControl_FinishClick(object sender, EventArgs e)
 		{
 			// Each line of the box becomes one bullet; an empty box still gives one empty line.
-			mTextLines = new ArrayList( BulletTextBox.Text.Split( '\n' ) );
+			mTextLines = new ArrayList( BulletTextBox.Text.Replace( "\r\n" , "\n" ).Split( '\n' ) );
 			if( mSelectedBulletImage == null )
 			{
 				MessageBox.Show( this , "You must choose a bullet image." , "Bullet Wizard" ,
