@@ -120,7 +120,7 @@ namespace Valbetro.Editor
 
         void ColorSwatch_Resize(object sender, EventArgs e)
         {
-            Rectangle swatchRect = this.Bounds;
+            Rectangle swatchRect = this.ClientRectangle;
             swatchRect.Inflate(-2, -2);
             this.swatch.Bounds = swatchRect;
         }
