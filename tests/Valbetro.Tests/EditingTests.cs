@@ -107,6 +107,11 @@ namespace Valbetro.Tests
 				Assert.NotSame(extra, session.Active.Selection.Slide);
 				session.Menu("&Edit|&Undo");
 				Assert.False(extra.IsRemoved);
+				// Redo deletes the same slide again, not the one after it.
+				session.Menu("&Edit|&Redo");
+				Assert.True(extra.IsRemoved);
+				Assert.False(menu.IsRemoved);
+				session.Menu("&Edit|&Undo");
 
 				// After the message box, with a slide out of the tree shown, one click on Main Menu in
 				// the Project View selects it.

@@ -129,6 +129,7 @@ namespace Valbetro.Editor.Command
 		{
 			// Undo restores the initial-slide flag only when this command cleared it.
 			mUndoSlide.Unremove(sender);
+			TargetSlide = mUndoSlide;
 
 			if(_wasInitialSlide)
 				TargetPresentation.InitialSlide = mUndoSlide;
