@@ -34,13 +34,14 @@ namespace Valbetro.Editor.Command
 				return fileinfo;
 
 			ExcelPicker picker = new ExcelPicker(fileinfo.FullName);
-			// Whether or not the picker is cancelled, the file is still returned and inserted.
+			// If the picker is cancelled, no file is returned and nothing is inserted.
 			picker.ShowDialog();
 			// On cancel mRangeInfo keeps its earlier value, or null the first time.
-			if (picker.DialogResult == DialogResult.OK)
+			bool accepted = picker.DialogResult == DialogResult.OK;
+			if (accepted)
 				mRangeInfo = picker.RangeInfo;
 			picker.Dispose();
-			return fileinfo;
+			return accepted ? fileinfo : null;
 		}
 
 		/// <summary>Returns a refence to the newly created asset</summary>
