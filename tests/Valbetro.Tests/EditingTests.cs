@@ -84,6 +84,14 @@ namespace Valbetro.Tests
 				Assert.Equal("b,a,b", Captions(slide));
 				session.Menu("&Edit|&Undo");
 				Assert.Equal("a,b,a,b", Captions(slide));
+
+				// Pasted on another slide, an asset keeps its place, also over an earlier paste.
+				session.Active.Selection.Select(this, a);
+				session.Menu("&Edit|&Copy");
+				session.Active.Selection.Select(this, session.Active.Presentation.Slides.FindByName("Title Page"));
+				session.Menu("&Edit|&Paste");
+				session.Menu("&Edit|&Paste");
+				Assert.Equal(a.Bounds, session.Active.Selection.Assets[0].Bounds);
 			}
 		}
 

@@ -62,6 +62,8 @@ namespace Valbetro.Editor.Command
                     _pastedAssets.Add(newAsset);
 
                     newAsset.Order = order;
+                    bool fromOtherPresentation = newAsset.Parent.Presentation != this.TargetPresentation;
+                    bool fromOtherSlide = newAsset.Parent != TargetSlide;
                     newAsset.Parent = TargetSlide;
                     newAsset.IsNew = true;
 
@@ -88,7 +90,6 @@ namespace Valbetro.Editor.Command
                                 }
                                 else
                                 {
-                                    TargetSlide.Add(newAsset);
                                     StringBuilder sb = new StringBuilder(100);
                                     sb.Append("Unable to determine the location of the Nav Button,");
                                     sb.Append(Environment.NewLine);
@@ -129,7 +130,6 @@ namespace Valbetro.Editor.Command
                                 }
                                 else
                                 {
-                                    TargetSlide.Add(newAsset);
                                     StringBuilder sb = new StringBuilder(100);
                                     sb.Append("Unable to determine the location of the ButtonBar,");
                                     sb.Append(Environment.NewLine);
@@ -166,12 +166,12 @@ namespace Valbetro.Editor.Command
                                 // Pasting into another presentation or slide keeps the original
                                 // position. Only a same-slide paste onto a layer the asset already
                                 // uses is shifted by pasteOffset.
-                                if (newAsset.Parent.Presentation != this.TargetPresentation)
+                                if (fromOtherPresentation)
                                 {
                                     // copy/paste to new project
                                     TargetSlide.Add(newAsset);
                                 }
-                                else if (newAsset.Parent != TargetSlide)
+                                else if (fromOtherSlide)
                                 {
                                     TargetSlide.Add(newAsset);
                                 }
