@@ -198,7 +198,7 @@ namespace Valbetro.Editor
 		public static bool GetDataPresent(Type type)
 		{
 			//If we have data, and the type is of the type requested.
-			if (mData != null && mData.GetType().IsAssignableFrom(type))
+			if (mData != null && type.IsAssignableFrom(mData.GetType()))
 				return true;
 			return false;
 		}
