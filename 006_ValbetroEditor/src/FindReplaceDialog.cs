@@ -261,6 +261,7 @@ namespace Valbetro.Editor
 		    this._wholeWordCheckBox.Size = new System.Drawing.Size(124, 24);
 		    this._wholeWordCheckBox.TabIndex = 1;
 		    this._wholeWordCheckBox.Text = "Match &whole word";
+		    this._wholeWordCheckBox.CheckedChanged += new System.EventHandler(this._wholeWordCheckBox_CheckedChanged);
 		    // 
 		    // _caseCheckBox
 		    // 
@@ -339,6 +340,7 @@ namespace Valbetro.Editor
 		{
 			_modifySearchString();
 			_updateScope();
+			mMatchCase = _caseCheckBox.Checked;
 
 			// Perform search according to the scope
 			if (mScope == SearchScope.Presentation)
@@ -525,7 +527,7 @@ namespace Valbetro.Editor
 		private string _getReplacementCaption(string _originalCaption)
 		{
 			// The find text is escaped so it matches literally; "a.b" matches only "a.b".
-			Regex rx = new Regex(Regex.Escape(mFindString), RegexOptions.IgnoreCase);
+			Regex rx = new Regex(Regex.Escape(mFindString), mMatchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
 			// Dollar signs are doubled so Regex.Replace inserts the replacement literally: "$5"
 			// becomes "$$5", which writes "$5" instead of a group reference. Every occurrence in
 			// the caption is replaced.

@@ -412,6 +412,7 @@ namespace Valbetro.Tests
 				session.Active.Selection.Select(this, menu);
 
 				string scope = "Current &layers";
+				bool matchCase = false;
 				session.Dialogs.Click("End of Document", "No");
 				session.Dialogs.Answer("Find and Replace", delegate(Form form)
 				{
@@ -425,6 +426,8 @@ namespace Valbetro.Tests
 							((CheckBox)control).Checked = true;
 						else if (control.Text == scope)
 							((RadioButton)control).Checked = true;
+						else if (control.Text == "Matc&h case")
+							((CheckBox)control).Checked = matchCase;
 					}
 					Dialogs.Press(form, "&Find Next");
 					for (int i = 0; i < 3; i++)
@@ -445,6 +448,10 @@ namespace Valbetro.Tests
 				Assert.Equal("a cat,other dog", cat.Caption + "," + other.Caption);
 				session.Menu("&Edit|&Redo");
 				Assert.Equal("a dog", cat.Caption);
+				// With Match case, "cat" does not find "CAT".
+				matchCase = true;
+				session.Menu("&Edit|&Find and Replace");
+				Assert.Equal("far CAT", far.Caption);
 			}
 		}
 
