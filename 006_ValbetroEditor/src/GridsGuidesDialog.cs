@@ -30,6 +30,7 @@ namespace Valbetro.Editor
 		private System.Windows.Forms.Button _guideColorButton;
 		private System.Windows.Forms.CheckBox _snapToGridCheckBox;
 		private Color _guideColor;
+		private Color _pendingGuideColor;
 		private bool _showGrid;
 		private bool _snapToGrid;
 		private bool _showGuides;
@@ -47,6 +48,7 @@ namespace Valbetro.Editor
 			set
 			{
 				_guideColor = value;
+				_pendingGuideColor = value;
 			}
 		}
 		public bool ShowGrid
@@ -389,6 +391,7 @@ namespace Valbetro.Editor
 			_yInterval = Convert.ToInt32(_ySpacingUpDown.Value);
 			_snapToGrid = _snapToGridCheckBox.Checked;
 			_showGuides = _showGuidesCheckBox.Checked;
+			_guideColor = _pendingGuideColor;
 			// Bar value 40 reads back as 0.4. The result is always a multiple of 0.01.
 			_gridSticky = Convert.ToSingle(_gridGravityTrackBar.Value * .01);
 
@@ -426,7 +429,7 @@ namespace Valbetro.Editor
 			int[] customColors;
 			DialogResult r;
 
-			d.Color = _guideColor;
+			d.Color = _pendingGuideColor;
 
 			try
 			{
@@ -446,7 +449,7 @@ namespace Valbetro.Editor
 			{
 				// The guide colour changes only on OK. A cancelled colour dialog also leaves the
 				// stored custom colours untouched.
-				_guideColor = d.Color;
+				_pendingGuideColor = d.Color;
 
 				try
 				{
