@@ -326,9 +326,9 @@ namespace Valbetro.Editor
 
 		private void _projectNameTextBox_TextChanged(object sender, System.EventArgs e)
 		{
-			// A name is valid when it is non-empty and holds none of \ / : * < > |. Other
+			// A name is valid when it is non-empty and holds none of \ / : * " < > |. Other
 			// characters pass.
-			_validator.FileValid = (this._projectNameTextBox.Text.IndexOfAny(@"\/:*<>|".ToCharArray()) < 0) && (this._projectNameTextBox.Text.Length > 0);
+			_validator.FileValid = (this._projectNameTextBox.Text.IndexOfAny(@"\/:*""<>|".ToCharArray()) < 0) && (this._projectNameTextBox.Text.Length > 0);
 		}
 
 		/// <summary>
