@@ -802,7 +802,7 @@ namespace Valbetro.Editor
 				{
 					// Style toggles rebuild the font from its name and size, so a selection with
 					// no usable name is left unchanged.
-					if(richTextBox.SelectionFont.Name.Length==0)
+					if(richTextBox.SelectionFont == null || richTextBox.SelectionFont.Name.Length==0)
 						return;
 
 					richTextBox.SelectionFont = CreateStyledFont(
@@ -933,7 +933,7 @@ namespace Valbetro.Editor
 					return;
 				//
 				cboFontSize.SelectedValueChanged -= new System.EventHandler(this.FontInfo_Changed);
-				cboFonts.SelectedValueChanged -= new System.EventHandler(this.FontInfo_Changed);
+				cboFonts.SelectedIndexChanged -= new System.EventHandler(this.FontInfo_Changed);
 				//
 				if(richTextBox.SelectionFont != null)
 				{
@@ -968,13 +968,14 @@ namespace Valbetro.Editor
 					AlignMiddle.Pushed = true;
 				else if(richTextBox.SelectionAlignment == HorizontalAlignment.Right)
 					AlignRight.Pushed = true;
+				_currentAlignment = toolBarFontAndActions.Buttons.IndexOf(AlignRight.Pushed ? AlignRight : (AlignMiddle.Pushed ? AlignMiddle : AlignLeft));
 				//
 				SetupFontStyleButtons();
 				pictBackColor.BackColor = richTextBox.BackColor;
 				pictForeColor.BackColor = richTextBox.SelectionColor;
 				//
 				cboFontSize.SelectedValueChanged += new System.EventHandler(this.FontInfo_Changed);
-				cboFonts.SelectedValueChanged += new System.EventHandler(this.FontInfo_Changed);
+				cboFonts.SelectedIndexChanged += new System.EventHandler(this.FontInfo_Changed);
 				//
 				richTextBox.Focus();
 			}
@@ -1042,7 +1043,7 @@ namespace Valbetro.Editor
 			{
 				// remove event handlers - these set the styles cbo selected item to null
 				cboFontSize.SelectedValueChanged -= new System.EventHandler(this.FontInfo_Changed);
-				cboFonts.SelectedValueChanged -= new System.EventHandler(this.FontInfo_Changed);
+				cboFonts.SelectedIndexChanged -= new System.EventHandler(this.FontInfo_Changed);
 				
 				errIcon.SetError (cboFontSize, "");
 				errIcon.SetError (cboStyles, "");
@@ -1080,7 +1081,7 @@ namespace Valbetro.Editor
 				richTextBox.SelectionColor = pictForeColor.BackColor = (Color) styleValuesList[2];
 				//
 				cboFontSize.SelectedValueChanged += new System.EventHandler(this.FontInfo_Changed);
-				cboFonts.SelectedValueChanged += new System.EventHandler(this.FontInfo_Changed);
+				cboFonts.SelectedIndexChanged += new System.EventHandler(this.FontInfo_Changed);
 				//
 				richTextBox.Focus();
 			}
