@@ -476,26 +476,31 @@ namespace Valbetro.Editor
                         }
                     }
                 }
-                _selectedBulletImage = sourceFile;
+                if (sourceDir.Equals(destinationDir))
+                {
+                    _selectedBulletImage = sourceFile;
+                }
                 if (this._selectedBulletImage != null)
                 {
                     this.wizardControl.NextButton.Enabled = true;
+                    this._updateBulletImage();
                 }
-                this._updateBulletImage();
             }
         }
 
         private void _updateBulletImage()
         {
-            // Image.FromFile keeps the file open while the image is in use.
-            _bulletImagePictureBox.Image = Image.FromFile(this._selectedBulletImage.FullName);
+            // A copy is shown, so the file is not kept open and can be overwritten later.
+            using (Image image = Image.FromFile(this._selectedBulletImage.FullName))
+                _bulletImagePictureBox.Image = new Bitmap(image);
         }
 
         private void _updateBulletHighlightImage()
         {
             // This needs _bulletHighlightFile to be set; it is only called once a file has been
             // chosen.
-            _highlightImagePictureBox.Image = Image.FromFile(this._bulletHighlightFile.FullName);
+            using (Image image = Image.FromFile(this._bulletHighlightFile.FullName))
+                _highlightImagePictureBox.Image = new Bitmap(image);
         }
 
         private void _updateBulletHightlightColor()
@@ -536,10 +541,8 @@ namespace Valbetro.Editor
             colorDialog.FullOpen = false;
             if (colorDialog.ShowDialog(this) == DialogResult.OK)
             {
-                // Alpha 0 keeps the chosen red, green and blue but makes the stored colour fully
-                // transparent. For example, a dialog choice of (255, 200, 0, 0) is stored as (0,
-                // 200, 0, 0).
-                _backColor = Color.FromArgb(0, colorDialog.Color);
+                // The chosen colour is stored as it comes from the dialog, alpha included.
+                _backColor = colorDialog.Color;
             }
             _updateFontPreview();
         }
@@ -634,8 +637,14 @@ namespace Valbetro.Editor
                         }
                     }
                 }
-                _bulletHighlightFile = sourceFile;
-                _updateBulletHighlightImage();
+                if (sourceDir.Equals(destinationDir))
+                {
+                    _bulletHighlightFile = sourceFile;
+                }
+                if (this._bulletHighlightFile != null)
+                {
+                    _updateBulletHighlightImage();
+                }
             }
         }
 
