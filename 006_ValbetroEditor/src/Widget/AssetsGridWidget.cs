@@ -360,6 +360,7 @@ namespace Valbetro.Editor.Widget
 					catch(System.Data.OleDb.OleDbException oleEx)
 					{
 						MessageBox.Show("Editor is unable to save your changes to the database. \n" + oleEx.Message , "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Warning );
+						return;
 					}
 					//If general exception has occured then rollback and throw it back up.
 					catch(Exception ex)
