@@ -204,7 +204,8 @@ namespace Valbetro.Editor.Widget
 			Layer l = (Layer) thumbnailSource_;
 			// Rendered at full screen size and scaled down at the end, so assets paint at their
 			// real slide coordinates.
-			Bitmap thumbnail = new Bitmap(ActiveContext.Presentation.ScreenWidth, ActiveContext.Presentation.ScreenHeight);
+			using (Bitmap thumbnail = new Bitmap(ActiveContext.Presentation.ScreenWidth, ActiveContext.Presentation.ScreenHeight))
+			{
 			
 			using (Graphics g = Graphics.FromImage(thumbnail))
 			{
@@ -251,8 +252,9 @@ namespace Valbetro.Editor.Widget
 				
 			}
 			
-			// The full-size bitmap is not disposed once the scaled copy is made.
+			// The full-size bitmap is disposed once the scaled copy is made.
 			return new Bitmap(thumbnail, thumbnailSize_);
+			}
 		}//end _generateThumbnail
 
 		#endregion MISC
