@@ -158,7 +158,7 @@ namespace Valbetro.Editor.Widget
 			// If the selected asset(s) changed...
          if((type_ & SelectionChangeTypes.Asset) == SelectionChangeTypes.Asset)
          {
-            if(ActiveContext.Selection.Assets.Count > 0)
+            if(ActiveContext.Selection.Assets != null && ActiveContext.Selection.Assets.Count > 0)
             {
                ArrayList objs = new ArrayList();
                foreach(Asset asset in ActiveContext.Selection.Assets)
