@@ -179,12 +179,11 @@ namespace Valbetro.Editor.Widget
       }
 
       /// <summary>
-      /// Nodes match by Name, not by reference. If two slides share a name, the first node in
-      /// depth-first order is returned.
+      /// Nodes match by reference to the slide in their Tag. A null slide matches no node.
       /// </summary>
       private TreeNode _findNode( TreeNode node, Slide s )
       {
-         if(((Slide)node.Tag).Name.Equals(s.Name))
+         if(node.Tag == s)
          {
             return node;
          }
