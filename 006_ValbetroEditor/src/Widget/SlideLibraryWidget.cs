@@ -343,8 +343,8 @@ namespace Valbetro.Editor.Widget
                 {
                     Asset background = slide.Background;
                     if (background != null && background.FileName != null && background.File.FullName != null)
-                        g.DrawImage(Image.FromFile(background.File.FullName), 
-                                    drawArea);
+                        using (Image backgroundImage = Image.FromFile(background.File.FullName))
+                            g.DrawImage(backgroundImage, drawArea);
                 }
                 catch(Exception e)
                 {
@@ -366,7 +366,9 @@ namespace Valbetro.Editor.Widget
 
             // Return a new Image object that is a resized version of the 
             // original, full size image.
-            return new Bitmap(bitmap, thumbnailSize_);
+            Bitmap thumbnail = new Bitmap(bitmap, thumbnailSize_);
+            bitmap.Dispose();
+            return thumbnail;
         }
 
         private void _listView_SizeChanged(object sender, System.EventArgs e)
@@ -445,8 +447,9 @@ namespace Valbetro.Editor.Widget
         {
             if (_isEditingLabel)
                 return false;
-            // Paste is allowed whenever a Slide is on the clipboard, even when no context is
-            // active.
+            if (ActiveContext == null)
+                return false;
+            // Paste is allowed whenever a Slide is on the clipboard and a context is active.
             return Clipboard.GetDataPresent(typeof(Slide));
         }
 
