@@ -477,6 +477,11 @@ namespace Valbetro.Editor.Widget
 
 		private void _updateBackground(Slide slide)
 		{
+			if (_backgroundImage != null)
+			{
+				_backgroundImage.Dispose();
+				_backgroundImage = null;
+			}
 			if (slide == null)
 			{
 				_backgroundImage = null;
@@ -498,6 +503,8 @@ namespace Valbetro.Editor.Widget
 			if ((type_ & SelectionChangeTypes.Slide) == SelectionChangeTypes.Slide ||
 				(type_ & SelectionChangeTypes.Layer) == SelectionChangeTypes.Layer)
 			{
+				if (_backgroundImage != null)
+					_backgroundImage.Dispose();
 				_backgroundImage = null;
 				_assetToDisplayAdapter.Clear();
 				Slide slide = ActiveContext.Selection.Slide;
