@@ -191,7 +191,7 @@ namespace Valbetro.Editor.Widget
 
 		protected override void OnSelectionChanged(Valbetro.Model.SelectionChangeTypes type_ )
 		{
-			if ((type_ & SelectionChangeTypes.Slide) == SelectionChangeTypes.Slide)
+			if ((type_ & SelectionChangeTypes.Slide) == SelectionChangeTypes.Slide && ActiveContext.Selection.Slide != null)
 			{
 				if (_textBox.Text != ActiveContext.Selection.Slide.SpeakerNotes)
 					_textBox.Text = ActiveContext.Selection.Slide.SpeakerNotes;
@@ -218,7 +218,7 @@ namespace Valbetro.Editor.Widget
 		/// </summary>
 		private void SpeakerNotesWidget_Leave(object sender, EventArgs e)
 		{
-			if (ActiveContext == null) return;
+			if (ActiveContext == null || ActiveContext.Selection.Slide == null) return;
 			if (ActiveContext.Selection.Slide.SpeakerNotes == _textBox.Text) return;
 			Hashtable parameterTable = new Hashtable();
 			parameterTable["Target"]=ActiveContext.Selection.Slide;
