@@ -3651,7 +3651,7 @@ namespace Valbetro.Model
 			int index = 1;
 			while (System.IO.File.Exists(fullPath))
 			{
-				fullPath = Path.Combine(Path.GetFullPath(fullPathWithNoInc), 
+				fullPath = Path.Combine(Path.GetDirectoryName(fullPathWithNoInc), 
 					Path.GetFileNameWithoutExtension(fullPathWithNoInc)) + 
 					index.ToString() + Path.GetExtension(fullPathWithNoInc);
 				index++;
@@ -3751,14 +3751,14 @@ namespace Valbetro.Model
 			Rectangle bounds = new Rectangle(new Point(0,0), 
 				new Size(rtbTemp.Width, rtbTemp.Height) );
 			string name = parent.GenerateAssetName(Valbetro.Model.AssetType.GetDisplayName("RT"));
-			// The font passed to the constructor is disposed as soon as this block ends.
+			// This font is disposed as soon as this block ends; the constructor receives a copy of it.
 			using (Font defaultFont = new Font(FontFamily.GenericSansSerif, 12.0F) ) 
 			{
 				return new Valbetro.Model.Asset(parent, name, "", null, "RT",
 					true, parent.Assets.MaxZValue,PresentationMode.Both, PresentationMode.Both,
 					0,
 					bounds, AutosizeMode.Stretch, rtbTemp.Rtf, -1, "", layers,
-					0, Valbetro.Model.Effect.NoEffect, 1, defaultFont, System.Drawing.Color.White,
+					0, Valbetro.Model.Effect.NoEffect, 1, (Font)defaultFont.Clone(), System.Drawing.Color.White,
 					BackColor, null, "", "", "", false, "", 0, "", "", null);
 			}
 		}//method CreateRichTextAsset ()
@@ -3817,7 +3817,7 @@ namespace Valbetro.Model
 					true, parent.Assets.MaxZValue,PresentationMode.Both, PresentationMode.Both,
 					0,
 					bounds, AutosizeMode.Stretch, rtbTemp.Rtf, -1, "", layers,
-					0, Valbetro.Model.Effect.NoEffect, 1, defaultFont, System.Drawing.Color.White,
+					0, Valbetro.Model.Effect.NoEffect, 1, (Font)defaultFont.Clone(), System.Drawing.Color.White,
 					BackColor, null, "", "", "", false, "", 0, "", "", null);
 			}//using
 		}//method CreateRichTextAssetPPT ()
@@ -3851,7 +3851,7 @@ namespace Valbetro.Model
 					true, parent.Assets.MaxZValue,PresentationMode.Both, PresentationMode.Both,
 					0,
 					bounds, AutosizeMode.Stretch, rtbIn.Rtf, -1, "", layers,
-					0, Valbetro.Model.Effect.NoEffect, 1, defaultFont, System.Drawing.Color.Fuchsia,
+					0, Valbetro.Model.Effect.NoEffect, 1, (Font)defaultFont.Clone(), System.Drawing.Color.Fuchsia,
 					System.Drawing.Color.Fuchsia, null, "", "", "", false, "", 0, "", "", null);
 			}//using
 		}//method CreateRichTextAssetPPT ()
@@ -3868,7 +3868,7 @@ namespace Valbetro.Model
 					true, parent.Assets.MaxZValue,PresentationMode.Both, PresentationMode.Both,
 					0,
 					bounds, AutosizeMode.Stretch, rtbIn.Rtf, -1, "", layers,
-					0, Valbetro.Model.Effect.NoEffect, 1, defaultFont, System.Drawing.Color.White,
+					0, Valbetro.Model.Effect.NoEffect, 1, (Font)defaultFont.Clone(), System.Drawing.Color.White,
 					rtbIn.BackColor, null, "", "", "", false, "", 0, "", "", null);
 			}
 		}//method CreateRichTextAsset ()
@@ -4765,7 +4765,7 @@ namespace Valbetro.Model
 				}//foreach
 			}//if
 			_groupName = _groupName_orig = string.Empty;
-			SlideChangeEventHandler += new SlideChangedEventHandler(this.OnSlidePropertyChange);
+			SlideChangeEventHandler = new SlideChangedEventHandler(this.OnSlidePropertyChange);
 		}
 		
 		// This method updates the page if the page changes
