@@ -334,19 +334,19 @@ namespace Valbetro.Model
 		/// <param name="asset">The Asset to be moved.</param>
 		public void MoveToFront(Asset asset) 
 		{ // move all assets in front of the specified asset back by 1,
-		  // and the specified asset above maxZValue
-			if(asset.Order == MaxZValue) //already in foreground
+		  // and the specified asset to the top Order
+			if(_isAloneInFront(asset)) //already in foreground
                 return;
-            // The assets in front close the gap left by the moved asset, and the asset then goes
-            // above the old maximum.
+            // The assets in front close the gap left by the moved asset, and the asset then takes
+            // the old maximum.
             foreach (Asset a in List)
             {
                 if ( a.Order > asset.Order)
                     a.Order -= 1;
             }
-            // MaxZValue is already the highest Order plus one, so the asset ends up two steps
-            // above the previous top before the others shift down.
-            asset.Order = Convert.ToInt16(MaxZValue+1);
+            // MaxZValue is the highest Order plus one, so after the shift the asset takes the top
+            // place, with no gap below it.
+            asset.Order = MaxZValue;
         }
 
 		/// <summary>
@@ -357,7 +357,7 @@ namespace Valbetro.Model
 		{//if specified asset has greater order than next asset,
 			//set specified asset order to next asset order, 
 			//next asset order to specified asset order
-            if (asset.Order == MaxZValue)//is already the max
+            if (_isAloneInFront(asset))//is already the max
                 return;
             // Swaps places with the asset directly in front, if there is one.
             foreach (Asset a in List)
@@ -366,6 +366,18 @@ namespace Valbetro.Model
                     a.Order -=1;
             }
             asset.Order += 1;
+		}
+
+		// True when no other asset shares or passes the asset's Order; assets that share the top
+		// Order can still be brought in front of each other.
+		private bool _isAloneInFront(Asset asset)
+		{
+			foreach (Asset a in List)
+			{
+				if (a != asset && a.Order >= asset.Order)
+					return false;
+			}
+			return true;
 		}
 
 		/// <summary>

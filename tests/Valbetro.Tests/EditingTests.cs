@@ -305,16 +305,16 @@ namespace Valbetro.Tests
 
 				session.Active.Selection.Select(this, a);
 				session.Menu("F&ormat|Bring to &front");
-				Assert.Equal("4,1,2", Orders(a, b, c));
-				session.Menu("F&ormat|Send b&ackward");
 				Assert.Equal("3,1,2", Orders(a, b, c));
+				session.Menu("F&ormat|Send b&ackward");
+				Assert.Equal("2,1,3", Orders(a, b, c));
 				session.Menu("F&ormat|Send to &back");
 				Assert.Equal("0,2,3", Orders(a, b, c));
 				session.Menu("F&ormat|Bring f&orward");
 				Assert.Equal("1,2,3", Orders(a, b, c));
 				session.Menu("&Edit|&Undo");
 				session.Menu("&Edit|&Undo");
-				Assert.Equal("3,1,2", Orders(a, b, c));
+				Assert.Equal("2,1,3", Orders(a, b, c));
 
 				string[] directions = { "&Top to bottom", "1,3,2", "&Bottom to top", "3,1,2", "&Left to right", "3,1,2", "&Right to left", "1,3,2" };
 				for (int i = 0; i < directions.Length; i += 2)
@@ -955,14 +955,14 @@ namespace Valbetro.Tests
 			Assert.Equal("1,2,3,4", Orders(assets));
 			// To the front: those in front close up behind; to the back: those behind move up.
 			slide.MoveAssetToFront(assets[1]);
-			Assert.Equal("1,5,2,3", Orders(assets));
+			Assert.Equal("1,4,2,3", Orders(assets));
 			slide.MoveAssetToBack(assets[3]);
-			Assert.Equal("2,5,3,0", Orders(assets));
+			Assert.Equal("2,4,3,0", Orders(assets));
 			// One step, swapping with the asset there, if any.
 			slide.MoveAssetBackward(assets[2]);
-			Assert.Equal("3,5,2,0", Orders(assets));
+			Assert.Equal("3,4,2,0", Orders(assets));
 			slide.MoveAssetForward(assets[1]);
-			Assert.Equal("3,6,2,0", Orders(assets));
+			Assert.Equal("3,4,2,0", Orders(assets));
 			// To a place: those between shift by one toward the gap.
 			slide.MoveAssetTo(assets[1], 1);
 			Assert.Equal("4,1,3,0", Orders(assets));
