@@ -1066,6 +1066,8 @@ namespace Valbetro.Model
 							"\n\n" + ex.Message, 
 							"Save Database Error:01", 
 							MessageBoxButtons.OK, MessageBoxIcon.Warning);
+						tran_.Rollback();
+						return;
 					}
 					#endregion
 					catch (Exception ex)
@@ -1076,10 +1078,10 @@ namespace Valbetro.Model
 					}
 					try
 					{
-						// The baseline is reset before the commit. Removed guides and slides are
+						// The baseline is reset after the commit. Removed guides and slides are
 						// dropped from memory here.
-						PersistentNodeManager.repackNode(this);
 						tran_.Commit();
+						PersistentNodeManager.repackNode(this);
 					}
 					#region Catch (OleDbException ex)
 					catch (OleDbException ex)
@@ -1491,6 +1493,8 @@ namespace Valbetro.Model
 			}
 			//this portion of the code explores only the first in a level from the root
 			#region
+			if (mediaPath == null)
+				return result;
 			string subPath = mediaPath.Path;
 			string testPath = Path.Combine(this.AppPath, subPath);
 			string testFilename = Path.Combine(testPath, fileName);
