@@ -14,18 +14,17 @@ namespace Valbetro.Model
         {
             mContext = context;
             
-            // Prefers a slide named "Main Menu", else the first slide; with no slides the slide is
-            // null and the layer lookup below fails.
+            // Prefers a slide named "Main Menu", else the first slide; with no slides the slide and
+            // layer are both null.
             _slide = GetDefaultSelectedSlide(context.Presentation);
-            _layer = _getLastSelectedLayer(_slide);
+            _layer = _slide != null ? _getLastSelectedLayer(_slide) : null;
 
             FireSelectionChanged(sender, SelectionChangeTypes.Slide);
         }
 
         public void Select(object sender, Slide slide)
         {
-            // Throws if no slide is currently selected.
-            if(_slide.Equals(slide))
+            if(_slide == slide)
                 return;
 
             _slide = slide;
