@@ -51,17 +51,19 @@ namespace Valbetro.Model {
             _speakerNotes_orig = _speakerNotes = string.Empty;
             _isNew = true;
             if (slideMaster != null) {
-                // Both flags are taken from the master's IsPrintable. They are set after the
-                // working copies were assigned at the start, so those copies keep the old values.
-                _isShownInHistory_orig = slideMaster.IsPrintable;
-                _isPrintable_orig = slideMaster.IsPrintable;
+                // Both flags are taken from the master's IsPrintable and are set on the working
+                // copies as well as on the baselines.
+                _isShownInHistory = _isShownInHistory_orig = slideMaster.IsPrintable;
+                _isPrintable = _isPrintable_orig = slideMaster.IsPrintable;
                 LoadAssets(true,"");
                 // Relies on LoadAssets having built _layers first; this yields null when the
                 // master's default layer name is not among them.
                 _defaultLayer = _defaultLayer_orig = _layers.FindByName(_slideMaster.DefaultLayerName);
             } else {
-                _isShownInHistory_orig = true;
-                _isPrintable_orig = true;
+                _isShownInHistory = _isShownInHistory_orig = true;
+                _isPrintable = _isPrintable_orig = true;
+                LoadAssets(true,"");
+                _defaultLayer = _defaultLayer_orig = _layers.FindByName(Layer.ALL_NAME);
                 // With no master, the result of Duplicate is discarded, so this slide keeps no
                 // layers or assets from it.
                 Duplicate (this);
@@ -351,7 +353,7 @@ namespace Valbetro.Model {
             newSlide._speakerNotes_orig = newSlide._speakerNotes = original._speakerNotes;
             // Looks the default layer up by its text in the original's layers and falls back to
             // the ALL layer when no layer of that name exists.
-            if (null == (newSlide._defaultLayer_orig =original.Layers.FindByName(original._defaultLayer.ToString())))
+            if (original._defaultLayer == null || null == (newSlide._defaultLayer_orig =original.Layers.FindByName(original._defaultLayer.ToString())))
                 newSlide._defaultLayer_orig =original.Layers.FindByName(Layer.ALL_NAME);
             newSlide._defaultLayer = newSlide._defaultLayer_orig;
             newSlide._layers = new LayerCollection();
@@ -983,6 +985,7 @@ namespace Valbetro.Model {
 		/// </summary>
 		public void Repack() {
 			_background_orig = _background;
+			_sideBar_orig = _sideBar;
 			_isUsed_orig = _isUsed;
 			_isShownInHistory_orig = _isShownInHistory;
 			_speakerNotes_orig = _speakerNotes;
@@ -1068,6 +1071,10 @@ namespace Valbetro.Model {
 			if (_background_orig != null) {
 				IDbCommand[] deleteBackgroundCmds = _background_orig.Delete();
 				queries.AddRange(deleteBackgroundCmds);
+			}
+			if (_sideBar_orig != null) {
+				IDbCommand[] deleteSideBarCmds = _sideBar_orig.Delete();
+				queries.AddRange(deleteSideBarCmds);
 			}
 			IDbCommand deleteSlideCmd = Valbetro.Model.Presentation.GetSqlHelper().CreateDeleteCommand("Pages", "PageName", _name_orig);
 			queries.Add(deleteSlideCmd);

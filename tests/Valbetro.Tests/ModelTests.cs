@@ -167,6 +167,7 @@ namespace Valbetro.Tests
 			show = Reload(show);
 			Assert.Equal("Title Page,Main Menu,Control Panel,Exit Page,Products", Names(show.RootNodes));
 			Assert.NotNull(show.Slides.FindByName("Products").Background);
+			Assert.True(show.Slides.FindByName("Products").IsPrintable && show.Slides.FindByName("Products").IsShownInHistory);
 			menu = show.Slides.FindByName("Main Menu");
 			Assert.Equal(2, menu.Assets.Count);
 			Assert.NotNull(menu.Assets.FindByName(kept));
