@@ -190,7 +190,7 @@ namespace Valbetro.Model
 
                             //remove original asset from the presentation
                             asset.IsRemoved = true;
-                            _assets.Add(asset.Name, asset);
+                            _assets.Add(asset, asset);
 
                             //and create a copy with modified Name property
                             Asset asset2 = new Asset(this, table.Rows[i]);
@@ -221,14 +221,13 @@ namespace Valbetro.Model
         }
 
         /// <summary>
-        /// The table is keyed by name, but these calls pass the asset itself as key, so an entry is
-        /// removed only if it is stored under that object.
+        /// The table is keyed by name, so each entry is removed by the asset's name.
         /// </summary>
         public void RemoveAssets(AssetCollection assets)
         {
             for (int i = 0; i < assets.Count; i++)
             {
-                _assets.Remove(assets[i]);
+                _assets.Remove(assets[i].Name);
             }
 
             OnSlideChanged(new SlideChangeArgs(assets, SlideChangeType.AssetRemoved));
@@ -245,7 +244,7 @@ namespace Valbetro.Model
                 for (int i = 0; i < layers.Count; i++)
                     asset.Layers.Remove(layers[i]);
                 if (asset.Layers.Count == 0)
-                    _assets.Remove(asset);
+                    _assets.Remove(asset.Name);
             }
 
             OnSlideChanged(new SlideChangeArgs(assets, SlideChangeType.AssetRemoved));
@@ -325,9 +324,8 @@ namespace Valbetro.Model
         public Asset Background
         {
             get {
-                // Loads lazily when no background exists; this reloads all assets into the current
-                // table.
-                if(_background == null)
+                // Loads lazily when neither a background nor any assets exist.
+                if(_background == null && (_assets == null || _assets.Count == 0))
                     LoadAssets(true, "");
                     
                 return _background;
@@ -342,12 +340,13 @@ namespace Valbetro.Model
             get
             {
                 // Loads only when there are no assets at all; with assets but no sidebar row,
-                // _sideBar is null and the next line throws.
+                // _sideBar stays null.
                 if(_assets == null || _assets.Count == 0)
                     LoadAssets(true, "");
                 
                 //we should fix working folder because Asset.OverrideWorkingFolder is too late
-                _sideBar.CheckFileName(_sideBar.FileName);
+                if(_sideBar != null)
+                    _sideBar.CheckFileName(_sideBar.FileName);
                     
                 return _sideBar;
             }
