@@ -4150,7 +4150,7 @@ namespace Valbetro.Model
 					float tempFontSize = 12F;
 					if (! row.IsNull("FontSize"))
 					{ 
-						tempFontSize = float.Parse( row["FontSize"].ToString() );
+						tempFontSize = Convert.ToSingle( row["FontSize"], CultureInfo.InvariantCulture );
 					}//if
 
 					// A stored size of zero would give an invalid font, so it falls back to 12

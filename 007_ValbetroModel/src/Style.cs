@@ -42,9 +42,9 @@ namespace Valbetro.Model
 			float fontSize_ = 12;
 			if (!row.IsNull("FontSize"))
 			{
-				// Parsed with the current culture, so a stored "12.5" reads as 125 under a culture
-				// whose decimal separator is a comma; a non-numeric value throws.
-				fontSize_ = float.Parse(row["FontSize"].ToString());
+				// Parsed with the invariant culture, so a stored "12.5" reads as 12.5 whatever the
+				// user's locale; a non-numeric value throws.
+				fontSize_ = Convert.ToSingle(row["FontSize"], CultureInfo.InvariantCulture);
 			}
 
 			// Each flag is added only when its column is non-null and true, so a row with no flags
