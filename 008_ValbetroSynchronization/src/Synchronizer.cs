@@ -125,6 +125,8 @@ namespace Valbetro.Synchronization
 		public bool UpdateRemoteFiles ()
 		{
 			FileDif[] fd = GetDifferentialList(null,null);
+			if ( fd == null )
+				return false;
 			return UpdateRemoteFiles(fd);
 		}
 
@@ -221,6 +223,8 @@ namespace Valbetro.Synchronization
 		public bool UpdateLocalFiles ()
 		{
 			FileDif[] fd = GetDifferentialList(null,null);
+			if ( fd == null )
+				return false;
 			return UpdateLocalFiles(fd);
 		}
 
