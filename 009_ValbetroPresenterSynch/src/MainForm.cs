@@ -343,9 +343,9 @@ namespace Valbetro.PresenterSynch
 				}
 				
 			}
-			catch
+			catch(Exception ex)
 			{
-				MessageBox.Show("PresenterSynch failed: " + e.ToString());
+				MessageBox.Show("PresenterSynch failed: " + ex.ToString());
 				return;
 			}
 
