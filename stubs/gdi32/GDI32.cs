@@ -1,8 +1,9 @@
-// Stand-in for the gdi32.dll text calls that 005's text and rich-text adapters make on the hdc of
-// the Graphics they paint on; gdi32 does not exist on this platform. Under Mono, Graphics.GetHdc()
-// gives libgdiplus's own graphics handle and Font.ToHfont() libgdiplus's own font handle, so this
-// keeps each hdc's state (font, text and background colours, background mode, clip region) and
-// measures and draws with libgdiplus itself. Compiled into the library (it fills 002's TEXTMETRIC).
+// Stand-in for the gdi32.dll text calls that the text and rich-text adapters of Valbetro.Controls
+// make on the hdc of the Graphics they paint on; gdi32 does not exist on this platform. Under
+// Mono, Graphics.GetHdc() gives libgdiplus's own graphics handle and Font.ToHfont() libgdiplus's
+// own font handle, so this keeps each hdc's state (font, text and background colours, background
+// mode, clip region) and measures and draws with libgdiplus itself. Compiled into the library (it
+// fills Util.Win32's TEXTMETRIC).
 using System;
 using System.Collections;
 using System.Drawing;

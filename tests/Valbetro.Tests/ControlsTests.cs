@@ -10,7 +10,7 @@ using Xunit;
 namespace Valbetro.Tests
 {
 	/// <summary>
-	/// How assets paint (005): made through the model on a slide of a presentation from the
+	/// How assets paint (Valbetro.Controls): made through the model on a slide of a presentation from the
 	/// shipped template, painted into a bitmap as the slide view paints them.
 	/// </summary>
 	public class ControlsTests : IDisposable
