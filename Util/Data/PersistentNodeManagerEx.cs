@@ -73,14 +73,14 @@ namespace Util.Data
 			if( p != null && !visited.Contains( p ) )
 			{
 				visited.Add( p, null );
-				IPersistentNodeEx[] referencedNodes = p.ChildNodes;
-				IPersistentNodeEx[] referringNodes = p.ParentNodes;
+				IPersistentNodeEx[] childNodes = p.ChildNodes;
+				IPersistentNodeEx[] parentNodes = p.ParentNodes;
 				int i;
-				for( i=0; i<referencedNodes.Length; i++ )
-					repackNode( referencedNodes[i], visited );
+				for( i=0; i<childNodes.Length; i++ )
+					repackNode( childNodes[i], visited );
 
-				for( i=0; i<referringNodes.Length; i++ )
-					repackNode( referringNodes[i], visited );
+				for( i=0; i<parentNodes.Length; i++ )
+					repackNode( parentNodes[i], visited );
 
 			    // Repack runs after all child and parent nodes not already visited have been repacked.
 			    p.Repack();

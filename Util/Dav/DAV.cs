@@ -54,7 +54,7 @@ namespace Util.Dav
 			{
 				try
 				{
-					record.Open((object)source,activeConnection,conMode,createMode,recordMode,username,password);
+					record.Open(source,activeConnection,conMode,createMode,recordMode,username,password);
 				}
 				catch (COMException e)
 				{

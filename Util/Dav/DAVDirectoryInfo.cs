@@ -12,11 +12,6 @@ namespace Util.Dav
 	/// </summary>
 	public sealed class DAVDirectoryInfo:DAV
 	{
-		/// <summary>
-		/// Creates the target as a collection; fails if an item already exists at that URL.
-		/// </summary>
-		private const int COL_CREATE_FLAGS = (int)(RecordCreateOptionsEnum.adCreateCollection);
-		
 		private ArrayList _dirList;
 		private ArrayList _fileList;
 		private bool _readList;
@@ -67,7 +62,7 @@ namespace Util.Dav
 					{
 						tempDir=tempDir+dir+"/";
 						OpenADORecord(_adodbRecord,tempDir,"",ConnectModeEnum.adModeReadWrite,
-							(RecordCreateOptionsEnum)Enum.ToObject(typeof(RecordCreateOptionsEnum),COL_CREATE_FLAGS),
+							RecordCreateOptionsEnum.adCreateCollection,
 							RecordOpenOptionsEnum.adOpenRecordUnspecified,_username,_password);
 						_adodbRecord.Close();
 					}

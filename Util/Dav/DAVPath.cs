@@ -20,9 +20,9 @@ namespace Util.Dav
 		{
 			char[] delims={'/'};
 			s=s.TrimEnd(delims);
-			int lastBackSlash=s.LastIndexOf("/");
-			if (lastBackSlash==-1) return "";
-			return s.Substring(0,lastBackSlash+1);
+			int lastSlash=s.LastIndexOf("/");
+			if (lastSlash==-1) return "";
+			return s.Substring(0,lastSlash+1);
 		}
 
 		public static string ToBackSlashes (string s)

@@ -36,11 +36,11 @@ namespace Util.Graphics {
 		public static Bitmap Do() {
 			Metafile mf = null;
 
-			if(OpenClipboard(new IntPtr(0))) {
+			if(OpenClipboard(IntPtr.Zero)) {
 				if (IsClipboardFormatAvailable(CF_ENHMETAFILE)) {
 							
 					IntPtr meta_handle = GetClipboardData(CF_ENHMETAFILE);
-					if(!meta_handle.Equals(new IntPtr(0))) {
+					if(!meta_handle.Equals(IntPtr.Zero)) {
 						// false leaves the handle to the clipboard, which still owns it.
 						mf = new Metafile(meta_handle, false);
 					}

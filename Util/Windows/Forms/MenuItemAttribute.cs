@@ -18,7 +18,7 @@ namespace Util.Windows.Forms
 		}
 
 		public MenuItemAttribute( string itemName, int imageIndex )
-			: this(itemName, (Shortcut)0, false, imageIndex )
+			: this(itemName, Shortcut.None, false, imageIndex )
 		{
 		}
 

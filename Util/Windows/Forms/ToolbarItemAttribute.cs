@@ -14,7 +14,7 @@ namespace Util.Windows.Forms
 		/// </summary>
 		/// <param name="text">顯示文字</param>
 		public ToolbarItemAttribute(string text)
-			: this(text, (Shortcut)0)
+			: this(text, Shortcut.None)
 		{
 		}
 		/// <summary>
@@ -34,7 +34,7 @@ namespace Util.Windows.Forms
 		/// <param name="imageIndex">圖片索引</param>
 		/// <param name="toolTipText">工具提示</param>
 		public ToolbarItemAttribute(string text, int imageIndex, string toolTipText)
-			: this(text, (Shortcut)0, false, imageIndex, toolTipText)
+			: this(text, Shortcut.None, false, imageIndex, toolTipText)
 		{
 		}
 
@@ -84,7 +84,7 @@ namespace Util.Windows.Forms
 		public ToolbarItemAttribute(string text, Shortcut shortcut, bool beginGroup, int imageIndex, string toolTipText, ToolBarButtonStyle style)
 		{
 			// Every other constructor chains to this one, with these defaults: shortcut
-			// (Shortcut)0, beginGroup false, imageIndex -1, tooltip "" and style PushButton.
+			// Shortcut.None, beginGroup false, imageIndex -1, tooltip "" and style PushButton.
 			mText =  text;
 			mShortcut =  shortcut;
 			mBeginGroup =  beginGroup;

@@ -24,15 +24,15 @@ namespace Veldetix.Util.Data
 				return;
 
 			// Both arrays must be non-null, because their Length is read without a check.
-			PersistentNodeEx[] children=p.ReferencedNodes;
-			PersistentNodeEx[] parents=p.ReferringNodes;
+			PersistentNodeEx[] referencedNodes=p.ReferencedNodes;
+			PersistentNodeEx[] referringNodes=p.ReferringNodes;
 
 			if(p.IsRemoved)
 			{
 				// Referring nodes are deleted before this node. deleteNode does not recurse.
-				for(int i=0;i<parents.Length;i++)
+				for(int i=0;i<referringNodes.Length;i++)
 				{
-					deleteNode(parents[i],con,trans);
+					deleteNode(referringNodes[i],con,trans);
 				}
 
 				deleteNode(p,con,trans);
@@ -43,9 +43,9 @@ namespace Veldetix.Util.Data
 			{
 				// New objects need to be inserted
 				int i;
-				for(i=0;i<children.Length;i++)
+				for(i=0;i<referencedNodes.Length;i++)
 				{
-					saveNode(children[i],con,trans);
+					saveNode(referencedNodes[i],con,trans);
 				}
 
 				// Referenced nodes have been saved and UpdateReferencedKeys runs before this
@@ -73,19 +73,19 @@ namespace Veldetix.Util.Data
 
 				p.UpdateReferringKeys();
 
-				for(i=0;i<parents.Length;i++)
+				for(i=0;i<referringNodes.Length;i++)
 				{
-					saveNode(parents[i],con,trans);
+					saveNode(referringNodes[i],con,trans);
 				}
 			}
 			else
 			{
 				// The object has been updated.
 				int i;
-				for(i=0;i<children.Length;i++)
+				for(i=0;i<referencedNodes.Length;i++)
 				{
-					if(children[i].IsNew || children[i].IsChanged)
-						saveNode(children[i],con,trans);
+					if(referencedNodes[i].IsNew || referencedNodes[i].IsChanged)
+						saveNode(referencedNodes[i],con,trans);
 				}
 
 				p.UpdateReferencedKeys();
@@ -106,17 +106,17 @@ namespace Veldetix.Util.Data
 
 				// Removed referenced nodes are handled after this node's update, while new or
 				// changed ones are handled before it.
-				for(i=0;i<children.Length;i++)
+				for(i=0;i<referencedNodes.Length;i++)
 				{
-					if(children[i].IsRemoved)
-						saveNode(children[i],con,trans);
+					if(referencedNodes[i].IsRemoved)
+						saveNode(referencedNodes[i],con,trans);
 				}
 
 				p.UpdateReferringKeys();
 
-				for(i=0;i<parents.Length;i++)
+				for(i=0;i<referringNodes.Length;i++)
 				{
-					saveNode(parents[i],con,trans);
+					saveNode(referringNodes[i],con,trans);
 				}
 			}
 		}

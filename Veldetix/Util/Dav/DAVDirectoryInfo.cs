@@ -223,7 +223,7 @@ namespace Veldetix.Util.Dav
 
 					// Each level is created in turn from parent to child, since a folder can only
 					// be made inside an existing one.
-					OpenADORecord(this._adodbRecord, createDir, "", ConnectModeEnum.adModeReadWrite, (RecordCreateOptionsEnum)Enum.ToObject(typeof(RecordCreateOptionsEnum), COL_CREATE_FLAGS), RecordOpenOptionsEnum.adOpenRecordUnspecified, this._username, this._password);
+					OpenADORecord(this._adodbRecord, createDir, "", ConnectModeEnum.adModeReadWrite, RecordCreateOptionsEnum.adCreateCollection, RecordOpenOptionsEnum.adOpenRecordUnspecified, this._username, this._password);
 					this._adodbRecord.Close();
 				}
 			}
@@ -254,14 +254,6 @@ namespace Veldetix.Util.Dav
 		/// The list of files
 		/// </summary>
 		private ArrayList _fileList = new ArrayList();
-		#endregion
-
-		#region Private Constants
-
-        /// <summary>
-        /// CreateOptionsENUM for creating a new collection
-        /// </summary>
-		private const int COL_CREATE_FLAGS = unchecked((int)0x2000);
 		#endregion
 	}
 }

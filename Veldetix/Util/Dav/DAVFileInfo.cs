@@ -328,14 +328,14 @@ namespace Veldetix.Util.Dav
 			int writeBufferSize = 4096;
 			int remainder = length % writeBufferSize;
 			// Number of full 4096-byte blocks, e.g. 10000 bytes gives 2 blocks plus 1808 bytes.
-			int dividend = (length - remainder)/writeBufferSize;
+			int fullChunks = (length - remainder)/writeBufferSize;
 			int i;
-			for (i = 0; i < dividend; i++)
+			for (i = 0; i < fullChunks; i++)
 			{
 				PutStream.Write(buffer, (i * writeBufferSize),writeBufferSize);
 			}
 			// Writes the leftover tail, which is zero bytes when the length is an exact multiple.
-			PutStream.Write(buffer,dividend * writeBufferSize,remainder);
+			PutStream.Write(buffer,fullChunks * writeBufferSize,remainder);
 
 			PutStream.Close();
 

@@ -231,7 +231,7 @@ namespace Veldetix.Util.Windows.Forms
 			{
 				if (g!=null)
 				{
-					((IDisposable)g).Dispose();
+					g.Dispose();
 				}
 			}
 		}

@@ -263,7 +263,7 @@ namespace Veldetix.Util.Windows.Forms
 		{			
 			// Indexes 4 to 6 are the three alignment buttons, because the separator sits at index
 			// 3.
-			int i = (int)toolBar.Buttons.IndexOf(e.Button);
+			int i = toolBar.Buttons.IndexOf(e.Button);
 			// Alignment acts as a radio group, so pressing one alignment button releases the other
 			// two.
 			if ((i >=4) && (i<= 6))
