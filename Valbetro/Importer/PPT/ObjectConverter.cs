@@ -63,10 +63,10 @@ namespace Valbetro.Importer.PPT
 			// The low byte of RGB becomes the first argument to FromArgb, which is red. For
 			// example, RGB 255 (0x0000FF) gives red 255, green 0, blue 0, and 0xFF0000 gives blue
 			// 255.
-			int blue	= source.RGB & 255;
+			int red		= source.RGB & 255;
 			int green	= (source.RGB & 65280)/256;
-			int red		= (source.RGB & 16711680)/65536;
-			return Color.FromArgb(blue, green, red);
+			int blue	= (source.RGB & 16711680)/65536;
+			return Color.FromArgb(red, green, blue);
 		}
 	}
 }

@@ -67,7 +67,7 @@ namespace Valbetro.Importer.PPT
 		private System.Windows.Forms.PictureBox pictureBox1;
 		private string mLogFileName;
 		private System.ComponentModel.IContainer components;
-		private Util.Command.Command mRunningThread;
+		private Util.Command.Command mRunningCommand;
 		private ArrayList mValbetroOpenContextList  = new ArrayList(2);
 
         private System.Windows.Forms.Button Cancel1Button;
@@ -1545,7 +1545,7 @@ namespace Valbetro.Importer.PPT
 						mLogFileName + ".";
 
 					CommandManager cmdManager = CommandManager.For(mContext);
-					mRunningThread  = cmdManager.Do(this,
+					mRunningCommand  = cmdManager.Do(this,
 						typeof(Valbetro.Importer.PPT.Command.DoImportCommand),
 						new Hashtable(), false, TransactionOption.Required);
 
@@ -1734,9 +1734,9 @@ namespace Valbetro.Importer.PPT
 		{
 			// While an import runs on the Progress tab, Cancel aborts the command instead of
 			// closing the form.
-			if ((ImportTab.SelectedTab == Progress) && (mRunningThread != null)) 
+			if ((ImportTab.SelectedTab == Progress) && (mRunningCommand != null)) 
 			{
-				mRunningThread.Abort();
+				mRunningCommand.Abort();
                
 				return;
 			}

@@ -254,7 +254,7 @@ namespace Valbetro.Importer.PPT.Command
 						#endregion
 						
 						#region Register Background Image File to Valbetro database 
-						Valbetro.Model.Asset asset6 = Valbetro.Model.Asset.CreateBackgroundAsset( 
+						Valbetro.Model.Asset backgroundAsset = Valbetro.Model.Asset.CreateBackgroundAsset( 
 									newSlide,PPTBKD, mDefaultMediaPath);
 		
 						//load file that export from powerpoint to check file size (just See)	
@@ -269,9 +269,9 @@ namespace Valbetro.Importer.PPT.Command
 						
 						#region Set background image of Valbetro slide to Valbetro background image and empty Valbetro slidemaster to empty slidemaster
 						//new background image created (not null = BK.gif exist)
-						if (asset6!=null) {													
+						if (backgroundAsset!=null) {													
 							//set this asset as background to refer to savedfile
-							newSlide.Background= asset6;						
+							newSlide.Background= backgroundAsset;						
 							
 						} 
 							
@@ -300,8 +300,8 @@ namespace Valbetro.Importer.PPT.Command
 
 					// The target size is re-read from the background bounds that AdjustSlide just
 					// set, which equal the previous ValbetroSlideWidth and ValbetroSlideHeight.
-					ValbetroSlideHeight = (int)newSlide.Background.Bounds.Height;
-					ValbetroSlideWidth = (int)newSlide.Background.Bounds.Width ;
+					ValbetroSlideHeight = newSlide.Background.Bounds.Height;
+					ValbetroSlideWidth = newSlide.Background.Bounds.Width ;
 							
 
 					#region Check background image of Valbetro slide
@@ -561,9 +561,8 @@ namespace Valbetro.Importer.PPT.Command
 				AdjustmentFactorWidthFontSize = PPTSlideWidth / ValbetroSlideWidth;
 			
 			//Register background image to Valbetro asset 
-			Valbetro.Model.Asset asset7 = Valbetro.Model.Asset.CreateBackgroundAsset(workingSlide, 
+			workingSlide.Background = Valbetro.Model.Asset.CreateBackgroundAsset(workingSlide, 
 				new System.IO.FileInfo( savedFilepath ), mDefaultMediaPath );		
-			workingSlide.Background = asset7;
 			workingSlide.Background.Bounds = new Rectangle(0, 0, ValbetroSlideWidth , ValbetroSlideHeight);			
 			#endregion
 
@@ -662,10 +661,9 @@ namespace Valbetro.Importer.PPT.Command
 			
 			Rectangle bounds = new Rectangle( left , top , width, height );
 			
-			MsoShapeType Mtype = shape.Type;
 			//Detect object type for importing 
 			
-				switch (Mtype) {
+				switch (shape.Type) {
 					// PlaceHolder 
 					case MsoShapeType.msoPlaceholder :
 					
@@ -904,12 +902,12 @@ namespace Valbetro.Importer.PPT.Command
 				//each asset in each key (slide)
 				foreach(Valbetro.Model.Asset nasset in this.postHyperlinkAssets[keys])
 				{
-					arrKey = (string[])keys;
+					arrKey = keys;
 
 					#region Linking input parameter check
 					
 					string newName = null;
-					slideID = (string)arrKey[0];
+					slideID = arrKey[0];
 					newName = null;
 					newName = this.TranslateHyperlinkInformationSlideID(slideID);
 				
@@ -921,7 +919,7 @@ namespace Valbetro.Importer.PPT.Command
 					}
 	                
 					else {					
-						slideIndex = (string)arrKey[1];
+						slideIndex = arrKey[1];
 						newName = this.TranslateHyperlinkInformationSlideIndex(slideIndex);
 						
 						//Function assign view slide for Valbetro 
@@ -933,7 +931,7 @@ namespace Valbetro.Importer.PPT.Command
 						{
 							// Logs the direction part together with the id and index so the failed
 							// link can be found.
-							mContext.LogWriteLine( String.Format("{0}:{1}:{2} - Translating of hyperlink failed for '{3}'",(string)arrKey[2],
+							mContext.LogWriteLine( String.Format("{0}:{1}:{2} - Translating of hyperlink failed for '{3}'",arrKey[2],
 								slideID,slideIndex, nasset.Name), false);
 						}
 					}
@@ -1295,7 +1293,7 @@ namespace Valbetro.Importer.PPT.Command
 					string _text = _richTextBox.SelectedText;
 					
 					System.Drawing.Font font = 	_richTextBox.SelectionFont;	
-					FontStyle style = (FontStyle)0 ;
+					FontStyle style = FontStyle.Regular ;
 					
 					//saving style of letter 
 					if(font.Bold) {
@@ -1312,7 +1310,7 @@ namespace Valbetro.Importer.PPT.Command
 					}
 					
 					//Abjust letter to font size of asset 
-					float _mFontSize = Convert.ToInt32(System.Math.Floor ((double)(font.SizeInPoints * (AdjustmentFactorWidthFontSize))));
+					float _mFontSize = Convert.ToInt32(System.Math.Floor (font.SizeInPoints * AdjustmentFactorWidthFontSize));
 							
 					_richTextBox.SelectionFont = new System.Drawing.Font(font.FontFamily, _mFontSize, style);
 				}			
