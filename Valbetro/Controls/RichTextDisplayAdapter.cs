@@ -347,7 +347,7 @@ namespace Valbetro.Controls {
 	
 				#region declarations
 				int curLineHeightExt = 0;
-				int curLineHeight = 0;
+				int curLineAscent = 0;
 
  				ArrayList glyphs = currLine;
 				
@@ -399,8 +399,8 @@ namespace Valbetro.Controls {
 					if(curCharHeightExt > curLineHeightExt)
 						curLineHeightExt = curCharHeightExt;
 
-					if(curCharAscent > curLineHeight)
-						curLineHeight = curCharAscent;
+					if(curCharAscent > curLineAscent)
+						curLineAscent = curCharAscent;
 
 				}
 				#endregion
@@ -433,7 +433,7 @@ namespace Valbetro.Controls {
 					posYexcess = posY;
 					// Lowers each character by (line ascent - its ascent) so the baselines meet.
 					// Example: line ascent 20 and char ascent 14 draw it 6 px lower.
-					posYexcess += curLineHeight-charAscent;
+					posYexcess += curLineAscent-charAscent;
 
 
 

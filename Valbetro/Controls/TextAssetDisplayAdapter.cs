@@ -270,11 +270,11 @@ namespace Valbetro.Controls {
 			if(Asset.AutoSize.Equals(AutosizeMode.FitToContent)) {
 				// FitToContent keeps the location and width and takes the height from the parsed
 				// lines.
-				Rectangle tempjunk = _getFitBounds();
+				Rectangle fitBounds = _getFitBounds();
 				// Replace the asset's bounds with the autofit, but re-materialize
 				// ONLY if they are not the same
-				if(Asset.Bounds!=tempjunk)
-					Asset.Bounds = tempjunk;
+				if(Asset.Bounds!=fitBounds)
+					Asset.Bounds = fitBounds;
 			}
 			return Asset.Bounds;
 		}

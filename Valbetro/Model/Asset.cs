@@ -993,8 +993,8 @@ namespace Valbetro.Model
 				{
 					// MediaFileName gives the name relative to the media path, which is what
 					// _fileName stores; only the full path is kept in _fileNameFullPath.
-					string yyf = _presentation.MediaFileName(_mediaPath, fin);
-					if (yyf != _fileNameFullPath) 
+					string mediaRelativeName = _presentation.MediaFileName(_mediaPath, fin);
+					if (mediaRelativeName != _fileNameFullPath) 
 					{
 						fi = FileCheck("FileName", fin);
 						if (fi == null) 
@@ -1061,22 +1061,22 @@ namespace Valbetro.Model
 					string fileName = _fileName;
 					string fileNameOrig = fileName;
 
-					// Bug 472 - Bad file path stored in db checkvaluesin file names
+					// Bad file path stored in db checkvaluesin file names
 					// Added little bit of code for INFORMATION/FILE names for checking crap
-					string wtf = string.Empty;
+					string fileNameTail = string.Empty;
 					// safe bet
 					int i = _fileName.IndexOfAny(Path.InvalidPathChars);
 					if (i != -1)
 					{
 						fileName = _fileName.Substring(0,i);
-						wtf = _fileName.Substring(i);
+						fileNameTail = _fileName.Substring(i);
 					}
 					// Find files with '!' chars
 					i = _fileName.IndexOf('!');
 					if (i != -1)
 					{
 						fileName = _fileName.Substring(0,i);
-						wtf = _fileName.Substring(i);
+						fileNameTail = _fileName.Substring(i);
 					}
 					
 					CheckFileName(fileName);
@@ -1084,10 +1084,10 @@ namespace Valbetro.Model
 					// the user can see the file was relinked.
 					if (fileNameOrig != _fileName) 
 					{
-						string strMsg = "Old file location '" + fileNameOrig + wtf + "'" +
-							"New file location '" + _fileName + wtf + "'";
+						string strMsg = "Old file location '" + fileNameOrig + fileNameTail + "'" +
+							"New file location '" + _fileName + fileNameTail + "'";
 						i_errorMsgCollection.Add("FileName", strMsg, true);
-						_fileName = _fileName + wtf;
+						_fileName = _fileName + fileNameTail;
 					
 					}//if
 				}//if					
@@ -1108,16 +1108,16 @@ namespace Valbetro.Model
 					return;
 				}//if
 				
-				// Bug 472 - Bad file path stored in db checkvaluesin file names
+				// Bad file path stored in db checkvaluesin file names
 				// Parse out file paths with invalid chars and strip
-				string wtf = string.Empty;
+				string fileNameTail = string.Empty;
 				// Text from the first invalid path character onward is kept aside and stored after
 				// the resolved full path.
 				int i = sznt.IndexOfAny(Path.InvalidPathChars);
 				if (i != -1)
 				{
 					sznt = value.Substring(0,i);
-					wtf = value.Substring(i);
+					fileNameTail = value.Substring(i);
 				}
 
 				System.IO.FileInfo fi = null;
@@ -1135,7 +1135,7 @@ namespace Valbetro.Model
 				//guard against NullReferenceException
 				if (fi != null)
 				{
-					_fileNameFullPath = fi.FullName + wtf;
+					_fileNameFullPath = fi.FullName + fileNameTail;
 					_fileName = _presentation.MediaFileName(_mediaPath, _fileNameFullPath);
 
 					//send notification
@@ -1159,15 +1159,15 @@ namespace Valbetro.Model
 				if (_fileNameFullPath.Length == 0) 
 				{
 					//Get the full path.
-					string wtf = string.Empty;			//File Path after an invalid path char
+					string fileNameTail = string.Empty;			//File Path after an invalid path char
 					// The tail after an invalid character is cut from _fileName itself and kept
 					// only on the full path.
 					int i = _fileName.IndexOfAny(Path.InvalidPathChars);
 					if (i != -1)
 					{
-						wtf = _fileName;
+						fileNameTail = _fileName;
 						_fileName = _fileName.Substring(0,i);
-						wtf = wtf.Substring(i);
+						fileNameTail = fileNameTail.Substring(i);
 					}//if
 					
 					FileInfo fi = FileCheck("File", _fileName);
@@ -1175,7 +1175,7 @@ namespace Valbetro.Model
 					{
 						return null;
 					}//if
-					_fileNameFullPath = fi.FullName + wtf;
+					_fileNameFullPath = fi.FullName + fileNameTail;
 					_fileName = _presentation.MediaFileName(_mediaPath, _fileNameFullPath);
 
 					//send notification
@@ -3446,7 +3446,7 @@ namespace Valbetro.Model
 			{
 				Rectangle bounds = new Rectangle(new Point(0, 0), img.Size);
 				string name = parent.GenerateAssetName(Valbetro.Model.AssetType.GetDisplayName("NB"));
-				Asset nba = new Asset(parent, name, "", null, "NB",
+				return new Asset(parent, name, "", null, "NB",
 					true, parent.Assets.MaxZValue,
 					PresentationMode.Both, PresentationMode.Both,
 					0, 
@@ -3454,7 +3454,6 @@ namespace Valbetro.Model
 					0, Valbetro.Model.Effect.NoEffect, 1, null,
 					StringToColor(""), System.Drawing.Color.Fuchsia,
 					mediaPath, file.Name, "", "", false, "", 0, "", "", null);
-				return nba;
 			}//using
 		}//method CreateNavButtonAsset ()
 
@@ -3510,7 +3509,7 @@ namespace Valbetro.Model
 		{
 			Rectangle bounds = new Rectangle(new Point(0, 0), new Size(100, 40));
 			string name = parent.GenerateAssetName(Valbetro.Model.AssetType.GetDisplayName("CO"));
-			Asset cba = new Asset(parent, name, "", null, "CO",
+			return new Asset(parent, name, "", null, "CO",
 				true, parent.Assets.MaxZValue,
 				PresentationMode.Both, PresentationMode.Both,
 				0,
@@ -3518,7 +3517,6 @@ namespace Valbetro.Model
 				0, Valbetro.Model.Effect.NoEffect, 1,null,
 				StringToColor(""), System.Drawing.Color.White,
 				null, "", "", "", false, "", 0, "", "", null);
-			return cba;
 		}//method CreateComoBoxAsset ()
 
 		///<summary>
@@ -3529,7 +3527,7 @@ namespace Valbetro.Model
 		{
 			Rectangle bounds = new Rectangle(new Point(0, 0), new Size(100, 200));
 			string name = parent.GenerateAssetName(Valbetro.Model.AssetType.GetDisplayName("LB"));
-			Asset lba = new Asset(parent, name, "", null, "LB",
+			return new Asset(parent, name, "", null, "LB",
 				true, parent.Assets.MaxZValue,
 				PresentationMode.Both, PresentationMode.Both,
 				0,
@@ -3537,7 +3535,6 @@ namespace Valbetro.Model
 				0, Valbetro.Model.Effect.NoEffect, 1, null,
 				StringToColor(""), System.Drawing.Color.White,
 				null, "", "", "", false, "", 0, "", "", null);
-			return lba;
 		}//method CreateListBoxAsset ()
 
 		///<summary>
@@ -4113,7 +4110,7 @@ namespace Valbetro.Model
 				}//foreach
 
 
-				// Bug 438 - Null in DB for Assets.Delay needs to handle on load
+				// Null in DB for Assets.Delay needs to handle on load
 				if (row.IsNull("Delay")) 
 					row["Delay"] = (short) 50 ;
 				
@@ -4121,7 +4118,7 @@ namespace Valbetro.Model
 				_effect = _effect_orig = (Effect) Enum.ToObject(typeof(Effect) ,row["Effect"]);
 				_grain = _grain_orig = (short) row["Grain"];
 
-				// Bug 438 - Null in DB for Assets.Font needs to handle on load
+				// Null in DB for Assets.Font needs to handle on load
 				if(_assetType.Equals("CH")||_assetType.Equals("CO")||_assetType.Equals("LB")||_assetType.Equals("TX"))
 				{
 					if (! row.IsNull("FontName") && ((string) row["FontName"]).Trim().Length > 0)
@@ -4133,17 +4130,17 @@ namespace Valbetro.Model
 						if (!Util.Windows.Fonts.IsInSystem(tempString))
 						{
 							this.ErrorMsgCollectionAdd(_name, "Font is not on PC '" + tempString + "'");
-							using (Font development = new Font(FontFamily.GenericSansSerif, 12.0F) ) 
+							using (Font defaultFont = new Font(FontFamily.GenericSansSerif, 12.0F) ) 
 							{
-								tempString = development.Name;
+								tempString = defaultFont.Name;
 							}
 						}//if
 					}
 					else 
 					{
-						using (Font development = new Font(FontFamily.GenericSansSerif, 12.0F) ) 
+						using (Font defaultFont = new Font(FontFamily.GenericSansSerif, 12.0F) ) 
 						{
-							tempString = development.Name;
+							tempString = defaultFont.Name;
 						}
 					}//if
 
@@ -4159,7 +4156,7 @@ namespace Valbetro.Model
 						tempFontSize = 12F;
 
 					FontStyle fs = FontStyle.Regular;
-					// Bug 438 - Null in DB for Assets.Font needs to handle on load
+					// Null in DB for Assets.Font needs to handle on load
 					if (! row.IsNull("FontBold")) 
 						if (((bool) row["FontBold"]) == true) 
 						{
@@ -4255,19 +4252,19 @@ namespace Valbetro.Model
 					}//for
 				}//if
 
-				// Bug 438 - Null in DB for Assets.Dither needs to handle on load
+				// Null in DB for Assets.Dither needs to handle on load
 				if (row.IsNull("Dither")) 
 					row["Dither"] = false;
 				
 				_isDithered = _isDithered_orig = (bool) row["Dither"];
 
-				// Bug 438 - Null in DB for Assets.Loops needs to handle on load
+				// Null in DB for Assets.Loops needs to handle on load
 				if (row.IsNull("Loops")) 
 					row["Loops"] = (short) 1;
 				
 				_loops = _loops_orig = (short) row["Loops"];
 
-				// Bug 438 - Null in DB for Assets.OnPlayToEnd needs to handle on load
+				// Null in DB for Assets.OnPlayToEnd needs to handle on load
 				if (row.IsNull("OnPlayToEnd")) 
 					row["OnPlayToEnd"] = string.Empty;
 				
@@ -4381,14 +4378,14 @@ namespace Valbetro.Model
 					_showQTControls_orig = _showQTControls;
 				}//if
 
-				// Bug 438 - Null in DB for Assets.DimmedFileName needs to handle on load
+				// Null in DB for Assets.DimmedFileName needs to handle on load
 				if (row.IsNull("Dim"))
 					row["Dim"] = string.Empty;
 				
 				_dimmedFileName_orig = row["Dim"].ToString();
 				_dimmedFileName = _dimmedFileName_orig;
 
-				// Bug 438 - Null in DB for Assets.Caption needs to handle on load
+				// Null in DB for Assets.Caption needs to handle on load
 				if (row.IsNull("Caption"))
 					_caption_orig = string.Empty;
 				else
@@ -4403,7 +4400,7 @@ namespace Valbetro.Model
 
 				_lineSpacing = _lineSpacing_orig;
 
-				// Bug 438 - Null in DB for Assets.Alignment needs to handle on load
+				// Null in DB for Assets.Alignment needs to handle on load
 				if ( row.IsNull("Alignment") )
 					_alignment_orig = HorizontalAlignment.Left;
 				else
@@ -4414,7 +4411,7 @@ namespace Valbetro.Model
 				
 				_alignment = _alignment_orig;
 
-				// Bug 438 - Null in DB for Assets.Highlight needs to handle on load
+				// Null in DB for Assets.Highlight needs to handle on load
 				if(_assetType.Equals("TX"))
 				{	//for text assets the highlight field holds a color
 

@@ -197,11 +197,11 @@ namespace Valbetro.Model
         {
             // Matches are gathered first and removed afterwards, because removing from List inside
             // the foreach would invalidate the enumerator.
-            ArrayList indices = new ArrayList();
+            ArrayList matches = new ArrayList();
             foreach (Asset a in List)
                 if (a.AssetType.Equals (type))
-                    indices.Add (a);
-            int count = indices.Count;
+                    matches.Add (a);
+            int count = matches.Count;
             if (count == 0)
                 return 0;
             // More than one match is removed only when RemoveAll is set. Otherwise this throws,
@@ -210,7 +210,7 @@ namespace Valbetro.Model
             {
                 if (RemoveAll)
                 {
-                    foreach (Asset a in indices)
+                    foreach (Asset a in matches)
                         List.Remove (a);
                 }
                 else
@@ -219,7 +219,7 @@ namespace Valbetro.Model
             }
             else
             {
-                List.Remove (indices[0]);
+                List.Remove (matches[0]);
                 return 1;
             }
         }

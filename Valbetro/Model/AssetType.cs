@@ -177,8 +177,7 @@ namespace Valbetro.Model
 				types.Add(Sound, (int)Type.Sound);
 			}
 
-			string abbr = abbreviation;
-			object id = abbr;
+			object id = abbreviation;
 
 			if(id != null)
 			{

@@ -215,8 +215,8 @@ namespace Valbetro.Model
             if (_gotoCommands.ContainsKey(slideName))
                 return true;
 
-			Slide dummy = pres.Slides.FindByName(slideName);
-            return (dummy != null && dummy.IsRemoved == false);
+			Slide slide = pres.Slides.FindByName(slideName);
+            return (slide != null && slide.IsRemoved == false);
         }
 
         private static bool validateSlideAndLayerNames (Presentation pres, string slideName, string layerName)
@@ -228,8 +228,8 @@ namespace Valbetro.Model
 			if(slideName.StartsWith("{") && slideName.EndsWith("}"))
 				return true;
 
-			Slide dummy = pres.Slides.FindByName (slideName);
-			if (dummy == null || dummy.IsRemoved == true)
+			Slide slide = pres.Slides.FindByName (slideName);
+			if (slide == null || slide.IsRemoved == true)
                 return false;
 
 			// An empty layer name is accepted when the slide exists.
@@ -238,7 +238,7 @@ namespace Valbetro.Model
 
 			if(layerName.StartsWith("{") && layerName.EndsWith("}"))
 				return true;
-			return dummy.Layers.FindByName(layerName) != null;
+			return slide.Layers.FindByName(layerName) != null;
 		}
 
 		private static bool validateActorParams(ValidationContext ctx)
@@ -286,8 +286,8 @@ namespace Valbetro.Model
 			if(0 == string.Compare("Me", actorName, true, new CultureInfo("en-US", false)))
 				return true;
 
-            Asset dummy = slide.Assets.FindByName(actorName);
-			return (dummy != null && dummy.IsRemoved == false);
+            Asset asset = slide.Assets.FindByName(actorName);
+			return (asset != null && asset.IsRemoved == false);
         }
         #endregion
 

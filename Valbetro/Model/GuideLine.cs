@@ -181,7 +181,7 @@ namespace Valbetro.Model
 
         public static GuideLine Load(IDataReader reader, Presentation parent_)
         {
-            int position = (int)Convert.ToInt32(reader["position"]);
+            int position = Convert.ToInt32(reader["position"]);
             GuideLineAxis axis =  (GuideLineAxis)Convert.ToInt32(reader["axis"]);
             GuideLine gl = new GuideLine(parent_, position, axis);
             gl.ID = (int)reader["ID"];

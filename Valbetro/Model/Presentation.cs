@@ -174,14 +174,14 @@ namespace Valbetro.Model
 			// The read-only flag is cleared on the new database so it can be opened for writing.
 			File.SetAttributes(toFile, attributes_ & ~FileAttributes.ReadOnly);
 
-			string prmntname = Path.GetFileNameWithoutExtension(filename_);
+			string presentationName = Path.GetFileNameWithoutExtension(filename_);
 			// Any preview.jpg copied from the template is removed. Failure to delete it is
 			// ignored.
 			try {File.Delete(Path.Combine(directory_.FullName, "preview.jpg"));}
 			catch {}
 			// Opening New Opf - Filehandle
 
-			return Presentation.Load(sender, toFile, prmntname);
+			return Presentation.Load(sender, toFile, presentationName);
 		}
 		#endregion
 		#region Load
@@ -191,8 +191,7 @@ namespace Valbetro.Model
 		}
 		public static Presentation Load(object sender, string filename, string presentationName)
 		{
-			Presentation pres_ = new Presentation(sender, filename, presentationName);
-			return pres_;
+			return new Presentation(sender, filename, presentationName);
 		}
 		#endregion
 		#region Extra Actions
@@ -249,8 +248,8 @@ namespace Valbetro.Model
 			// A trailing separator is required for the folder copy and the later Join.
 			if (!inodeName.EndsWith(Path.DirectorySeparatorChar.ToString()))
 				inodeName += Path.DirectorySeparatorChar;
-			string meeting = AppPath;
-			int limitSlashes_ = meeting.Length;
+			string sourceFolder = AppPath;
+			int limitSlashes_ = sourceFolder.Length;
 			string[] nodes_ = InodeStatic.SplitPath(inodeName);
 			int len_ = nodes_.Length;
 			// The first piece is the drive, or empty for a path from the root.
@@ -308,7 +307,7 @@ namespace Valbetro.Model
 
 			// Copying Source Directory Folder To Chosen Directory <START>
 			XcopyWithProgress progress = new XcopyWithProgress();
-			progress.FromFolder = meeting;
+			progress.FromFolder = sourceFolder;
 			progress.toFolder = inodeName;
 			progress.TitleBar = "SaveAs To Different Folder";
 			progress.ShowDialog();

@@ -29,22 +29,22 @@ namespace Valbetro.Model {
 
             _command.Params.Clear();
 
-            int nameStart = _commandText.IndexOf("(");
-            if ( nameStart < 0 ) {
+            int openParenIndex = _commandText.IndexOf("(");
+            if ( openParenIndex < 0 ) {
                 _command.Name = _commandText;
                 return;
             }
 
-            _command.Name = _commandText.Substring(0, nameStart);
+            _command.Name = _commandText.Substring(0, openParenIndex);
 
             // The last ")" is used, so nested parentheses stay inside the params. A ")" found
             // before "(" yields a negative length and Substring throws.
-            int nameEnd = _commandText.LastIndexOf(")");
-            if ( nameEnd <= 0 ) {
+            int closeParenIndex = _commandText.LastIndexOf(")");
+            if ( closeParenIndex <= 0 ) {
                 throw new Exception(String.Format("Invalid presentation command format: right parent is missed. Command:{0}", _commandText));
             }
             
-            string paramsText = _commandText.Substring(nameStart+1, (nameEnd-nameStart) - 1);
+            string paramsText = _commandText.Substring(openParenIndex+1, (closeParenIndex-openParenIndex) - 1);
 
             // Splitting on commas means "F()" yields one empty param and "F(a, b)" yields "a" and
             // "b" after trimming.

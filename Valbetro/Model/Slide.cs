@@ -16,8 +16,8 @@ namespace Valbetro.Model {
             return new Slide(presentation, master, name);
         }
         MultMap i_errorMsgSlideSolution = new MultMap();
-        public void ErrorMsgSlideSolutionAdd(string assetType, string error) {
-            i_errorMsgSlideSolution.Add(assetType, error,true); 
+        public void ErrorMsgSlideSolutionAdd(string slideName, string error) {
+            i_errorMsgSlideSolution.Add(slideName, error,true); 
           }
         public MultMap ErrorMsgSlideSolution { get {return  i_errorMsgSlideSolution; }
         }

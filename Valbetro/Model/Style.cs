@@ -49,7 +49,7 @@ namespace Valbetro.Model
 
 			// Each flag is added only when its column is non-null and true, so a row with no flags
 			// gives a regular face.
-			FontStyle fontStyle_ = 0;
+			FontStyle fontStyle_ = FontStyle.Regular;
 			if (!row.IsNull("IsBold") && (bool) row["IsBold"]) fontStyle_ |= FontStyle.Bold;
 			if (!row.IsNull("IsUnderline") && (bool) row["IsUnderline"]) fontStyle_ |= FontStyle.Underline;
 			if (!row.IsNull("IsItalic") && (bool) row["IsItalic"]) fontStyle_ |= FontStyle.Italic;

@@ -452,8 +452,7 @@ namespace Valbetro.PresenterSynch
 							MessageBox.Show(this, "All files are in synch", "No synch needed", MessageBoxButtons.OK, MessageBoxIcon.Information);
 							Dispose();
                         }
-                        string strDisplay = "Upload: " + sUpload + "\n\nDownload: " + sDownload;
-                        lblTransferSize.Text = strDisplay;
+                        lblTransferSize.Text = "Upload: " + sUpload + "\n\nDownload: " + sDownload;
 					}
 				}
 				catch(System.Exception)

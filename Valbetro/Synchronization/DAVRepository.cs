@@ -64,8 +64,7 @@ namespace Valbetro.Synchronization
 						
 				FileDetails details = new FileDetails();
 				details.Filename = fi.FullName.Remove(0,fulldirectory.Length).Replace('/', Path.DirectorySeparatorChar);
-				DateTime lmt = GetLastModifiedTime(fi);
-				details.Date = lmt;
+				details.Date = GetLastModifiedTime(fi);
 				details.Length = fi.Length;
 
 				// Keys use a fixed en-US culture so case folding does not vary with the user's
@@ -204,8 +203,7 @@ namespace Valbetro.Synchronization
 
 		internal override bool TouchFileExists()
 		{
-			string s = remoteRoot + touchfile;
-			DAVFileInfo d = new DAVFileInfo(s, accessusername, password);
+			DAVFileInfo d = new DAVFileInfo(remoteRoot + touchfile, accessusername, password);
 			if(d.Exists) return true;
 			return false;
 		}

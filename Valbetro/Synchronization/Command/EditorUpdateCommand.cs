@@ -32,7 +32,7 @@ namespace Valbetro.Synchronization.Command
 				return CommandResult.COMMAND_ABORT;
 
 			// Get differential list
-			string[] actives = 
+			string[] excludes = 
 			{ 
 				"thumbs.db",
 				"Preserved\\*",
@@ -51,7 +51,7 @@ namespace Valbetro.Synchronization.Command
 			try
 			{
 				UpdateProgress(0, 100, "Compiling files list...", "Step 1 of 4");
-				diffList = mContext.Synchronizer.GetDifferentialList(actives, actives);
+				diffList = mContext.Synchronizer.GetDifferentialList(excludes, excludes);
 
 				if( mContext.Synchronizer.Cancel ) 
 					return CommandResult.COMMAND_ABORT;

@@ -42,7 +42,7 @@ namespace Valbetro.Synchronization.Command
 				return CommandResult.COMMAND_ABORT;
 
 			// Get differential list
-			string[] actives = 
+			string[] excludes = 
 			{ 
 				"thumbs.db",
 				"Users\\*",
@@ -58,7 +58,7 @@ namespace Valbetro.Synchronization.Command
 			try
 			{
 				UpdateProgress(0, 100, "Reading file list...", "Step 2 of 3");
-				diffList = mContext.Synchronizer.GetDifferentialList(actives, actives);
+				diffList = mContext.Synchronizer.GetDifferentialList(excludes, excludes);
 
 				if ( mContext.Synchronizer.Cancel ) 
 					return CommandResult.COMMAND_ABORT;

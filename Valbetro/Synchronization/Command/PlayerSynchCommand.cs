@@ -27,7 +27,7 @@ namespace Valbetro.Synchronization.Command
 				return mContext.Synchronizer.Cancel ? CommandResult.COMMAND_ABORT : CommandResult.COMMAND_FAILURE; }
 
 			// Get differential list
-			string[] actives = 
+			string[] excludes = 
 			{ 
 				"thumbs.db",
 				"Preserved\\*",
@@ -45,14 +45,14 @@ namespace Valbetro.Synchronization.Command
 			{
 				UpdateProgress(0, 100, "Reading file list...", "Step 2 of 5");
 				// Reuses the list cached by GetPlayerTransferBytesCommand when present. That list
-				// was built without Preserved\* excluded, so it can differ from the actives list
+				// was built without Preserved\* excluded, so it can differ from the excludes list
 				// below.
 				if ( mContext.DifListCache != null )
 				{
 					diffList = mContext.DifListCache;
 				}
 				else
-					diffList = mContext.Synchronizer.GetDifferentialList(actives, actives);
+					diffList = mContext.Synchronizer.GetDifferentialList(excludes, excludes);
 			}
 			catch ( System.Exception e )
 			{

@@ -27,7 +27,7 @@ namespace Valbetro.Synchronization.Command
 				return mContext.Synchronizer.Cancel ? CommandResult.COMMAND_ABORT : CommandResult.COMMAND_FAILURE; }
 
 			// Get differential list
-			string[] actives = 
+			string[] excludes = 
 			{ 
 				"thumbs.db",
 				"Preserved\\*",
@@ -50,7 +50,7 @@ namespace Valbetro.Synchronization.Command
 					diffList = mContext.DifListCache;
 				}
 				else
-					diffList = mContext.Synchronizer.GetDifferentialList(actives, actives);
+					diffList = mContext.Synchronizer.GetDifferentialList(excludes, excludes);
 			}
 			catch ( System.Exception e )
 			{
