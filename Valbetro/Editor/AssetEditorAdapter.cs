@@ -860,7 +860,7 @@ namespace Valbetro.Editor
 						iLineSpacing = Math.Abs(iLineSpacing);
 						iLineSpacing += (short)mAsset.Font.Size;
 						
-						OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset,"LineSpacing",(short)iLineSpacing));
+						OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset,"LineSpacing",iLineSpacing));
 						return;
 					}
 
@@ -1295,15 +1295,14 @@ namespace Valbetro.Editor
 		public Valbetro.Model.PresentationMode DisplayedIn
 		{
 			get { return mAsset.DisplayedIn; }
-			// The cast is to the property's own type and does not change the value.
-			set { OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset, "DisplayedIn", (PresentationMode)value)); }
+			set { OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset, "DisplayedIn", value)); }
 		}
 		
 		[CategoryAttribute("Common")]
 		public Valbetro.Model.PresentationMode EnabledIn
 		{
 			get { return mAsset.EnabledIn; }
-			set { OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset, "EnabledIn", (Valbetro.Model.PresentationMode)value)); }
+			set { OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset, "EnabledIn", value)); }
 		}
 
 		[CategoryAttribute("Behavior")]
@@ -1597,11 +1596,11 @@ namespace Valbetro.Editor
             // no other asset touched.
             if (string.Compare(filepath, MediaPathFolder, true, UsaCultureInfo) != 0)
             {
-                bool blnGoodName = true;
+                bool keepAsking = true;
                 bool blnCopy = false;
 
                 // MediaFolder for OnText\asset.txo\hdmedia\test.gif (test.gif location)
-                while (blnGoodName)
+                while (keepAsking)
                 {
                     // init new filename with Combine of (OnText\hdmedia + origFileName)
                     fileName = Path.Combine(mMediaPathFolder, Path.GetFileName(fileName));
@@ -1614,20 +1613,20 @@ namespace Valbetro.Editor
                         if (result == DialogResult.Ignore)
                         {
                             blnCopy = true;
-                            blnGoodName = false;
+                            keepAsking = false;
                         }
                         else if (result == DialogResult.No)
                             fileName = fileExistsDialog.NewFileName;
                         else
                         {
                             blnCopy = false;
-                            blnGoodName = false;
+                            keepAsking = false;
                         }
                         fileExistsDialog.Dispose();
                     }
                     else
                     {
-                        blnGoodName = false;
+                        keepAsking = false;
                         blnCopy = true;
                     }
                 }

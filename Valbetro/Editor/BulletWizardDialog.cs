@@ -336,10 +336,9 @@ namespace Valbetro.Editor
 							return;
 						}
 					}
-					bool success = true;
-					// Repeats the copy until it succeeds or the user cancels from the error box;
-					// the flag means "try again", not success.
-					while( success )
+					bool retry = true;
+					// Repeats the copy until it succeeds or the user cancels from the error box.
+					while( retry )
 					{
 						try
 						{
@@ -348,7 +347,7 @@ namespace Valbetro.Editor
 							imageFile.CopyTo( newImagePath , true );
 							mSelectedBulletImage = new FileInfo( newImagePath );
 							UpdateBulletImage();
-							success = false;
+							retry = false;
 						}
 						catch( Exception ex )
 						{
@@ -356,11 +355,11 @@ namespace Valbetro.Editor
 								MessageBoxButtons.RetryCancel , MessageBoxIcon.Error , MessageBoxDefaultButton.Button2);
 							if( retryDr == DialogResult.Retry )
 							{
-								success = true;
+								retry = true;
 							}
 							else
 							{
-								success = false;
+								retry = false;
 							}
 						}
 					}

@@ -512,8 +512,7 @@ namespace Valbetro.Editor
 		private void ColorPixelPicker_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			e = _screenToModel(e);
-			Stimulus s = new Stimulus(e);
-			LastMouseMoveStimulus = s;
+			LastMouseMoveStimulus = new Stimulus(e);
 		}
 
 		private void ClearColorLink_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)

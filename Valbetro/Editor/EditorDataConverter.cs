@@ -61,9 +61,7 @@ namespace Valbetro.Editor
 		/// </summary>
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			object obj = base.EditValue(context, provider, value);
-
-			return obj;
+			return base.EditValue(context, provider, value);
 		}
 	}
 	#endregion

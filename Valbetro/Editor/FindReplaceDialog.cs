@@ -415,12 +415,9 @@ namespace Valbetro.Editor
 			
 				if (asset.AssetType == "TX")
 				{
-					bool commonLayer = false;
 					// An asset is searched only if it shares at least one layer with the searched
 					// layers.
-					commonLayer = _containsCommonLayer(layers, asset.Layers);
-
-					if (commonLayer)
+					if (_containsCommonLayer(layers, asset.Layers))
 					{
 						int index;
 						if (mMatchCase)
@@ -531,8 +528,7 @@ namespace Valbetro.Editor
 			// Dollar signs are doubled so Regex.Replace inserts the replacement literally: "$5"
 			// becomes "$$5", which writes "$5" instead of a group reference. Every occurrence in
 			// the caption is replaced.
-			string caption = rx.Replace(_originalCaption, mReplaceString.Replace("$", "$$"));
-			return caption;
+			return rx.Replace(_originalCaption, mReplaceString.Replace("$", "$$"));
 		}
 	}
 }

@@ -87,19 +87,19 @@ namespace Valbetro.Editor
 			{
 				string parameter = _commandTemplate.Params[i];
 
-                IPCParameterEditorBase parameterGrid;
+                IPCParameterEditorBase parameterEditor;
                 if (String.Compare(parameter,"ActorName",true,new CultureInfo("en-US", false))==0)
                 {
-                    parameterGrid = new PCActorParameterEditor();
+                    parameterEditor = new PCActorParameterEditor();
                 }
                 else
                 {
-                    parameterGrid= new PCTextParameterEditor();
+                    parameterEditor= new PCTextParameterEditor();
                 }
 				
-				parameterGrid.ParameterName = parameter;
-                _editors.Add(parameterGrid);
-				pnlParams.Controls.Add(parameterGrid.Control);
+				parameterEditor.ParameterName = parameter;
+                _editors.Add(parameterEditor);
+				pnlParams.Controls.Add(parameterEditor.Control);
 			}
 		}
 

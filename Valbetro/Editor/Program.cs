@@ -27,7 +27,7 @@ namespace Valbetro.Editor
 		{
 			// Set once any failure is reported; it suppresses the later success log entries,
 			// including those for files opened after a failure.
-			bool rv = false;
+			bool failureReported = false;
 			Version version = new Version(Application.ProductVersion);
 			// Creating an event source needs administrative rights the first time; after it exists
 			// this check skips creation.
@@ -48,16 +48,16 @@ namespace Valbetro.Editor
 					}
 					catch (Exception e)
 					{
-						rv = true;
+						failureReported = true;
 						EventLog.Logging.WriteEntry (string.Format ("Opening Presentation Failure {0}", e),
 							EventLogEntryType.Error, 0, 0);
 						MessageBox.Show(editorApp,"Could not open file '" + filename + "':\n" + e.Message, "Valbetro Presentations Editor", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					}
 					finally
 					{
-						// Once rv is true, no later file in the loop is logged as opened, even if
-						// it succeeds.
-						if (!rv)
+						// Once a failure is reported, no later file in the loop is logged as opened,
+						// even if it succeeds.
+						if (!failureReported)
 							EventLog.Logging.Passed (string.Format ("Opening Presentation  '{0}'", filename),
 								EventLogEntryType.Information);
 					}
@@ -71,13 +71,13 @@ namespace Valbetro.Editor
 				}
 				catch (NullReferenceException nrEx)
 				{
-					rv = true;
+					failureReported = true;
 					EventLog.Logging.Failed(string.Format("Application.Run Failure {0}", nrEx.ToString()), EventLogEntryType.Error);
 					MessageBox.Show(nrEx.ToString(), "Application Run Editor Failure - 1");
 				}
 				catch (ArgumentException aEx)
 				{
-					rv = true;
+					failureReported = true;
 					EventLog.Logging.Failed(string.Format("Application.Run Failure {0}", aEx.ToString()), EventLogEntryType.Error);
 					MessageBox.Show(aEx.ToString(), "Application Run Editor Failure - 2");
 				}
@@ -87,7 +87,7 @@ namespace Valbetro.Editor
 				}
 				catch (Exception e3)
 				{
-					rv = true;
+					failureReported = true;
 					EventLog.Logging.Failed(string.Format("Application.Run Failure {0}", e3.ToString()), EventLogEntryType.Error);
 					MessageBox.Show(e3.ToString(), "Application Run Editor Failure - 255");
 					Console.Error.WriteLine(e3.ToString());
@@ -99,7 +99,7 @@ namespace Valbetro.Editor
 			}
 			catch (Exception e)
 			{
-				rv = true;
+				failureReported = true;
 				EventLog.Logging.Failed(string.Format("EditorCommand Execute Failure {0}", e), EventLogEntryType.Error);
 				// Reached for failures outside the message loop, such as while constructing or
 				// showing the editor.
@@ -111,7 +111,7 @@ namespace Valbetro.Editor
 				dlg.Dispose();
 			}
 			// Logged only when no failure was caught anywhere during the run.
-			if (!rv)
+			if (!failureReported)
 				EventLog.Logging.Passed(string.Format("Editor Closed Version '{0}'", version.ToString()), EventLogEntryType.Information);
 		}
 	}

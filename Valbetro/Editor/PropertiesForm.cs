@@ -78,10 +78,10 @@ namespace Valbetro.Editor {
 				// Items have the form "W x H", so splitting on spaces gives the width at index 0
 				// and the height at index 2. For example, "1024 x 768" gives 1024 and 768. A new
 				// item must keep this layout or int.Parse throws.
-				string[] width = s.Split(' ');
+				string[] sizeParts = s.Split(' ');
 				
-				int x = int.Parse(width[0]);
-				int y = int.Parse(width[2]);
+				int x = int.Parse(sizeParts[0]);
+				int y = int.Parse(sizeParts[2]);
 				
 				if (x == mContext.Presentation.ScreenWidth && y == mContext.Presentation.ScreenHeight) {
 					bIsStandardResolution = true;
@@ -475,14 +475,14 @@ namespace Valbetro.Editor {
 
 			//Resolution
 
-			string[] width;
+			string[] sizeParts;
 			int x, y;
 
 			// If Standard is checked but nothing is selected, the up-down values are used instead.
 			if (this._standardPageSizeRadioButton.Checked && this._standardPageSizesComboBox.SelectedItem != null) {
-				width = this._standardPageSizesComboBox.SelectedItem.ToString().Split(' ');
-				x = int.Parse(width[0]);
-				y = int.Parse(width[2]);
+				sizeParts = this._standardPageSizesComboBox.SelectedItem.ToString().Split(' ');
+				x = int.Parse(sizeParts[0]);
+				y = int.Parse(sizeParts[2]);
 
 			}
 			else {

@@ -1067,7 +1067,7 @@ namespace Valbetro.Editor
 				    return;
 				}
 				
-				_defaultFontSize = (float) f.Size;
+				_defaultFontSize = f.Size;
 				cboFontSize.Text = _defaultFontSize.ToString();
 				cboFonts.Text = _defaultFontName = f.Name;
 				// With no selection, the style becomes the whole box's font.

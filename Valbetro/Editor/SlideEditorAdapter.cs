@@ -264,23 +264,23 @@ namespace Valbetro.Editor
 			IServiceProvider provider, object value)
 		{
 			MediaPath mediaPath = null;
-			string AppPath = string.Empty;
+			string mediaFolder = string.Empty;
 
 			Presentation p = ContextHandler.Instance.ActiveContext.Presentation;
 
-			// Only the first media path named "HDMedia" is used; if none exists, AppPath stays
+			// Only the first media path named "HDMedia" is used; if none exists, mediaFolder stays
 			// empty and mediaPath stays null.
 			foreach (MediaPath m in p.MediaPaths)
 			{
 				if (m.Name.Equals("HDMedia"))
 				{
 					mediaPath = m;
-					AppPath = System.IO.Path.Combine(p.AppPath, m.Path);
+					mediaFolder = System.IO.Path.Combine(p.AppPath, m.Path);
 					// Ensures a trailing separator so it can be compared with the chosen folder,
 					// which also gets one.
-					if (AppPath.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
+					if (mediaFolder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 						break;
-					AppPath += System.IO.Path.DirectorySeparatorChar;
+					mediaFolder += System.IO.Path.DirectorySeparatorChar;
 					break;
 				}
 			}
@@ -295,11 +295,11 @@ namespace Valbetro.Editor
 
 				string fileName = System.IO.Path.GetFileName(dialog.FileName);
 				//This path is the folder where all ValbetroProject background images reside
-				string path = System.IO.Path.Combine(AppPath, fileName);
+				string path = System.IO.Path.Combine(mediaFolder, fileName);
 
 				FileInfo fi = null;
 				//Compare if the path and folder are the same 
-				if (string.Compare(folder, AppPath, true, new System.Globalization.CultureInfo("en-US", false)) != 0)
+				if (string.Compare(folder, mediaFolder, true, new System.Globalization.CultureInfo("en-US", false)) != 0)
 				{
 					//Copy file to folder and overwrite if the file exists.
 					System.IO.File.Copy(dialog.FileName, path, true);

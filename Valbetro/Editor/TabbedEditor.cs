@@ -320,20 +320,20 @@ namespace Valbetro.Editor
 			}
 			// These compare with bool.ToString() text, "True", which matches what
 			// TabbedEditor_Closing writes.
-			this._guideInfo.Visible = (string) this._userSettings["ShowGuides"] == "True";
-			this._gridInfo.Visible = (string) this._userSettings["ShowGrid"] == "True";
-			this._gridInfo.SnapToGrid = (string) this._userSettings["SnapToGrid"] == "True";
+			this._guideInfo.Visible = this._userSettings["ShowGuides"] == "True";
+			this._gridInfo.Visible = this._userSettings["ShowGrid"] == "True";
+			this._gridInfo.SnapToGrid = this._userSettings["SnapToGrid"] == "True";
 			// Empty values leave the GridInfo defaults. A non-numeric value makes Int32.Parse
 			// throw here.
-			if( ((string)this._userSettings["GridX"]).Length > 0 )
+			if( this._userSettings["GridX"].Length > 0 )
 			{
 				this._gridInfo.XInterval = Int32.Parse(this._userSettings["GridX"]);
 			}
-			if( ((string)this._userSettings["GridY"]).Length > 0 )
+			if( this._userSettings["GridY"].Length > 0 )
 			{
 				this._gridInfo.YInterval = Int32.Parse(this._userSettings["GridY"]);
 			}
-			if( ((string)this._userSettings["GuideColor"]).Length > 0 )
+			if( this._userSettings["GuideColor"].Length > 0 )
 			{
 				// The colour round-trips as a signed ARGB integer written by Color.ToArgb in
 				// TabbedEditor_Closing. An empty value keeps the GuideInfo default.
@@ -342,7 +342,7 @@ namespace Valbetro.Editor
 			//
 			// Initialize the library view type
 			//
-			if( (string) this._userSettings["LibraryView"] == "Thumbnails" )
+			if( this._userSettings["LibraryView"] == "Thumbnails" )
 			{
 				this._slideLibraryWidget.ViewStyle = SlideLibraryViewStyle.Thumbnails;
 			}

@@ -139,14 +139,14 @@ namespace Valbetro.Editor.Command
             Slide sld = target as Slide;
             if (sld != null) 
             {
-                objectDescription = "Updating " +(sld as Slide).Name;
+                objectDescription = "Updating " +sld.Name;
             }
             else
             {
                 Asset ast = target as Asset;
                 if (ast != null) 
                 {
-                    objectDescription = "Updating " + (ast as Asset).Name;
+                    objectDescription = "Updating " + ast.Name;
                 }
                 else
                 {

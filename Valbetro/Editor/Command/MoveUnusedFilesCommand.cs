@@ -120,7 +120,7 @@ namespace Valbetro.Editor.Command
 				fi.MoveTo(Path.Combine(_destFolder, file ));					// New Location
 			}
 
-			return 0;
+			return CommandResult.Success;
 		}
 
 		/// <summary>

@@ -53,8 +53,7 @@ namespace Valbetro.Editor.Command
             foreach (object o in al)
             {
                 // Post-increment: the first group gets the current maximum itself.
-                short zOrder = maxzValue++;
-                short order = (short)zOrder;
+                short order = maxzValue++;
                 foreach (Asset newAsset in orders[o])
                 {
                     if (newAsset == null)

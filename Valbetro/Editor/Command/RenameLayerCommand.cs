@@ -51,7 +51,7 @@ namespace Valbetro.Editor.Command
 
 			TargetSlide.RemoveLayer( TargetLayer );
 
-			return 0;
+			return CommandResult.Success;
 		}
 
 		/// <summary>

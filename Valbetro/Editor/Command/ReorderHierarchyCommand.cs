@@ -155,7 +155,7 @@ namespace Valbetro.Editor.Command
 				_clearHierarchy( sender, TargetSlide );
 			}
 
-			return 0;
+			return CommandResult.Success;
 		}
 
 		/// <summary>

@@ -36,7 +36,7 @@ namespace Valbetro.Editor.Command
 				if( ((Asset)TargetObjects[i]).AutoSize != AutosizeMode.WidthAndHeight )
 					((Asset)TargetObjects[i]).Bounds = bounds[i];			
 			}
-			return 0;
+			return CommandResult.Success;
 		}
 	}
 }

@@ -77,7 +77,7 @@ namespace Valbetro.Editor.Command
 			}
 
 			TargetPresentation.CreateSlideMasterFromSlide( TargetSlide.Name, mSlideMasterName );
-			return 0;
+			return CommandResult.Success;
 		}
 
 		/// <summary>

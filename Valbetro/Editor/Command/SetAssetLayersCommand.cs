@@ -74,7 +74,7 @@ namespace Valbetro.Editor.Command
 			}
 
 
-			return 0;
+			return CommandResult.Success;
 		}
 
 		

@@ -98,7 +98,7 @@ namespace Valbetro.Editor.Command
 			{
 				((Asset)_targetObjects[i]).Order = (short)(i+1);
 			}
-			return 0;
+			return CommandResult.Success;
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Valbetro.Editor.Command
                 TargetSlide.Remove(group, RemoveBehavior.Delete);
             }
 
-            return 0;
+            return CommandResult.Success;
         }
 
         protected override void SetPostDoSelectionState(object sender)

@@ -19,7 +19,7 @@ namespace Valbetro.Editor.Command
 		{
 			// The editor's Database window is that grid.
 			((TabbedEditor)TargetContext.Form.MdiParent).ViewWindowSlideAssets(sender, System.EventArgs.Empty);
-			return 0;
+			return CommandResult.Success;
 		}
 
 		protected override void UndoCommand( object sender )

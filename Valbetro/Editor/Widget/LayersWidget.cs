@@ -338,14 +338,13 @@ namespace Valbetro.Editor.Widget
 
 		protected override void OnSelectionChanged(SelectionChangeTypes type_)
 		{
-			SelectionChangeTypes changeType = type_;
 			// A slide change rebuilds the whole list; a layer change alone only moves the
 			// selection.
-			if( (changeType & SelectionChangeTypes.SlideChanged) == SelectionChangeTypes.SlideChanged )
+			if( (type_ & SelectionChangeTypes.SlideChanged) == SelectionChangeTypes.SlideChanged )
 			{
 				_refreshLayers();
 			}
-			else if( (changeType & SelectionChangeTypes.LayerChanged) == SelectionChangeTypes.LayerChanged )
+			else if( (type_ & SelectionChangeTypes.LayerChanged) == SelectionChangeTypes.LayerChanged )
 			{
 				_isSelecting = true;
                 foreach (ListViewItem li in _listView.Items)

@@ -522,26 +522,26 @@ namespace Valbetro.Editor.Widget
          bool hasParent = s.TreeParent != null;
 
          int treeIndex = -1;
-         int treeCount = -1;
+         int lastTreeIndex = -1;
 
          if(isRoot)
          {
             treeIndex = s.Presentation.RootNodes.IndexOf( s );
-            // treeCount holds the last valid index, not the count. With 4 siblings it is 3, so
-            // move down is allowed for indexes 0 to 2. A slide neither root nor child keeps both
-            // at -1, which disables demote, move and remove.
-            treeCount = s.Presentation.RootNodes.Count - 1;
+            // With 4 siblings lastTreeIndex is 3, so move down is allowed for indexes 0 to 2. A
+            // slide neither root nor child keeps both at -1, which disables demote, move and
+            // remove.
+            lastTreeIndex = s.Presentation.RootNodes.Count - 1;
          }
          else if(hasParent)
          {
             treeIndex = s.TreeParent.TreeChildren.IndexOf( s );
-            treeCount = s.TreeParent.TreeChildren.Count - 1;
+            lastTreeIndex = s.TreeParent.TreeChildren.Count - 1;
          }
 
          _promoteButton.Enabled = (tn != null && !isRoot);
          _demoteButton.Enabled = (tn != null && treeIndex > 0);
          _moveUpButton.Enabled = (tn != null && treeIndex > 0);
-         _moveDownButton.Enabled = (tn != null && treeIndex < treeCount);
+         _moveDownButton.Enabled = (tn != null && treeIndex < lastTreeIndex);
          _removeButton.Enabled = (tn != null && (isRoot || hasParent));
       }
       #endregion

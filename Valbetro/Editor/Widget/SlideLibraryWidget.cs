@@ -169,12 +169,12 @@ namespace Valbetro.Editor.Widget
             if (ActiveContext.Selection.Slide != null)
             {
                 // The previous selection is matched by name, not by reference. If no item has that
-                // name, lvi stays -1 and the indexer below throws.
-                int lvi = -1;
+                // name, selectedIndex stays -1 and the indexer below throws.
+                int selectedIndex = -1;
                 foreach (ListViewItem item in _listView.Items)
                 {
                     if (item.Text == ActiveContext.Selection.Slide.Name)
-                        lvi = item.Index;
+                        selectedIndex = item.Index;
                 }
 
                 // MultiSelect is off, but any stale selection is still cleared before the matching
@@ -184,7 +184,7 @@ namespace Valbetro.Editor.Widget
                     item.Selected = false;
                 }
 
-                _listView.Items[lvi].Selected = true;
+                _listView.Items[selectedIndex].Selected = true;
             }
         }
 
