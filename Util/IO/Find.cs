@@ -200,7 +200,7 @@ namespace Util.IO
 
 			FoundFilesArrayList.Clear();
 			FoundDirsCollection.Clear();
-			fileBaseNames = new Util.Collections.MultMap();
+			fileBaseNames.Clear();
 			warnings.Clear();
 
 			DirectoryInfo d = new DirectoryInfo(dirName);

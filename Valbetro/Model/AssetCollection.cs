@@ -337,8 +337,8 @@ namespace Valbetro.Model
 		  // and the specified asset to the top Order
 			if(_isAloneInFront(asset)) //already in foreground
                 return;
-            // The assets in front close the gap left by the moved asset, and the asset then takes
-            // the old maximum.
+            // The assets in front close the gap left by the moved asset, and the asset then goes to
+            // the top.
             foreach (Asset a in List)
             {
                 if ( a.Order > asset.Order)
