@@ -250,6 +250,9 @@ namespace Valbetro.Tests
 			_write(_local, "Slides/Newer.txt", "older", _hourAgo);
 			_write(_local, "Session.mdb", "session", _hourAgo);
 			_write(_local, "Presentations.mdb", "presentations", _hourAgo);
+			// The user's own preserved files are left out of the sizes and the synch.
+			_put(repository, "Preserved/Notes.txt", "theirs", DateTime.Now);
+			_write(_local, "Preserved/Notes.txt", "mine", _hourAgo);
 			RepositoryInfo info = _info(repository);
 
 			using (Dialogs answerer = Answerer("OK"))
@@ -262,6 +265,7 @@ namespace Valbetro.Tests
 				Assert.Equal("", answerer.Text);
 			}
 			Assert.Equal("newer", _read(_local, "Slides/Newer.txt"));
+			Assert.Equal("mine", _read(_local, "Preserved/Notes.txt"));
 			string userFolder = "Users/" + Environment.UserName + "-{" + info.GUID + "}/";
 			Assert.Equal(type == FileSynch.SynchType.Presenter ? "session" : null, _read(repository.Dir, userFolder + "Session.mdb"));
 			Assert.Equal(type == FileSynch.SynchType.Presenter ? "presentations" : null, _read(repository.Dir, userFolder + "Presentations.mdb"));

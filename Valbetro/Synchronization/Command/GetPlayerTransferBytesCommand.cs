@@ -45,6 +45,7 @@ namespace Valbetro.Synchronization.Command
 			string[] excludes = 
 			{ 
 				"thumbs.db",
+				"Preserved\\*",
 				"Users\\*",
 				"Deleted\\*",
 				"*.dll",

@@ -44,9 +44,8 @@ namespace Valbetro.Synchronization.Command
 			try
 			{
 				UpdateProgress(0, 100, "Reading file list...", "Step 2 of 5");
-				// Reuses the list cached by GetPlayerTransferBytesCommand when present. That list
-				// was built without Preserved\* excluded, so it can differ from the excludes list
-				// below.
+				// Reuses the list cached by GetPlayerTransferBytesCommand when present, built with
+				// the same excludes.
 				if ( mContext.DifListCache != null )
 				{
 					diffList = mContext.DifListCache;
