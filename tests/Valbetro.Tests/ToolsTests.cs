@@ -331,6 +331,15 @@ namespace Valbetro.Tests
 					session.Menu("&Insert|" + item);
 				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
 				Assert.True(File.Exists(Path.Combine(show.AppPath, "HDMedia", "Button.bmp")));
+
+				// A nav button pasted takes the place of the one with its comment, until undone.
+				((PresentationForm)session.Editor.ActiveMdiChild).SlideViewWidget.Focus();
+				Application.DoEvents();
+				session.Menu("&Edit|&Copy");
+				session.Menu("&Edit|&Paste");
+				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
+				session.Menu("&Edit|&Undo");
+				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
 			}
 		}
 

@@ -21,6 +21,11 @@ namespace Valbetro.Editor.Command
 		/// there. Nav buttons, button bars and slide bars replace the existing ones.
 		/// </summary>
 		private AssetCollection _pastedAssets = new AssetCollection();
+		/// <summary>
+		/// The nav buttons, button bars and slide bars that the pasted ones replaced, each as the
+		/// collection removed; undo puts them back.
+		/// </summary>
+		private ArrayList _replacedAssets;
 
 		public const string ArgsAssets = "Assets";
 
@@ -30,6 +35,7 @@ namespace Valbetro.Editor.Command
 		protected override CommandResult DoCommand(object sender)
 		{
 			TargetAssets = _args[ArgsAssets] as AssetCollection;
+			_replacedAssets = new ArrayList();
 
 			int assetCount = TargetAssets.Count;
 			if (assetCount == 0)
@@ -73,6 +79,7 @@ namespace Valbetro.Editor.Command
                                 // the layer. With one match it inherits that button's bounds and
                                 // order; with several, the first one's.
                                 AssetCollection navbuttons = TargetSlide.Assets.RemoveNavButton(TargetSlide, TargetLayer, newAsset.Comment);
+                                _replacedAssets.Add(navbuttons);
                                 if (navbuttons.Count == 0)
                                 {
                                     TargetSlide.Add(newAsset);
@@ -115,6 +122,7 @@ namespace Valbetro.Editor.Command
                                 // A pasted button bar replaces the existing one on the slide,
                                 // inheriting its position and order.
                                 AssetCollection buttonbars = TargetSlide.Assets.RemoveButtonBar(TargetSlide);
+                                _replacedAssets.Add(buttonbars);
                                 if (buttonbars.Count == 0)
                                 {
                                     TargetSlide.Add(newAsset);
@@ -152,7 +160,7 @@ namespace Valbetro.Editor.Command
                                 }
                                 break;
                             case "SB":
-                                TargetSlide.Assets.RemoveSlideBar(TargetSlide);
+                                _replacedAssets.Add(TargetSlide.Assets.RemoveSlideBar(TargetSlide));
                                 Rectangle r = newAsset.Bounds;
                                 // Moves the slide bar fully off-screen to the left. For example,
                                 // width 100 gives X = -101.
@@ -220,6 +228,8 @@ namespace Valbetro.Editor.Command
 			}
 
 			TargetSlide.Remove(_pastedAssets, RemoveBehavior.RemoveFromSlide);
+			foreach(AssetCollection replaced in _replacedAssets)
+				TargetSlide.Add(replaced);
 		}
 
 		/// <summary>
