@@ -128,6 +128,19 @@ namespace Valbetro.Tests
 				Assert.Equal(CommandResult.Cancelled, cancelled.Status);
 				Assert.Equal("Blank Presentation 1024x768", show.TemplateName);
 				Assert.Equal(12, text.Font.Size);
+
+				// Cancelled while its values are set, those already set go back.
+				Util.Command.Command applying = session.Active.CommandManager.Do(this, typeof(ApplyTemplateCommand), args, true, TransactionOption.DecomposeTransaction);
+				applying.Progress += delegate(object sender, ProgressEventArgs e)
+				{
+					if (e.OverallDescription == "Applying template values" && e.Value >= 3)
+						applying.Abort();
+				};
+				while (!applying.IsFinished)
+					Application.DoEvents();
+				Assert.Equal(CommandResult.Cancelled, applying.Status);
+				Assert.Equal("Blank Presentation 1024x768", show.TemplateName);
+				Assert.Equal("Blank.png", show.Slides[0].Background.File.Name);
 			}
 		}
 

@@ -115,10 +115,10 @@ namespace Valbetro.Editor.Command
             }
             catch (CancelledException ex)
             {
-                // back out changes
+                // back out changes: the other list holds the values that these replaced
                 for (; i != from - dir; i -= dir)
                 {
-                    ObjectPropertyValue opv = (ObjectPropertyValue)valuesToApply_[i];
+                    ObjectPropertyValue opv = (ObjectPropertyValue)(valuesToApply_ == ApplyData ? UndoData : ApplyData)[i];
                     _applyValue(opv, valuesToApply_.Count, i, "canceling");
                 }
                 // Rethrown so DoCommand reports Cancelled.
