@@ -184,12 +184,12 @@ namespace Util.IO
 		}
 
 		/// <summary>
-		/// returns an arraylist of files matching the search path
+		/// returns an arraylist of files matching the search path, empty when none does
 		/// </summary>
 		/// <param name="name"></param>
 		/// <returns></returns>
 		public ArrayList MatchingFiles(string name) {
-			return fileBaseNames[name];
+			return fileBaseNames[name] ?? new ArrayList();
 		}
 
 		/// <summary>

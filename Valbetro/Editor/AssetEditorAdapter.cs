@@ -1596,6 +1596,7 @@ namespace Valbetro.Editor
             // no other asset touched.
             if (string.Compare(filepath, MediaPathFolder, true, UsaCultureInfo) != 0)
             {
+                string sourceFileName = fileName;
                 bool keepAsking = true;
                 bool blnCopy = false;
 
@@ -1633,9 +1634,9 @@ namespace Valbetro.Editor
 
                 if (blnCopy)
                 {
-                    // The copy reads from OrigFileName, not from the path found by the
-                    // media-folder search, and overwrites the target.
-                    File.Copy(OrigFileName, fileName, true);
+                    // The copy reads the chosen file, or the one the media-folder search found, and
+                    // overwrites the target.
+                    File.Copy(sourceFileName, fileName, true);
 
                     //update any other places this file is used
                     foreach (Slide slide in mAsset.Parent.Presentation.Slides)

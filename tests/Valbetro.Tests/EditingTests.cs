@@ -760,6 +760,15 @@ namespace Valbetro.Tests
 				Assert.EndsWith("other.png", picture.HighlightFileName);
 				session.Menu("&Edit|&Undo");
 				Assert.DoesNotContain("other.png", picture.HighlightFileName ?? "");
+				// A bare name is looked up in the media folder's subfolders and copied from there;
+				// one found nowhere is refused with a message.
+				string sub = Directory.CreateDirectory(Path.Combine(session.Active.Presentation.AppPath, "HDMedia", "sub")).FullName;
+				File.Copy(Path.Combine(source, "picture.png"), Path.Combine(sub, "third.png"));
+				SetProperty(grid, "HighlightFileName", "third.png");
+				Assert.Equal(Path.Combine(session.Active.Presentation.AppPath, "HDMedia", "third.png"), picture.HighlightFile.FullName);
+				session.Dialogs.Click("Copying Files to Media Folder", "OK");
+				SetProperty(grid, "HighlightFileName", "none.png");
+				Assert.Contains("Unable to locate file", session.Dialogs.Text);
 
 				// Notes typed in Speaker Notes go to the slide when the panel is left.
 				TextBox notes = Dialogs.Find<TextBox>(Dialogs.Find<SpeakerNotesWidget>(session.Editor));
