@@ -1057,8 +1057,7 @@ namespace Valbetro.Editor
 			{
 				get{return mAsset.SliderNormalFileName;}
 				// The file is copied into the media folder when its folder differs, overwriting
-				// any file of the same name. The event still carries the path as entered, not the
-				// copied path.
+				// any file of the same name. The event carries the copied path.
 				set
 				{
 					FileInfo file = new FileInfo(value);
@@ -1072,7 +1071,7 @@ namespace Valbetro.Editor
 						file.CopyTo(newName,true);
 						file = new FileInfo(newName);
 					}
-					OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset,"SliderNormalFileName",value));
+					OnPropertyValueSet(new PropertyValueSetEventArgs(mAsset,"SliderNormalFileName",file.FullName));
 				}
 			}
 			

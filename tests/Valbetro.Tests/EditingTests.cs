@@ -676,7 +676,7 @@ namespace Valbetro.Tests
 		/// Gives the property of that label a value as its row in the grid does when edited; with
 		/// no value given, the value its editor gives, as the row's button opens it.
 		/// </summary>
-		private static void SetProperty(PropertyGrid grid, string label, object value = null)
+		internal static void SetProperty(PropertyGrid grid, string label, object value = null)
 		{
 			GridItem root = grid.SelectedGridItem;
 			while (root.Parent != null)

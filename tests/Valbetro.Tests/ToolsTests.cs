@@ -345,6 +345,15 @@ namespace Valbetro.Tests
 				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
 				Assert.True(File.Exists(Path.Combine(show.AppPath, "HDMedia", "Button.bmp")));
 
+				// A scroll bar's slider file chosen outside the media folder is copied there and
+				// kept by its copy.
+				Slide slide = session.Active.Selection.Slide;
+				Asset scrollBar = slide.Assets.ToArray().First(asset => asset.AssetType == "VS");
+				session.Active.Selection.Select(this, scrollBar);
+				EditingTests.SetProperty(Dialogs.Find<PropertyGrid>(Dialogs.Find<Valbetro.Editor.Widget.PropertyGridWidget>(session.Editor)), "SliderNormalFile", picture);
+				Assert.Equal("Button.bmp", scrollBar.SliderNormalFileName);
+				session.Active.Selection.Select(this, slide.Assets.ToArray().First(asset => asset.AssetType == "NB"));
+
 				// A nav button pasted takes the place of the one with its comment, until undone.
 				((PresentationForm)session.Editor.ActiveMdiChild).SlideViewWidget.Focus();
 				Application.DoEvents();
