@@ -2117,7 +2117,7 @@ namespace Valbetro.Editor
 		/// </summary>
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The arguments.</param>
-		[BarItem("&Insert|Image|Normal", Shortcut.CtrlN, false, -1, false, MenuActivationRequirement.ActiveDocument)]
+		[BarItem("&Insert|Image|Normal", Shortcut.CtrlShiftN, false, -1, false, MenuActivationRequirement.ActiveDocument)]
 		private void InsertImage(System.Object sender, System.EventArgs e)
 		{
 			ContextHandler.Instance.ActiveContext.CommandManager.Do(sender, typeof(Valbetro.Editor.Command.InsertImageNormalCommand), null);

@@ -48,6 +48,13 @@ namespace Valbetro.Tests
 			string created;
 			using (EditorSession session = new EditorSession())
 			{
+				// Ctrl+N is New's key.
+				bool asked = false;
+				session.Dialogs.Answer("New Presentation", delegate(Form form) { asked = true; Dialogs.Press(form, "&Cancel"); });
+				typeof(TabbedEditor).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(session.Editor, new object[] { new Message(), Keys.Control | Keys.N });
+				Assert.True(asked);
+
 				// New, in the project folder the dialog names.
 				string name = "New" + Guid.NewGuid().ToString("N");
 				session.Dialogs.Answer("New Presentation", delegate(Form form) { NewPresentation(form, name); });
