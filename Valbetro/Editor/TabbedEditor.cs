@@ -1359,7 +1359,6 @@ namespace Valbetro.Editor
 			finally 
 			{
 				Cursor.Current = currentCursor;
-				currentCursor.Dispose();
 				this._statusBar.Text = "" ;		// empty it, now when users type in a text field, system not confused  - no status
 			}
 		}
@@ -1400,7 +1399,6 @@ namespace Valbetro.Editor
 			finally 
 			{
 				Cursor.Current = currentCursor;
-				currentCursor.Dispose();
 			}
 		}
 		/// <summary>
@@ -1444,7 +1442,6 @@ namespace Valbetro.Editor
 				finally 
 				{
 					Cursor.Current = currentCursor;
-					currentCursor.Dispose();
 					this._statusBar.Text = "" ;		// empty it, now when users type in a text field, system not confused  - no status
 				}
 				newdlg.Dispose();
