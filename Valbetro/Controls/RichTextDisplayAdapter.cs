@@ -106,7 +106,7 @@ namespace Valbetro.Controls {
 				currHFont = charFont.ToHfont(); 
 				// The character's font must be selected into the DC before measuring, or the
 				// extent and metrics would come from whatever font was selected before.
-				wUtil.GDI32.SelectObject(myHdc, currHFont);
+				IntPtr previousFont = wUtil.GDI32.SelectObject(myHdc, currHFont);
 				Size currSize = new Size(0,0);
 				wUtil.GDI32.GetTextExtentPoint32(myHdc, szText, 1, ref currSize);
 				//
@@ -160,6 +160,7 @@ namespace Valbetro.Controls {
 				iCurWidthAsPixels += currSize.Width;
 				#region Cleanups
 				// Clean up now since we are going to replace
+				wUtil.GDI32.SelectObject(myHdc, previousFont);
 				wUtil.GDI32.DeleteObject(currHFont);
 				#endregion
 			}
@@ -218,7 +219,7 @@ namespace Valbetro.Controls {
 
 				// need to calc char extent w/in container
 				currHFont = charFont.ToHfont(); 
-				wUtil.GDI32.SelectObject(myHdc, currHFont);
+				IntPtr previousFont = wUtil.GDI32.SelectObject(myHdc, currHFont);
 				Size currSize = new Size(0,0);
 				wUtil.GDI32.GetTextExtentPoint32(myHdc, szText, 1, ref currSize);
 				//
@@ -270,6 +271,7 @@ namespace Valbetro.Controls {
 
 				#region Just some cleanups
 				// Clean up now since we are going to replace
+				wUtil.GDI32.SelectObject(myHdc, previousFont);
 				wUtil.GDI32.DeleteObject(currHFont);
 				#endregion
 			}
@@ -445,6 +447,7 @@ namespace Valbetro.Controls {
 						posX += currSize.Width;
 					}
 
+					wUtil.GDI32.SelectObject(hdc, oldFont);
 					wUtil.GDI32.DeleteObject(tmpFont);
 
 				}
