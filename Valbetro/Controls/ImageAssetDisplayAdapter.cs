@@ -211,9 +211,13 @@ namespace Valbetro.Controls {
 					stream = null;
 				}
 			}
-			// A decoded image that is not a Bitmap, such as a metafile, comes back as null.
+			// A decoded image that is not a Bitmap, such as a metafile, is drawn into one.
 			try {
-				return Image.FromStream(new System.IO.MemoryStream(imgData)) as Bitmap;
+				Image image = Image.FromStream(new System.IO.MemoryStream(imgData));
+				if(image is Bitmap)
+					return (Bitmap)image;
+				using(image)
+					return new Bitmap(image);
 			} catch(ArgumentException) {
 				return null;
 			}

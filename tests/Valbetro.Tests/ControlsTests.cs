@@ -39,7 +39,8 @@ namespace Valbetro.Tests
 
 		/// <summary>
 		/// A file in the media folder: a .png is 60x40, a fuchsia band over red over a lime band;
-		/// a .gif is the animated one beside the tests; any other file is empty.
+		/// a .gif is the animated one beside the tests, a .wmf the 60x40 metafile there; any other
+		/// file is empty.
 		/// </summary>
 		private FileInfo MediaFile(string name)
 		{
@@ -57,8 +58,8 @@ namespace Valbetro.Tests
 					picture.Save(path, ImageFormat.Png);
 				}
 			}
-			else if (name.EndsWith(".gif"))
-				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Animated.gif"), path);
+			else if (name.EndsWith(".gif") || name.EndsWith(".wmf"))
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name.EndsWith(".gif") ? "Animated.gif" : "Picture.wmf"), path);
 			else
 				File.WriteAllText(path, "");
 			return new FileInfo(path);
@@ -175,6 +176,10 @@ namespace Valbetro.Tests
 				Color grey = canvas.GetPixel(210, 40);
 				Assert.True(grey.R > 0 && grey.R == grey.G && grey.G == grey.B, grey.ToString());
 			}
+
+			// A metafile is painted as a picture too, not as a missing file.
+			using (Bitmap canvas = Paint(Asset.CreateImageNormalAsset(_slide, MediaFile("Picture.wmf"), new Point(300, 20), Media, _layers)))
+				Assert.NotEqual(Color.LightGray.ToArgb(), canvas.GetPixel(330, 40).ToArgb());
 
 			// The slide view keeps its adapter: another file is painted by it at once.
 			AssetDisplayAdapter shown = AssetDisplayAdapter.For(plain);
