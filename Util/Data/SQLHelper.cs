@@ -9,7 +9,8 @@ namespace Util.Data
 {
     /// <summary>
     /// This class forwards each call to the OLE DB or SQL Server helper chosen at construction. The
-    /// command builders emit bracket-quoted identifiers and positional "?" placeholders.
+    /// command builders emit bracket-quoted identifiers and the provider's placeholders: the
+    /// positional "?" for OLE DB, "@" and the field name for SqlClient.
     /// </summary>
     public sealed class SqlHelper
     {
@@ -44,8 +45,8 @@ namespace Util.Data
         }
 
         /// <summary>
-        /// The name is passed through unchanged. The builders here always pass "?", so parameters
-        /// are matched by position.
+        /// The name is passed through unchanged. The builders pass the placeholder, so OLE DB's
+        /// "?" parameters are matched by position.
         /// </summary>
         private IDataParameter _newParameter(string name, object value)
         {
@@ -94,18 +95,19 @@ namespace Util.Data
             Hashtable pairs = primaryKey.NameValuePairs;
             foreach (string name in pairs.Keys)
             {
-                // Each placeholder is the positional "?", so the order of the parameters added
-                // must match the order of the placeholders in the text. Both come from this same
-                // loop, which keeps them aligned.
-                sb.AppendFormat(" [{0}] = ? AND", _escapeName(name));
-                cmd.Parameters.Add(_newParameter("?", pairs[name]));
+                // For OLE DB each placeholder is the positional "?", so the order of the
+                // parameters added must match the order of the placeholders in the text. Both come
+                // from this same loop, which keeps them aligned.
+                sb.AppendFormat(" [{0}] = {1} AND", _escapeName(name), _parameterName(name));
+                cmd.Parameters.Add(_newParameter(_parameterName(name), pairs[name]));
             }
 
             // remove the trailing "AND"
             sb.Remove(sb.Length - 3, 3);
 
-            // With key columns Id and Rev, the text is "DELETE FROM [T] WHERE [Id] = ? AND [Rev] =
-            // ? " once the last "AND" is removed. A trailing space is left, which is harmless.
+            // With key columns Id and Rev, the OLE DB text is "DELETE FROM [T] WHERE [Id] = ? AND
+            // [Rev] = ? " once the last "AND" is removed. A trailing space is left, which is
+            // harmless.
             cmd.CommandText = sb.ToString();
             return cmd;
         }
@@ -149,8 +151,8 @@ namespace Util.Data
                 for (int i = 0; i < fieldNames.Length; i++)
                 {
                     sb.AppendFormat("[{0}],", _escapeName(fieldNames[i]));
-                    values_sql.Append("?,");
-                    cmd.Parameters.Add(_newParameter("?", values[i]));
+                    values_sql.Append(_parameterName(fieldNames[i]) + ",");
+                    cmd.Parameters.Add(_newParameter(_parameterName(fieldNames[i]), values[i]));
                 }
 
                 // The comma removal only works when the loop ran at least once. With two fields
@@ -170,7 +172,7 @@ namespace Util.Data
                     values_sql.Append(" Select Scope_Identity() as id ");
                 }
 
-                // The finished text has the form "INSERT INTO [T] ([A],[B]) VALUES (?,?)",
+                // The finished OLE DB text has the form "INSERT INTO [T] ([A],[B]) VALUES (?,?)",
                 // followed by the identity select when requested.
                 sb.Append(values_sql.ToString());
 
@@ -181,8 +183,8 @@ namespace Util.Data
         }
 
         /// <summary>
-        /// The SET parameters are added before the WHERE parameters because both use positional
-        /// "?". Reordering either loop would bind values to the wrong columns.
+        /// The SET parameters are added before the WHERE parameters because for OLE DB both use
+        /// positional "?". Reordering either loop would bind values to the wrong columns.
         /// </summary>
         public IDbCommand CreateUpdateCommand(string tableName, PrimaryKey primaryKey, IDictionary assetProperties)
         {
@@ -195,8 +197,8 @@ namespace Util.Data
             // takes off the last letter of "SET".
             foreach (string name in assetProperties.Keys)
             {
-                sb.AppendFormat(" [{0}] = ?,", _escapeName(name));
-                cmd.Parameters.Add(_newParameter("?", assetProperties[name]));
+                sb.AppendFormat(" [{0}] = {1},", _escapeName(name), _parameterName(name));
+                cmd.Parameters.Add(_newParameter(_parameterName(name), assetProperties[name]));
             }
 
             // This drops the final comma of the SET list. The WHERE clause then starts with a
@@ -209,8 +211,8 @@ namespace Util.Data
             // removal always cuts three characters.
             foreach (string name in pairs.Keys)
             {
-                sb.AppendFormat(" [{0}] = ? AND", _escapeName(name));
-                cmd.Parameters.Add(_newParameter("?", pairs[name]));
+                sb.AppendFormat(" [{0}] = {1} AND", _escapeName(name), _parameterName(name));
+                cmd.Parameters.Add(_newParameter(_parameterName(name), pairs[name]));
             }
 
             // remove the trailing "AND"
@@ -632,6 +634,8 @@ namespace Util.Data
             {
                 case DataProviderName.OleDb:
                     return OleDb.SqlHelper.ExecuteReader((OleDbConnection)connection, commandType, commandText);
+                case DataProviderName.SqlClient:
+                    return SqlClient.SqlHelper.ExecuteReader((SqlConnection)connection, commandType, commandText);
             }
 
             return null;

@@ -58,6 +58,12 @@ namespace Valbetro.Tests
 			IDbCommand delete = helper.CreateDeleteCommand("Pages", "PageName", "Old");
 			Assert.Equal("DELETE FROM [Pages] WHERE [PageName] = ?", delete.CommandText.Trim());
 			Assert.Equal(new object[] { "Old" }, Values(delete));
+
+			// SqlClient names each placeholder after its field.
+			SqlHelper sqlClient = new SqlHelper(DataProviderName.SqlClient);
+			Assert.Equal("INSERT INTO [Pages] ([PageName]) VALUES (@PageName)", sqlClient.CreateInsertCommand("Pages", new string[] { "PageName" }, new object[] { "Main Menu" }, false).CommandText.Trim());
+			Assert.Equal("UPDATE [Pages] SET [Use] = @Use WHERE  [PageName] = @PageName", sqlClient.CreateUpdateCommand("Pages", "PageName", "Old", new string[] { "Use" }, new object[] { true }).CommandText.Trim());
+			Assert.Equal("DELETE FROM [Pages] WHERE [PageName] = @PageName", sqlClient.CreateDeleteCommand("Pages", "PageName", "Old").CommandText.Trim());
 		}
 
 		private static object[] Values(IDbCommand command)
