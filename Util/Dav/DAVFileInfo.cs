@@ -127,30 +127,32 @@ namespace Util.Dav
 
 			// The cast to int limits the size to files under 2 GB.
 			int iFileLen = (int)(new FileInfo (localFile).Length);
-			System.IO.Stream reqStream = req.GetRequestStream ();
-			System.IO.Stream inStream = File.OpenRead (localFile);
-			byte [] inStreamData = new byte [iFileLen];
-			inStream.Read (inStreamData, 0, iFileLen);
-			inStream.Close ();
-			
-			// send it in larger chunks  ...
-			int iChunkSize = 4096;
-			// For 10000 bytes: 2 full 4096-byte chunks then 1808 remaining; i ends at 2, where the
-			// remainder starts.
-			int iExtra = iFileLen % iChunkSize;
-			int iChunks = (iFileLen - iExtra) / iChunkSize;
-			int i = 0;
-			for (i = 0; i < iChunks; i ++)
+			using (System.IO.Stream reqStream = req.GetRequestStream ())
 			{
-				reqStream.Write (inStreamData, i * iChunkSize, iChunkSize);
-			}
-			reqStream.Write (inStreamData, i * iChunkSize, iExtra);
-			reqStream.Close ();
+				byte [] inStreamData = new byte [iFileLen];
+				using (System.IO.Stream inStream = File.OpenRead (localFile))
+				{
+					inStream.Read (inStreamData, 0, iFileLen);
+				}
 			
-			WebResponse response=null;
-			response = req.GetResponse ();
-			Console.WriteLine ("Success: " + response.Headers);
-			response.Close ();
+				// send it in larger chunks  ...
+				int iChunkSize = 4096;
+				// For 10000 bytes: 2 full 4096-byte chunks then 1808 remaining; i ends at 2, where
+				// the remainder starts.
+				int iExtra = iFileLen % iChunkSize;
+				int iChunks = (iFileLen - iExtra) / iChunkSize;
+				int i = 0;
+				for (i = 0; i < iChunks; i ++)
+				{
+					reqStream.Write (inStreamData, i * iChunkSize, iChunkSize);
+				}
+				reqStream.Write (inStreamData, i * iChunkSize, iExtra);
+			}
+			
+			using (WebResponse response = req.GetResponse ())
+			{
+				Console.WriteLine ("Success: " + response.Headers);
+			}
 		}//End Copy to remote
 
 		/// <summary>
@@ -328,8 +330,7 @@ namespace Util.Dav
 				long fSize=0;
 				try
 				{
-					// int.Parse limits the reported length to Int32 range although Length is long.
-					fSize=int.Parse(GetAttribute("DAV:getcontentlength"));
+					fSize=long.Parse(GetAttribute("DAV:getcontentlength"));
 				}
 				catch (COMException e)
 				{DAV.ParseOLEDBError(e,"Error checking size of file: "+FullName);}

@@ -71,9 +71,8 @@ namespace Veldetix.Util.Dav
 				long returnVal = 0;
 				try
 				{
-					// Parsed as int, so the value is cached from a listing when present, and sizes
-					// above int.MaxValue throw OverflowException.
-					returnVal = int.Parse(GetAttribute("DAV:getcontentlength"));
+					// Parsed as long, so sizes above int.MaxValue are read too.
+					returnVal = long.Parse(GetAttribute("DAV:getcontentlength"));
 				}
 				catch (COMException e)
 				{
@@ -319,30 +318,31 @@ namespace Veldetix.Util.Dav
 			// cast.
 			int length = (int)fileInfo.Length;
 
-			Stream PutStream = webReq.GetRequestStream();
-			Stream FileStream = File.OpenRead(localFile);
-			byte[] buffer = new byte[length];
-			FileStream.Read(buffer,0,length);
-			FileStream.Close();
-
-			int writeBufferSize = 4096;
-			int remainder = length % writeBufferSize;
-			// Number of full 4096-byte blocks, e.g. 10000 bytes gives 2 blocks plus 1808 bytes.
-			int fullChunks = (length - remainder)/writeBufferSize;
-			int i;
-			for (i = 0; i < fullChunks; i++)
+			using (Stream PutStream = webReq.GetRequestStream())
 			{
-				PutStream.Write(buffer, (i * writeBufferSize),writeBufferSize);
+				byte[] buffer = new byte[length];
+				using (Stream FileStream = File.OpenRead(localFile))
+				{
+					FileStream.Read(buffer,0,length);
+				}
+
+				int writeBufferSize = 4096;
+				int remainder = length % writeBufferSize;
+				// Number of full 4096-byte blocks, e.g. 10000 bytes gives 2 blocks plus 1808 bytes.
+				int fullChunks = (length - remainder)/writeBufferSize;
+				int i;
+				for (i = 0; i < fullChunks; i++)
+				{
+					PutStream.Write(buffer, (i * writeBufferSize),writeBufferSize);
+				}
+				// Writes the leftover tail, which is zero bytes when the length is an exact multiple.
+				PutStream.Write(buffer,fullChunks * writeBufferSize,remainder);
 			}
-			// Writes the leftover tail, which is zero bytes when the length is an exact multiple.
-			PutStream.Write(buffer,fullChunks * writeBufferSize,remainder);
 
-			PutStream.Close();
-
-			System.Net.WebResponse webResponse = null;
-			webResponse = webReq.GetResponse();
-
-			Console.WriteLine("Success: " + webResponse.Headers);
+			using (System.Net.WebResponse webResponse = webReq.GetResponse())
+			{
+				Console.WriteLine("Success: " + webResponse.Headers);
+			}
 		}
 
 		/// <summary>
