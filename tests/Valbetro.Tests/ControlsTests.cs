@@ -58,8 +58,10 @@ namespace Valbetro.Tests
 					picture.Save(path, ImageFormat.Png);
 				}
 			}
-			else if (name.EndsWith(".gif") || name.EndsWith(".wmf"))
-				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name.EndsWith(".gif") ? "Animated.gif" : "Picture.wmf"), path);
+			else if (name.EndsWith(".gif"))
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Animated.gif"), path);
+			else if (name.EndsWith(".wmf"))
+				File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Picture.wmf"), path);
 			else
 				File.WriteAllText(path, "");
 			return new FileInfo(path);

@@ -26,7 +26,7 @@ namespace Valbetro.Tests
 			return session.Active.Selection.Slide;
 		}
 
-		private static SlideViewWidget SlideView(EditorSession session)
+		internal static SlideViewWidget SlideView(EditorSession session)
 		{
 			return ((PresentationForm)session.Editor.ActiveMdiChild).SlideViewWidget;
 		}
@@ -34,7 +34,7 @@ namespace Valbetro.Tests
 		/// <summary>
 		/// Gives the keyboard to control, as a click on it does, so that the Edit menu acts on it.
 		/// </summary>
-		private static void Focus(Control control)
+		internal static void Focus(Control control)
 		{
 			control.Focus();
 			Application.DoEvents();

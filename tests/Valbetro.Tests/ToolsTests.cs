@@ -355,8 +355,7 @@ namespace Valbetro.Tests
 				session.Active.Selection.Select(this, slide.Assets.ToArray().First(asset => asset.AssetType == "NB"));
 
 				// A nav button pasted takes the place of the one with its comment, until undone.
-				((PresentationForm)session.Editor.ActiveMdiChild).SlideViewWidget.Focus();
-				Application.DoEvents();
+				EditingTests.Focus(EditingTests.SlideView(session));
 				session.Menu("&Edit|&Copy");
 				session.Menu("&Edit|&Paste");
 				Assert.Equal("CH,CO,LB,NB,TM,VS", AssetTypes(session.Active.Selection.Slide));
